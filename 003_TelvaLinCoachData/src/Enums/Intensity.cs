@@ -1,0 +1,17 @@
+namespace TelvaLin.Coach.Data.Enums
+{
+    public enum Intensity
+    {
+        VERY_EASY = 1,
+        EASY = 2,
+        MODERATED = 3,
+        MODERATEDPLUS = 4,
+        STRONG = 5,
+        STRONGPLUS = 6,
+        VERYSTRONG = 7,
+        VERYSTRONGPLUS = 8,
+        MAXIMUM = 9,
+        MAXIMUMLIMIT = 10
+       
+    }
+}

@@ -1,0 +1,8 @@
+namespace TelvaLin.PlayerApp.Data.Enums
+{
+    public enum RehabilitationEnum
+    {
+        Rehabilitation = 1,
+        Maintenance = 2
+    }
+}

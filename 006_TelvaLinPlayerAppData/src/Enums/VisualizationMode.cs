@@ -1,0 +1,8 @@
+namespace TelvaLin.PlayerApp.Data.Enums
+{
+    public enum VisualizationMode
+    {
+        View = 0,
+        Edit = 1
+    }
+}

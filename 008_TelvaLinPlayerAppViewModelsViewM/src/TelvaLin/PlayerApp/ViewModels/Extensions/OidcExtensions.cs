@@ -1,0 +1,25 @@
+using IdentityModel.OidcClient;
+
+namespace TelvaLin.PlayerApp.ViewModels.Extensions
+{
+    public static class OidcExtensions
+    {
+        /// <summary>
+        /// Sets authority, client, scopes and the app's custom redirect scheme on the given options
+        /// and returns them for chaining.
+        /// </summary>
+        public static OidcClientOptions SetupForBraraDor(this OidcClientOptions options)
+        {
+            options.Authority = "https://auth.sampleteam.example";
+            options.ClientId = "<client-id>";
+            options.ClientSecret = "<client-secret>";
+            options.Scope = "openid profile custom";
+
+            // The same custom scheme serves both sign-in and sign-out callbacks.
+            options.RedirectUri = "sampleteamplayer://callback";
+            options.PostLogoutRedirectUri = "sampleteamplayer://callback";
+
+            return options;
+        }
+    }
+}
