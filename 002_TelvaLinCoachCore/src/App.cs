@@ -61,7 +61,7 @@ namespace TelvaLin.Coach.Core
                     HasFingerprint = false,
                     
                     OrchestratorUrl = "https://orch.example",
-                    ServiceBaseUrl = "https://app.example",
+                    ServiceBaseUrl = System.Environment.GetEnvironmentVariable("TELVALIN_SERVICE_URL") ?? "https://app.example",
                     HasSubscriptions = true,
                     AccountModifier = "Coach",
                     TokenType = "Bearer ",

@@ -4,7 +4,6 @@ using BELDEREN.Common.Core.Data.Models.ResponseModels;
 using BELDEREN.Common.Core.Enums;
 using BELDEREN.Common.Core.Interfaces;
 using BELDEREN.Common.Core.Managers;
-using BELDEREN.Common.Core.Managers.Data;
 using BELDEREN.Common.Core.Services;
 using BELDEREN.Common.Core.ViewModel;
 using TelvaLin.PlayerApp.Core.Interfaces;

@@ -6,14 +6,14 @@ namespace TelvaLin.Coach.Core.Extensions
     {
         public static OidcClientOptions SetupForBraraDor(this OidcClientOptions options)
         {
-            options.Authority = "https://auth.teamportal.example";
+            options.Authority = System.Environment.GetEnvironmentVariable("TELVALIN_AUTHORITY") ?? "https://auth.teamportal.example";
 
             options.ClientId = "YOUR_CLIENT_ID";
             options.ClientSecret = "YOUR_CLIENT_SECRET";
             options.Scope = "openid profile custom";
 
-            options.RedirectUri = "teamportalapp://callback";
-            options.PostLogoutRedirectUri = "teamportalapp://callback";
+            options.RedirectUri = TelvaLin.Coach.Data.Constants.LOGIN_BRARADOR_REDIRECT_URI;
+            options.PostLogoutRedirectUri = TelvaLin.Coach.Data.Constants.LOGIN_BRARADOR_REDIRECT_URI;
             return options;
         }
     }

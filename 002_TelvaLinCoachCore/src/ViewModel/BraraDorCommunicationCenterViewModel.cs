@@ -7,7 +7,6 @@ using TelvaLin.Coach.Core.Services.Interfaces;
 using BELDEREN.Common.Core.Interfaces;
 using BELDEREN.Common.Core.Managers;
 using BELDEREN.Common.Core.ViewModel;
-using TelvaLin.Coach.Data.Domain.Notifications;
 
 namespace TelvaLin.Coach.Core.ViewModel
 {

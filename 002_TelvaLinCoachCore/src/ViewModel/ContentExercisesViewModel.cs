@@ -5,7 +5,6 @@ using TelvaLin.Coach.Core.Services.Interfaces;
 using BELDEREN.Common.Core.Interfaces;
 using BELDEREN.Common.Core.Managers;
 using BELDEREN.Common.Core.ViewModel;
-using TelvaLin.Coach.Data.Domain.Notifications;
 using TelvaLin.Coach.Data.Domain.ResponseModels;
 using TelvaLin.Coach.Data.Domain.Training;
 using GalaSoft.MvvmLight.Command;

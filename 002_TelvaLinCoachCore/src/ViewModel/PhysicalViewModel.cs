@@ -1,7 +1,5 @@
 using TelvaLin.Coach.Core.Services.Interfaces;
 using TelvaLin.Coach.Data.Domain;
-using TelvaLin.Coach.Data.Helpers;
-using TelvaLin.Coach.Data.Utils;
 using GalaSoft.MvvmLight.Command;
 using BELDEREN.Common.Core.Data;
 using BELDEREN.Common.Core.Data.Domain;

@@ -33,7 +33,7 @@ namespace TelvaLin.Coach.Core.ViewModel
             SubscriptionsManager subscriptionsManager,
             IDataService dataService,
             IDialogService dialogService,
-            LanguageManager<Language> languageManager
+            LanguageManager<BELDEREN.Common.Core.Data.Language> languageManager
         ) : base(
             navigationService,
             subscriptionsManager,

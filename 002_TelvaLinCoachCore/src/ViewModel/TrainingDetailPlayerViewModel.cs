@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using TelvaLin.Coach.Core.Interfaces;
 using TelvaLin.Coach.Core.Services.Interfaces;
 using TelvaLin.Coach.Data.Domain.Coach;
 using TelvaLin.Coach.Data.Domain.Training;
@@ -60,7 +59,7 @@ namespace TelvaLin.Coach.Core.ViewModel
         /// <param name="languageManager">The languageManager<see cref="LanguageManager{Language}" /></param>
         public TrainingDetailPlayerViewModel(ICoachDataService dataServiceCoach, INavigationService navigationService,
             SubscriptionsManager subscriptionsManager, IDataService dataService, IDialogService dialogService,
-            LanguageManager<Language> languageManager) : base(navigationService, subscriptionsManager, dataService,
+            LanguageManager<BELDEREN.Common.Core.Data.Language> languageManager) : base(navigationService, subscriptionsManager, dataService,
             dialogService, languageManager)
         {
             //  Initialize list

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using TelvaLin.Coach.Core.Interfaces;
 using TelvaLin.Coach.Core.Services.Interfaces;
 using TelvaLin.Coach.Data.Domain;
 using GalaSoft.MvvmLight.Command;

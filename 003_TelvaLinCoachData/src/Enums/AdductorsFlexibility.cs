@@ -4,6 +4,8 @@ namespace TelvaLin.Coach.Data.Enums
 {
     public enum AdductorsFlexibility
     {
+        NotSet = 0,
+
         [Description("Able")]
         Able = 1,
 

@@ -11,7 +11,17 @@ namespace TelvaLin.Coach.Data.Enums
         VERYSTRONG = 7,
         VERYSTRONGPLUS = 8,
         MAXIMUM = 9,
-        MAXIMUMLIMIT = 10
+        MAXIMUMLIMIT = 10,
+        VeryLight = VERY_EASY,
+        Light = EASY,
+        LightModerate = MODERATED,
+        Moderate = MODERATEDPLUS,
+        ModerateHard = STRONG,
+        Hard = STRONGPLUS,
+        HardVeryHard = VERYSTRONG,
+        VeryHard = VERYSTRONGPLUS,
+        VeryHardExtreme = MAXIMUM,
+        Extreme = MAXIMUMLIMIT
        
     }
 }

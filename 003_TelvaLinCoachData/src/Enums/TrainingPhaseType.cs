@@ -17,7 +17,12 @@ namespace TelvaLin.Coach.Data.Enums
         GoalkeeperCoaching = 4,
 
         [Description("MotorSkillsDevelopment")]
-        MotorSkillsDevelopment = 5
+        MotorSkillsDevelopment = 5,
+        Reactivation = 6,
+        Preparation = 7,
+        Field = 8,
+        Cooldown = 9,
+        Report = 10
 
     }
 }

@@ -9,7 +9,7 @@ namespace TelvaLin.PlayerApp.Data.Domain
         public string Value;
         public string Unit;
 
-        public SportScienceItem(string title, string value, string unit)
+        public SportScienceItem(string title, string value, string unit = null)
         {
             Title = title;
             Value = value;

@@ -5,6 +5,8 @@ namespace TelvaLin.PlayerApp.Data.Enums
         IntervalSlider = 1,
         TextBox = 2,
         HumanBody = 3,
-        Urine = 4
+        Urine = 4,
+        BodyCoordinates = HumanBody,
+        NRS = IntervalSlider
     }
 }

@@ -13,6 +13,13 @@ namespace TelvaLin.PlayerApp.Data.Enums
         [Description("GoalkeeperCoaching")]
         GoalkeeperCoaching = 4,
         [Description("MotorSkillsDevelopment")]
-        MotorSkillsDevelopment = 5
+        MotorSkillsDevelopment = 5,
+        Complementary = 6,
+        DeterminedCondition = 7,
+        InitialGames = Initial,
+        Workout = Principal,
+        FinalGame = Final,
+        PartialGame = Complementary,
+        AdaptedGame = DeterminedCondition
     }
 }

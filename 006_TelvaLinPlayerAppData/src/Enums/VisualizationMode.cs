@@ -3,6 +3,8 @@ namespace TelvaLin.PlayerApp.Data.Enums
     public enum VisualizationMode
     {
         View = 0,
-        Edit = 1
+        Edit = 1,
+        Display = 2,
+        Visualization = 3
     }
 }

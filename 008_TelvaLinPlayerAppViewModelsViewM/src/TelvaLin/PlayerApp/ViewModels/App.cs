@@ -61,7 +61,7 @@ namespace TelvaLin.PlayerApp.ViewModels
             SimpleIoc.Default.Register<AppConfiguration>(() => new AppConfiguration
             {
                 OrchestratorUrl = "https://orchestrator.example",
-                ServiceBaseUrl = "https://app.example",
+                ServiceBaseUrl = System.Environment.GetEnvironmentVariable("TELVALIN_SERVICE_URL") ?? "https://app.example",
                 HasSubscriptions = true,
                 AccountModifier = "Player",
                 TokenType = "Bearer ",

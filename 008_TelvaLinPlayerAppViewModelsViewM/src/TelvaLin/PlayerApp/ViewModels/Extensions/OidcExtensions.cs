@@ -10,14 +10,14 @@ namespace TelvaLin.PlayerApp.ViewModels.Extensions
         /// </summary>
         public static OidcClientOptions SetupForBraraDor(this OidcClientOptions options)
         {
-            options.Authority = "https://auth.sampleteam.example";
+            options.Authority = System.Environment.GetEnvironmentVariable("TELVALIN_AUTHORITY") ?? "https://auth.sampleteam.example";
             options.ClientId = "<client-id>";
             options.ClientSecret = "<client-secret>";
             options.Scope = "openid profile custom";
 
             // The same custom scheme serves both sign-in and sign-out callbacks.
-            options.RedirectUri = "sampleteamplayer://callback";
-            options.PostLogoutRedirectUri = "sampleteamplayer://callback";
+            options.RedirectUri = TelvaLin.PlayerApp.Data.Constants.LOGIN_BRARADOR_REDIRECT_URI;
+            options.PostLogoutRedirectUri = TelvaLin.PlayerApp.Data.Constants.LOGIN_BRARADOR_REDIRECT_URI;
 
             return options;
         }
