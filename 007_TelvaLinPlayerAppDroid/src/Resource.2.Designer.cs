@@ -3,7 +3,6 @@
 namespace TelvaLin.PlayerApp.Droid {
 	
 	
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.0.5")]
 	public partial class Resource {
 		
 		public partial class Style {

@@ -44,6 +44,16 @@ namespace BELDEREN.Common.Core.Data
             /// Greeting; {0} is the user's name.
             /// </summary>
             public string SalutationMessage { get; set; }
+
+            /// <summary>
+            /// The app's version; {0} is the version name.
+            /// </summary>
+            public string AppVersion { get; set; }
+
+            /// <summary>
+            /// The profile's fingerprint sign-in option.
+            /// </summary>
+            public string BiometricLabel { get; set; }
         }
         #endregion
 

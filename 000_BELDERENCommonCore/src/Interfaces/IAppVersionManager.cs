@@ -5,5 +5,9 @@ namespace BELDEREN.Common.Core.Interfaces
     /// </summary>
     public interface IAppVersionManager
     {
+        /// <summary>
+        /// The version name of the installed app, e.g. "1.0".
+        /// </summary>
+        string GetAppVersion();
     }
 }

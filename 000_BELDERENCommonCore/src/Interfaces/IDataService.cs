@@ -15,6 +15,11 @@ namespace BELDEREN.Common.Core.Interfaces
         Task<ServiceResponse<ServiceResultOfUserInfo>> GetInfoAsync();
 
         /// <summary>
+        /// The signed-in user's notifications.
+        /// </summary>
+        Task<ServiceResponse<NotificationsResponse>> GetNotificationsAsync();
+
+        /// <summary>
         /// The download URL of a stored file; no request is made.
         /// </summary>
         string GetFileFromToken(string token);

@@ -53,6 +53,23 @@ namespace BELDEREN.Common.Core.Services
             }
         }
 
+        public async Task<ServiceResponse<NotificationsResponse>> GetNotificationsAsync()
+        {
+            try
+            {
+                var notificationsResponse = await GetWithTokenAsync(AppConfiguration.ServiceBaseUrl + $"/api/{AppConfiguration.AccountModifier}/Notifications/Get");
+                if (notificationsResponse == null)
+                    throw new Exception("The Service response is null");
+
+                return await ServiceResponse<NotificationsResponse>.ParseResponse(notificationsResponse);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+                return null;
+            }
+        }
+
         public string GetFileFromToken(string token)
         {
             return string.Format(AppConfiguration.ServiceBaseUrl + "/api/Files/Get?fileToken={0}&access_token={1}", token, SettingsManager.Token);

@@ -56,12 +56,11 @@ namespace TelvaLin.Coach.Core.ViewModel
         }
 
         /// <summary>
-        /// Replaces the list with the given page rather than appending, so each call shows one page
-        /// only.
+        /// The first page replaces the list; a later page is appended to it.
         /// </summary>
         public async Task LoadTeamsDataAsync(int pageNumber)
         {
-            TeamListItems.Clear();
+            if (pageNumber == 1) TeamListItems.Clear();
             currentPage = pageNumber;
             IsLoading = true;
 

@@ -39,6 +39,7 @@ namespace TelvaLin.Coach.Core.ViewModel
         private IList<PhysicalPlayer> currentLoadedPlayersList;
         private int currentPagePlayer;
         private int numberOfPagePlayer;
+        private string currentSearchName;
         private readonly ICoachDataService dataServiceCoach;
 
         #endregion
@@ -107,6 +108,7 @@ namespace TelvaLin.Coach.Core.ViewModel
             IsLoading = true;
             int result = 0;
             currentPagePlayer = pageNumber;
+            currentSearchName = name;
             var list = new List<PhysicalPlayer>();
 
             var filterModels = new List<FilterModel>();
@@ -180,7 +182,7 @@ namespace TelvaLin.Coach.Core.ViewModel
             if (currentPagePlayer < numberOfPagePlayer)
             {
                 currentPagePlayer += 1;
-                await LoadPageAsync(currentPagePlayer);
+                await LoadPageAsync(currentPagePlayer, currentSearchName);
             }
         }
 

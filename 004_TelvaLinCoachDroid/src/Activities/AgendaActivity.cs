@@ -12,7 +12,6 @@ using BELDEREN.Common.Core.Interfaces;
 using BELDEREN.Common.Droid.Activities;
 using BELDEREN.Common.Droid.Adapters;
 using BELDEREN.Common.Droid.Converters;
-using BELDEREN.Common.Droid.Events;
 using BELDEREN.Common.Droid.Utils;
 using BELDEREN.Common.Droid.Widgets;
 using AndroidX.RecyclerView.Widget;

@@ -21,7 +21,7 @@ namespace TelvaLin.Coach.Droid.Activities
     /// Login screen; the shared LoginViewModel instance is cast, so ViewModel is null if the
     /// registered instance is not a BraraDorLoginViewModel.
     /// </summary>
-    [Activity(Theme = "@style/common.theme.base.nobarviews", ScreenOrientation = ScreenOrientation.Portrait)]
+    [Activity(Theme = "@style/common.theme.base.nobarviews", ScreenOrientation = ScreenOrientation.Portrait, MainLauncher = true)]
     public class BraraDorLoginActivity : BaseActivity, IDataContext<BraraDorLoginViewModel>
     {
         private List<Binding> bindings;

@@ -18,6 +18,8 @@ namespace TelvaLin.Coach.Droid.Widgets
         private Button closeButton;
         private readonly RelayCommand closeCommand;
 
+        public BottomSheetEffortLegend() => closeCommand = new RelayCommand(Dismiss);
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);

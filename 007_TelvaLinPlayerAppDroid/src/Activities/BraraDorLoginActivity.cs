@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using TelvaLin.PlayerApp.Core;
-using TelvaLin.PlayerApp.Data.Constants;
 using TelvaLin.PlayerApp.ViewModels.ViewModel;
 using GalaSoft.MvvmLight.Helpers;
 using BELDEREN.Common.Core.Interfaces;
@@ -15,7 +14,7 @@ using System.Collections.Generic;
 
 namespace TelvaLin.PlayerApp.Droid.Activities
 {
-    [Activity(Theme = "@style/common.theme.base.nobarviews", ScreenOrientation = ScreenOrientation.Portrait)]
+    [Activity(Theme = "@style/common.theme.base.nobarviews", ScreenOrientation = ScreenOrientation.Portrait, MainLauncher = true)]
     public class BraraDorLoginActivity : BaseActivity, IDataContext<BraraDorLoginViewModel>
     {
         private List<Binding> bindings;

@@ -16,7 +16,7 @@ using BELDEREN.Common.Droid.Activities;
 using BELDEREN.Common.Droid.Adapters;
 using BELDEREN.Common.Droid.Converters;
 using BELDEREN.Common.Droid.Utils;
-using BELDEREN.Common.Droid.Widgets;
+using CalendarView = BELDEREN.Common.Droid.Widgets.CalendarView;
 
 namespace TelvaLin.PlayerApp.Droid.Activities
 {

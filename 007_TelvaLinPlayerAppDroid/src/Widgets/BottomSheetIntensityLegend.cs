@@ -15,6 +15,8 @@ namespace TelvaLin.PlayerApp.Droid.Widgets
         private Button closeButton;
         private readonly RelayCommand closeCommand;
 
+        public BottomSheetIntensityLegend() => closeCommand = new RelayCommand(Dismiss);
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);

@@ -24,14 +24,6 @@ using UserInfo = BELDEREN.Common.Core.Data.Models.UserInfo;
 
 namespace Stubs.Server
 {
-    /// <summary>
-    /// The communication centre's list: GET /api/{Coach|Player}/Notifications/Get.
-    /// </summary>
-    public class NotificationsResponse : BaseResponse
-    {
-        public List<Notification> Result { get; set; }
-    }
-
     public static class CommonEndpoints
     {
         /// <summary>

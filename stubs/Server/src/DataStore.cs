@@ -21,13 +21,14 @@ using CoachTrainingUnit = TelvaLin.Coach.Data.Domain.Training.TrainingUnit;
 using PlayerTrainingSession = TelvaLin.PlayerApp.Data.Domain.TrainingSession;
 using ReportPlayerSummary = TelvaLin.Coach.Data.Domain.PlayerSummary;
 using TrainingPlayerSummary = TelvaLin.Coach.Data.Domain.Training.PlayerSummary;
+using Notification = BELDEREN.Common.Core.Data.Models.Notification;
 
 namespace Stubs.Server
 {
     #region Records of data.json
 
     /// <summary>
-    /// A signed-in user: the coach (TeamIds: the teams they coach) or a player (PlayerId, on the
+    /// A signed-in user: the coach (TeamIds: the teams they see) or a player (PlayerId, on the
     /// team in TeamIds). The sign-in picks the account whose RedirectScheme is the app's scheme.
     /// </summary>
     public class Account
@@ -46,17 +47,6 @@ namespace Stubs.Server
 
         public bool IsCoach => Kind == "Coach";
         public bool IsPlayer => Kind == "Player";
-    }
-
-    /// <summary>
-    /// One item of the communication centre (GET /api/{Coach|Player}/Notifications/Get).
-    /// </summary>
-    public class Notification
-    {
-        public Guid Id { get; set; }
-        public string Title { get; set; }
-        public string Message { get; set; }
-        public DateTime Date { get; set; }
     }
 
     public class NamedItem

@@ -1,0 +1,658 @@
+// Stand-in for AndroidX.Activity, AndroidX.Lifecycle and AndroidX.Fragment.App (fragments, their manager, dialog fragments).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Content.Res;
+using Android.OS;
+using Android.Runtime;
+using Android.StandIn;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Fragment.App;
+
+namespace AndroidX.Lifecycle
+{
+    public abstract class Lifecycle : Java.Lang.Object
+    {
+        public sealed class State : Java.Lang.Object
+        {
+            private readonly int level;
+            private State(int level) { this.level = level; }
+            public static State Destroyed { get; } = new State(0);
+            public static State Initialized { get; } = new State(1);
+            public static State Created { get; } = new State(2);
+            public static State Started { get; } = new State(3);
+            public static State Resumed { get; } = new State(4);
+            public bool IsAtLeast(State state) => level >= state.level;
+        }
+
+        public abstract State CurrentState { get; }
+    }
+
+    public interface ILifecycleOwner : IJavaObject
+    {
+        Lifecycle Lifecycle { get; }
+    }
+
+    internal sealed class HostLifecycle : Lifecycle
+    {
+        private readonly Func<int> level;
+
+        internal HostLifecycle(Func<int> level) { this.level = level; }
+
+        public override State CurrentState
+        {
+            get
+            {
+                switch (level())
+                {
+                    case 0: return State.Destroyed;
+                    case 1: return State.Created;
+                    case 2: return State.Created;
+                    case 3: return State.Started;
+                    default: return State.Resumed;
+                }
+            }
+        }
+    }
+}
+
+namespace AndroidX.Activity
+{
+    public class ComponentActivity : Android.App.Activity, AndroidX.Lifecycle.ILifecycleOwner
+    {
+        private AndroidX.Lifecycle.Lifecycle lifecycle;
+
+        public ComponentActivity() { }
+
+        protected ComponentActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public AndroidX.Lifecycle.Lifecycle Lifecycle => lifecycle ?? (lifecycle = new AndroidX.Lifecycle.HostLifecycle(() => FragmentManager.LevelOf(State)));
+    }
+}
+
+namespace AndroidX.Fragment.App
+{
+    /// <summary>An activity that hosts fragments through its SupportFragmentManager.</summary>
+    public class FragmentActivity : AndroidX.Activity.ComponentActivity
+    {
+        private FragmentManager fragmentManager;
+
+        public FragmentActivity() { }
+
+        protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public FragmentManager SupportFragmentManager => fragmentManager ?? (fragmentManager = new FragmentManager(this, null));
+
+        internal override void OnStateDispatched(ActivityState state)
+        {
+            base.OnStateDispatched(state);
+            fragmentManager?.MoveAll();
+        }
+
+        public override void OnBackPressed()
+        {
+            if (fragmentManager != null && fragmentManager.PopBackStackImmediate()) return;
+            base.OnBackPressed();
+        }
+    }
+
+    /// <summary>Adds, replaces and removes fragments and moves them through their lifecycle with their host.</summary>
+    public class FragmentManager : Java.Lang.Object
+    {
+        private readonly FragmentActivity activity;
+        private readonly Fragment parent;
+        private readonly List<Fragment> fragments = new List<Fragment>();
+        private readonly List<FragmentTransaction> backStack = new List<FragmentTransaction>();
+        private readonly List<FragmentTransaction> pending = new List<FragmentTransaction>();
+
+        internal FragmentManager(FragmentActivity activity, Fragment parent)
+        {
+            this.activity = activity;
+            this.parent = parent;
+        }
+
+        internal FragmentActivity Activity => activity ?? parent?.Activity;
+
+        /// <summary>The fragment level an activity state allows: 0 none, 1 created, 2 view created, 3 started, 4 resumed.</summary>
+        internal static int LevelOf(ActivityState state)
+        {
+            switch (state)
+            {
+                case ActivityState.Created: return 1;
+                case ActivityState.Started: return 3;
+                case ActivityState.Resumed: return 4;
+                case ActivityState.Paused: return 3;
+                case ActivityState.Stopped: return 2;
+                case ActivityState.Destroyed: return 0;
+                default: return 0;
+            }
+        }
+
+        internal int HostLevel => parent != null ? parent.Level : LevelOf(activity.State);
+
+        public IList<Fragment> Fragments => fragments.ToList();
+
+        public int BackStackEntryCount => backStack.Count;
+
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+
+        public Fragment FindFragmentByTag(string tag) => fragments.LastOrDefault(f => f.Tag == tag);
+
+        public Fragment FindFragmentById(int id) => fragments.LastOrDefault(f => f.Id == id);
+
+        public bool ExecutePendingTransactions()
+        {
+            var any = pending.Count > 0;
+            while (pending.Count > 0)
+            {
+                var transaction = pending[0];
+                pending.RemoveAt(0);
+                Execute(transaction);
+            }
+            return any;
+        }
+
+        public void PopBackStack() => MainThread.Post(() => PopBackStackImmediate());
+
+        public bool PopBackStackImmediate()
+        {
+            if (backStack.Count == 0) return false;
+            var transaction = backStack[backStack.Count - 1];
+            backStack.RemoveAt(backStack.Count - 1);
+            foreach (var op in Enumerable.Reverse(transaction.Ops))
+            {
+                switch (op.Kind)
+                {
+                    case FragmentTransaction.OpKind.Add:
+                        RemoveFragment(op.Fragment);
+                        break;
+                    case FragmentTransaction.OpKind.Remove:
+                        AddFragment(op.Fragment, op.ContainerId, op.Tag, null);
+                        break;
+                    case FragmentTransaction.OpKind.Replace:
+                        RemoveFragment(op.Fragment);
+                        foreach (var old in op.Replaced) AddFragment(old, op.ContainerId, old.Tag, null);
+                        break;
+                }
+            }
+            return true;
+        }
+
+        internal void Enqueue(FragmentTransaction transaction)
+        {
+            pending.Add(transaction);
+            MainThread.Post(() => ExecutePendingTransactions());
+        }
+
+        internal void Execute(FragmentTransaction transaction)
+        {
+            foreach (var op in transaction.Ops)
+            {
+                switch (op.Kind)
+                {
+                    case FragmentTransaction.OpKind.Add:
+                        AddFragment(op.Fragment, op.ContainerId, op.Tag, null);
+                        break;
+                    case FragmentTransaction.OpKind.Remove:
+                        RemoveFragment(op.Fragment);
+                        break;
+                    case FragmentTransaction.OpKind.Replace:
+                        op.Replaced = fragments.Where(f => f.ContainerId == op.ContainerId).ToList();
+                        foreach (var old in op.Replaced) RemoveFragment(old);
+                        AddFragment(op.Fragment, op.ContainerId, op.Tag, null);
+                        break;
+                }
+            }
+            if (transaction.BackStackName != null || transaction.AddedToBackStack) backStack.Add(transaction);
+        }
+
+        /// <summary>Adds a fragment now; with a container view, the fragment's view goes there (pager pages).</summary>
+        internal void AddFragment(Fragment fragment, int containerId, string tag, ViewGroup container)
+        {
+            if (fragments.Contains(fragment)) return;
+            fragment.Manager = this;
+            fragment.ContainerId = containerId;
+            fragment.ContainerView = container;
+            if (tag != null) fragment.Tag = tag;
+            fragments.Add(fragment);
+            fragment.MoveTo(HostLevel);
+        }
+
+        internal void RemoveFragment(Fragment fragment)
+        {
+            if (!fragments.Contains(fragment)) return;
+            fragment.MoveTo(0);
+            fragments.Remove(fragment);
+            fragment.Manager = null;
+        }
+
+        internal void MoveAll()
+        {
+            var level = HostLevel;
+            foreach (var fragment in fragments.ToList()) fragment.MoveTo(level);
+            if (level == 0) fragments.Clear();
+        }
+
+        internal ViewGroup FindContainer(int containerId)
+        {
+            if (containerId == 0) return null;
+            var view = parent != null ? parent.View?.FindViewById(containerId) : activity.FindViewById(containerId);
+            return view as ViewGroup ?? throw new ArgumentException("No view found for id 0x" + containerId.ToString("x") + " for fragment");
+        }
+    }
+
+    public class FragmentTransaction : Java.Lang.Object
+    {
+        internal enum OpKind { Add, Remove, Replace }
+
+        internal sealed class Op
+        {
+            internal OpKind Kind;
+            internal Fragment Fragment;
+            internal int ContainerId;
+            internal string Tag;
+            internal List<Fragment> Replaced = new List<Fragment>();
+        }
+
+        private readonly FragmentManager manager;
+        internal readonly List<Op> Ops = new List<Op>();
+        private bool committed;
+
+        internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
+
+        internal string BackStackName { get; private set; }
+
+        internal bool AddedToBackStack { get; private set; }
+
+        public FragmentTransaction Add(Fragment fragment, string tag) => Add(0, fragment, tag);
+
+        public FragmentTransaction Add(int containerViewId, Fragment fragment) => Add(containerViewId, fragment, null);
+
+        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
+        {
+            Ops.Add(new Op { Kind = OpKind.Add, Fragment = fragment, ContainerId = containerViewId, Tag = tag });
+            return this;
+        }
+
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment, null);
+
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
+        {
+            Ops.Add(new Op { Kind = OpKind.Replace, Fragment = fragment, ContainerId = containerViewId, Tag = tag });
+            return this;
+        }
+
+        public FragmentTransaction Remove(Fragment fragment)
+        {
+            Ops.Add(new Op { Kind = OpKind.Remove, Fragment = fragment, ContainerId = fragment.ContainerId });
+            return this;
+        }
+
+        public FragmentTransaction AddToBackStack(string name)
+        {
+            AddedToBackStack = true;
+            BackStackName = name;
+            return this;
+        }
+
+        public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
+
+        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
+
+        public int Commit()
+        {
+            if (committed) throw new Java.Lang.IllegalStateException("commit already called");
+            committed = true;
+            manager.Enqueue(this);
+            return 0;
+        }
+
+        public int CommitAllowingStateLoss() => Commit();
+
+        public void CommitNow()
+        {
+            if (committed) throw new Java.Lang.IllegalStateException("commit already called");
+            committed = true;
+            manager.Execute(this);
+        }
+
+        public void CommitNowAllowingStateLoss() => CommitNow();
+    }
+
+    /// <summary>A part of an activity's UI with its own lifecycle, driven by its FragmentManager.</summary>
+    public class Fragment : Java.Lang.Object, AndroidX.Lifecycle.ILifecycleOwner
+    {
+        private FragmentManager childManager;
+        private readonly int contentLayoutId;
+        private AndroidX.Lifecycle.Lifecycle lifecycle;
+
+        public Fragment() { }
+
+        public Fragment(int contentLayoutId) { this.contentLayoutId = contentLayoutId; }
+
+        protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        #region Host state
+
+        internal int Level { get; private set; }
+
+        internal FragmentManager Manager { get; set; }
+
+        internal int ContainerId { get; set; }
+
+        internal ViewGroup ContainerView { get; set; }
+
+        /// <summary>Moves the fragment up or down to a level, calling the lifecycle methods in Android's order.</summary>
+        internal virtual void MoveTo(int target)
+        {
+            while (Level < target && Manager != null)
+            {
+                switch (Level)
+                {
+                    case 0:
+                        Context = Manager.Activity;
+                        OnAttach(Context);
+                        OnCreate(null);
+                        Level = 1;
+                        break;
+                    case 1:
+                        CreateView();
+                        Level = 2;
+                        break;
+                    case 2:
+                        OnStart();
+                        Level = 3;
+                        break;
+                    case 3:
+                        OnResume();
+                        Level = 4;
+                        break;
+                }
+                childManager?.MoveAll();
+            }
+            while (Level > target)
+            {
+                switch (Level)
+                {
+                    case 4:
+                        OnPause();
+                        Level = 3;
+                        break;
+                    case 3:
+                        OnStop();
+                        Level = 2;
+                        break;
+                    case 2:
+                        childManager?.MoveAll();
+                        DestroyView();
+                        Level = 1;
+                        break;
+                    case 1:
+                        Level = 0;
+                        childManager?.MoveAll();
+                        OnDestroy();
+                        OnDetach();
+                        Context = null;
+                        break;
+                }
+                childManager?.MoveAll();
+            }
+        }
+
+        internal virtual void CreateView()
+        {
+            var container = ContainerView ?? Manager.FindContainer(ContainerId);
+            var view = OnCreateView(LayoutInflater, container, null);
+            View = view;
+            if (view != null)
+            {
+                if (container != null && view.Parent == null) container.AddView(view);
+                OnViewCreated(view, null);
+            }
+            OnActivityCreated(null);
+        }
+
+        internal virtual void DestroyView()
+        {
+            OnDestroyView();
+            if (View?.ParentGroup != null) View.ParentGroup.RemoveView(View);
+            View = null;
+        }
+
+        #endregion
+
+        #region Context
+
+        public Context Context { get; private set; }
+
+        public FragmentActivity Activity => Manager?.Activity;
+
+        public Resources Resources => (Context ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to a context.")).Resources;
+
+        public View View { get; internal set; }
+
+        public Bundle Arguments { get; set; }
+
+        public string Tag { get; internal set; }
+
+        public int Id => ContainerId;
+
+        public bool IsAdded => Manager != null && Level > 0;
+
+        public bool IsResumed => Level >= 4;
+
+        public bool IsVisible => IsAdded && View != null && View.IsShown;
+
+        public bool IsDetached => Manager == null;
+
+        public bool IsRemoving => false;
+
+        public FragmentManager FragmentManager => Manager;
+
+        public FragmentManager ParentFragmentManager => Manager ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not associated with a fragment manager.");
+
+        public FragmentManager ChildFragmentManager => childManager ?? (childManager = new FragmentManager(null, this));
+
+        public Fragment ParentFragment => null;
+
+        public virtual LayoutInflater LayoutInflater => Android.Views.LayoutInflater.From(Context);
+
+        public AndroidX.Lifecycle.Lifecycle Lifecycle => lifecycle ?? (lifecycle = new AndroidX.Lifecycle.HostLifecycle(() => Level));
+
+        public Context RequireContext() => Context ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to a context.");
+
+        public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to an activity.");
+
+        public View RequireView() => View ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " did not return a View from onCreateView() or this was called before onCreateView().");
+
+        public string GetString(int resId) => Resources.GetString(resId);
+
+        public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
+
+        public void StartActivity(Intent intent) => RequireContext().StartActivity(intent);
+
+        public virtual void SetHasOptionsMenu(bool hasMenu) { }
+
+        #endregion
+
+        #region Lifecycle
+
+        public virtual void OnAttach(Context context) { }
+
+        public virtual void OnCreate(Bundle savedInstanceState) { }
+
+        public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            return contentLayoutId != 0 ? inflater.Inflate(contentLayoutId, container, false) : null;
+        }
+
+        public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
+
+        public virtual void OnActivityCreated(Bundle savedInstanceState) { }
+
+        public virtual void OnStart() { }
+
+        public virtual void OnResume() { }
+
+        public virtual void OnPause() { }
+
+        public virtual void OnStop() { }
+
+        public virtual void OnDestroyView() { }
+
+        public virtual void OnDestroy() { }
+
+        public virtual void OnDetach() { }
+
+        public virtual void OnHiddenChanged(bool hidden) { }
+
+        public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
+
+        public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
+
+        #endregion
+    }
+
+    /// <summary>A fragment that shows its view in a dialog over the activity.</summary>
+    public class DialogFragment : Fragment, IDialogInterfaceOnCancelListener, IDialogInterfaceOnDismissListener
+    {
+        public const int StyleNormal = 0;
+        public const int StyleNoTitle = 1;
+        public const int StyleNoFrame = 2;
+        public const int StyleNoInput = 3;
+
+        private bool dismissed;
+        private bool cancelable = true;
+
+        public DialogFragment() { }
+
+        protected DialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public Dialog Dialog { get; private set; }
+
+        public int Theme { get; private set; }
+
+        public int Style { get; private set; }
+
+        public bool ShowsDialog { get; set; } = true;
+
+        public bool Cancelable
+        {
+            get => cancelable;
+            set
+            {
+                cancelable = value;
+                Dialog?.SetCancelable(value);
+            }
+        }
+
+        public virtual void SetStyle(int style, int theme)
+        {
+            Style = style;
+            Theme = theme;
+        }
+
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(RequireContext(), Theme);
+
+        public virtual Dialog RequireDialog() => Dialog ?? throw new Java.Lang.IllegalStateException("DialogFragment " + this + " does not have a Dialog.");
+
+        public virtual void Show(FragmentManager manager, string tag)
+        {
+            dismissed = false;
+            manager.BeginTransaction().Add(this, tag).Commit();
+        }
+
+        public virtual void ShowNow(FragmentManager manager, string tag)
+        {
+            dismissed = false;
+            manager.BeginTransaction().Add(this, tag).CommitNow();
+        }
+
+        public virtual int Show(FragmentTransaction transaction, string tag)
+        {
+            dismissed = false;
+            transaction.Add(this, tag);
+            return transaction.Commit();
+        }
+
+        /// <summary>Closes the dialog: OnDismiss, then the fragment is removed (OnDestroyView, OnDestroy).</summary>
+        public virtual void Dismiss() => DismissInternal();
+
+        public virtual void DismissAllowingStateLoss() => DismissInternal();
+
+        private void DismissInternal()
+        {
+            if (dismissed) return;
+            dismissed = true;
+            if (Dialog != null && Dialog.IsShowing) Dialog.Dismiss();
+            else OnDismiss(Dialog);
+            Manager?.RemoveFragment(this);
+        }
+
+        public virtual void OnCancel(IDialogInterface dialog) { }
+
+        public virtual void OnDismiss(IDialogInterface dialog) { }
+
+        internal override void CreateView()
+        {
+            if (!ShowsDialog)
+            {
+                base.CreateView();
+                return;
+            }
+            Dialog = OnCreateDialog(null);
+            Dialog.SetCancelable(cancelable);
+            Dialog.SetOnCancelListener(this);
+            Dialog.DismissEvent += (s, e) =>
+            {
+                OnDismiss(Dialog);
+                if (!dismissed)
+                {
+                    dismissed = true;
+                    Manager?.RemoveFragment(this);
+                }
+            };
+            Dialog.EnsureCreated();
+            var view = OnCreateView(LayoutInflater, null, null);
+            View = view;
+            if (view != null)
+            {
+                if (view.Parent == null) Dialog.SetContentView(view);
+                OnViewCreated(view, null);
+            }
+            OnActivityCreated(null);
+        }
+
+        internal override void MoveTo(int target)
+        {
+            var before = Level;
+            base.MoveTo(target);
+            if (!ShowsDialog || Dialog == null) return;
+            if (before < 3 && Level >= 3 && !dismissed) Dialog.Show();
+        }
+
+        internal override void DestroyView()
+        {
+            var dialog = Dialog;
+            base.DestroyView();
+            if (dialog != null && dialog.IsShowing)
+            {
+                dismissed = true;
+                dialog.Dismiss();
+            }
+        }
+
+        public override LayoutInflater LayoutInflater => Android.Views.LayoutInflater.From(Dialog?.Context ?? Context);
+    }
+
+    /// <summary>A view that hosts fragments (android:name is not supported; fragments are added in code).</summary>
+    public sealed class FragmentContainerView : FrameLayout
+    {
+        public FragmentContainerView(Context context) : base(context) { }
+        public FragmentContainerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using Xunit;
+
+namespace TelvaLin.Coach.Tests
+{
+    /// <summary>
+    /// The Coach's jobs from the start, as a user does them on the Android host.
+    /// </summary>
+    public class CoachJobTests
+    {
+        /// <summary>
+        /// C1: the login button goes through the provider's sign-in and lands on Home, titled with
+        /// the account's first name.
+        /// </summary>
+        [Fact]
+        public void C1_SignInLandsOnHomeWithTheFirstName()
+        {
+            var app = CoachApp.SignedIn;
+
+            Assert.Contains("buttonLogin", CoachApp.LoginScreen);
+            Assert.Equal("HomeActivity", app.CurrentActivity.GetType().Name);
+            Assert.Single(app.Activities);
+            Assert.Contains("Marta", app.Title);
+            Assert.Contains("Marta", CoachApp.ScreenAfterSignIn);
+            Assert.Empty(app.Errors);
+        }
+
+        /// <summary>
+        /// C2: Home shows today's date, the sessions and games of the server, the notification
+        /// badge and the bottom bar; without sessions it says there are none.
+        /// </summary>
+        [Fact]
+        public void C2_DashboardShowsSessionsGamesAndBadge()
+        {
+            var app = CoachApp.SignedIn;
+
+            Assert.Contains(DateTime.Now.ToString("MMMM"), app.Text("trainingDateTextView"));
+            Assert.Contains(DateTime.Now.ToString("yyyy"), app.Text("trainingDateTextView"));
+            Assert.True(app.ItemCount("trainingSessionsRecyclerView") > 1);
+            Assert.True(app.ItemCount("nextGamesRecyclerView") > 1);
+            Assert.True(app.IsShown("trainingSessionsRecyclerView"));
+            Assert.False(app.IsShown("noTrainingSessionsTextView"));
+            Assert.True(app.IsShown("badgeImageView"));
+            Assert.True(app.IsShown("bottom_navigation"));
+
+            CoachApp.Server.Store.RemoveTrainingSessions(CoachApp.CoachAccountId);
+            var screen = CoachApp.ReopenHome();
+
+            Assert.Equal(0, app.ItemCount("trainingSessionsRecyclerView"));
+            Assert.True(app.IsShown("noTrainingSessionsTextView"));
+            Assert.Contains("No training sessions", screen);
+            Assert.Empty(app.Errors);
+        }
+    }
+}
