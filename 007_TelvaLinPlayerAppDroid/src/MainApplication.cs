@@ -2,8 +2,11 @@ using System;
 using Android.App;
 using Android.Runtime;
 using BELDEREN.Common.Core;
+using BELDEREN.Common.Core.Interfaces;
 using BELDEREN.Common.Droid;
+using GalaSoft.MvvmLight.Ioc;
 using MonkeyCache.FileStore;
+using Stubs.Health;
 using TelvaLin.PlayerApp.Droid.Activities;
 using TelvaLin.PlayerApp.ViewModels;
 
@@ -29,6 +32,11 @@ namespace TelvaLin.PlayerApp.Droid
 
             ViewModelLocator.Setup();
             var navigationService = DroidSetup.Register(this);
+
+            // The phone's health platform, in place of the library's one that connects none.
+            SimpleIoc.Default.Unregister<IHealthService>();
+            SimpleIoc.Default.Register<IHealthService, DeviceHealthService>();
+
             App.Setup();
 
             // Constants.APP_ID is a placeholder; the player's cache id is the one its view models use.
@@ -37,10 +45,26 @@ namespace TelvaLin.PlayerApp.Droid
             // Page keys whose screens are not in the build yet come with later issues.
             navigationService.Configure("HomeView", typeof(HomeActivity));
             navigationService.Configure("TrainingSessionView", typeof(TrainingSessionActivity));
+            navigationService.Configure("LoginView", typeof(BraraDorLoginActivity));
+            navigationService.Configure("ProfileView", typeof(BraraDorProfileActivity));
+            navigationService.Configure("CommunicationCenterView", typeof(BELDEREN.Common.Droid.Activities.CommunicationCenterActivity));
             navigationService.Configure("AgendaView", typeof(AgendaActivity));
             navigationService.Configure("NutritionalPlanView", typeof(NutritionalPlanActivity));
             navigationService.Configure("MedicalPrescriptionView", typeof(MedicalPrescriptionActivity));
             navigationService.Configure("StatisticsView", typeof(StatisticsActivity));
+            navigationService.Configure("TrainingView", typeof(TrainingActivity));
+            navigationService.Configure("TrainingDetailView", typeof(TrainingDetailActivity));
+            navigationService.Configure("ContentExercisesView", typeof(ContentExercisesActivity));
+            navigationService.Configure("RehabilitationPlanView", typeof(RehabilitationPlanActivity));
+            navigationService.Configure("RehabilitationDetailView", typeof(RehabilitationPlanDetailActivity));
+            navigationService.Configure("ExerciseFeedbackView", typeof(ExerciseFeedbackActivity));
+            navigationService.Configure("QuestionnairesView", typeof(QuestionnairesActivity));
+            navigationService.Configure("QuestionnaireDetailView", typeof(QuestionnaireDetailActivity));
+            navigationService.Configure("HealthView", typeof(HealthActivity));
+            navigationService.Configure("HealthConnectStepOneView", typeof(HealthConnectStepOneActivity));
+            navigationService.Configure("HealthConnectStepTwoView", typeof(HealthConnectStepTwoActivity));
+            navigationService.Configure("ManageConnectionsView", typeof(ManageConnectionsActivity));
+            navigationService.Configure("ConnectedToAppView", typeof(ConnectedToAppActivity));
         }
         #endregion
     }

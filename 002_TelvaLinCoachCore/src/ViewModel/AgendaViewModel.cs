@@ -49,7 +49,7 @@ namespace TelvaLin.Coach.Core.ViewModel
             set
             {
                 Set(() => FocusedDate, ref focusedDate, value);
-                LoadData();
+                LoadDataAsync();
             }
         }
 

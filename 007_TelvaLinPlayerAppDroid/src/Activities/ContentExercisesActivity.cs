@@ -61,7 +61,7 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         {
             // The title comes only from the first phase type, so an empty TrainingUnitPhaseTypes
             // list throws here.
-            SupportActionBar.SetTitle(GetLabel(ViewModel.TrainingUnitPhaseTypes[0].TrainingPhaseType));
+            SupportActionBar.SetTitle(GetLabel((TrainingPhaseType)ViewModel.TrainingUnitPhaseTypes[0].TrainingPhaseType));
             AppBarLayout.Visibility = ViewStates.Visible;
             Toolbar.SetNavigationIcon(Resource.Drawable.ic_arrow_back_primary_24dp);
             Toolbar.NavigationClick += Toolbar_NavigationClick;

@@ -3,7 +3,6 @@ using Android.Icu.Text;
 using Android.OS;
 using Android.Widget;
 using Android.Views;
-using TelvaLin.PlayerApp.Droid.Resources;
 using System.Linq;
 using System;
 using BELDEREN.Common.Core;

@@ -3,7 +3,6 @@ using Android.App;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using TelvaLin.PlayerApp.Data.Helpers;
 using TelvaLin.PlayerApp.ViewModels.ViewModel;
 using GalaSoft.MvvmLight.Helpers;
 using BELDEREN.Common.Core;

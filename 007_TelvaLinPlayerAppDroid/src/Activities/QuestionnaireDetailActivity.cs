@@ -134,9 +134,8 @@ namespace TelvaLin.PlayerApp.Droid.Activities
 
             if (ViewModel.QuestionList.Count > 0)
             {
-                // The subtitle shows the zero-based index, so the first of 5 questions reads as 0
-                // and 5.
-                SupportActionBar.Subtitle = string.Format(GetString(Resource.String.questionnaire_details_question_indexes), selectedIndex, ViewModel.QuestionList.Count);
+                // The subtitle counts from one, so the first of 5 questions reads as 1 and 5.
+                SupportActionBar.Subtitle = string.Format(GetString(Resource.String.questionnaire_details_question_indexes), selectedIndex + 1, ViewModel.QuestionList.Count);
             }
 
             UpdateButtonsVisibility();
@@ -201,11 +200,11 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         private void UpdateButtonsVisibility()
         {
             PreviousButton.Visibility = selectedIndex == 0 ? ViewStates.Gone : ViewStates.Visible;
-            // On the last page, Next is Invisible in Visualization mode so it keeps its space in
-            // the layout, and Gone in any other mode.
-            NextButton.Visibility = selectedIndex == ViewModel.QuestionList.Count - 1 ? ViewModel.ViewMode == VisualizationMode.Visualization ? ViewStates.Invisible : ViewStates.Gone : ViewStates.Visible;
-            // Finish appears only on the last page and only in Visualization mode.
-            FinishButton.Visibility = selectedIndex == ViewModel.QuestionList.Count - 1 && ViewModel.ViewMode == VisualizationMode.Visualization ? ViewStates.Visible : ViewStates.Gone;
+            // On the last page, Next is Invisible in Edit mode so it keeps its space in the
+            // layout, and Gone in any other mode.
+            NextButton.Visibility = selectedIndex == ViewModel.QuestionList.Count - 1 ? ViewModel.ViewMode == VisualizationMode.Edit ? ViewStates.Invisible : ViewStates.Gone : ViewStates.Visible;
+            // Finish appears only on the last page and only in Edit mode.
+            FinishButton.Visibility = selectedIndex == ViewModel.QuestionList.Count - 1 && ViewModel.ViewMode == VisualizationMode.Edit ? ViewStates.Visible : ViewStates.Gone;
         }
     }
 

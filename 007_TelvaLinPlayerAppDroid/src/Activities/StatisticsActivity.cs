@@ -74,9 +74,9 @@ namespace TelvaLin.PlayerApp.Droid.Activities
 			tab.SetCustomView(Resource.Layout.layout_tab_selector_games_practices);
 			
 			var tabLabel = tab.CustomView as TextView;
-			// The label for position 0 comes from the training resource even though page 0 binds
-			// game data. The game label's format argument is the position, which is always 1 here.
-			tabLabel.Text = position == 0 ? GetString(Resource.String.becoming_player_training_tab_label) : string.Format(GetString(Resource.String.game_tab_label), position);
+			// Page 1 (practice) takes the training label; page 0 (games) the game label, whose
+			// format argument is the position, always 0 here.
+			tabLabel.Text = position == 1 ? GetString(Resource.String.becoming_player_training_tab_label) : string.Format(GetString(Resource.String.game_tab_label), position);
 
 			if (position == 0)
 			{

@@ -217,11 +217,19 @@ namespace AndroidHost
                 : "'" + id + "'" + (n > 0 ? " #" + n : string.Empty) + " is not on screen.");
         }
 
+        /// <summary>The number of shown views with the id in the front window.</summary>
+        private static int CountShown(string id)
+        {
+            var number = IdOf(id);
+            var roots = Roots();
+            return roots.Count == 0 ? 0 : Walk(roots[0], true).Count(v => v.Id == number);
+        }
+
         #endregion
 
         #region Input
 
-        /// <summary>Taps a view; with n, the n-th item of a list (or the n-th view with that id).</summary>
+        /// <summary>Taps a view; with n, the n-th item of a list (or the n-th view with that id, or else the n-th child of a view group).</summary>
         public string Tap(string id, int? n = null)
         {
             Input(() =>
@@ -232,6 +240,11 @@ namespace AndroidHost
                     var holder = list.FindViewHolderForAdapterPosition(n.Value)
                         ?? throw new HostException("Item " + n + " of '" + id + "' is not in view (" + list.ChildCount + " shown; scroll first).");
                     view = holder.ItemView;
+                }
+                else if (n != null && CountShown(id) <= n.Value && Target(id, 0) is ViewGroup group && n.Value < group.ChildCount)
+                {
+                    // No n-th view with that id: the n-th child of a view group (e.g. an area of a body diagram).
+                    view = group.GetChildAt(n.Value);
                 }
                 else
                 {

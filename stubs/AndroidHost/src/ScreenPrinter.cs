@@ -149,6 +149,7 @@ namespace AndroidHost
                     foreach (var badge in bar.Badges.Where(b => b.Value.IsVisible)) line.Append(" badge:").Append(IdName(badge.Key)).Append(badge.Value.HasNumber ? "=" + badge.Value.Number : string.Empty);
                     break;
             }
+            if (!(view is ImageView) && view.BackgroundTintList != null) line.Append(" tint=#").Append(((uint)view.BackgroundTintList.DefaultColor).ToString("X8"));
             if (!view.Enabled) line.Append(" (disabled)");
             if (view.Selected) line.Append(" (selected)");
             if (view.IsFocused) line.Append(" (focused)");

@@ -23,7 +23,7 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders.Questionnaires
 
         public BaseQuestionaireViewHolder(View itemView) : base(itemView)
         {
-            // The overlay with id viewMode is shown by subclasses only in Edit mode.
+            // The overlay with id viewMode is shown by subclasses unless the mode is Edit.
             ClickBlockView = itemView.FindViewById(Resource.Id.viewMode);
         }
 

@@ -75,7 +75,7 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders.Questionnaires
             ((View)descriptionTv).Visibility = string.IsNullOrWhiteSpace(Question.Description)
                 ? ViewStates.Gone
                 : ViewStates.Visible;
-            ClickBlockView.Visibility = viewMode == VisualizationMode.Edit ? ViewStates.Visible : ViewStates.Gone;
+            ClickBlockView.Visibility = viewMode != VisualizationMode.Edit ? ViewStates.Visible : ViewStates.Gone;
 
             // A new injuries model is built from the question on every Setup. Bindings and the
             // subscription below must attach to this instance.

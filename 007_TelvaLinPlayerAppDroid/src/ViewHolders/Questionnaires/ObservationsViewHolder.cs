@@ -42,8 +42,8 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders.Questionnaires
             ((View)descriptionTv).Visibility = string.IsNullOrWhiteSpace(Question.Description)
                 ? ViewStates.Gone
                 : ViewStates.Visible;
-            // The overlay is shown only in Edit mode.
-            ClickBlockView.Visibility = viewMode == VisualizationMode.Edit ? ViewStates.Visible : ViewStates.Gone;
+            // The overlay is shown unless the mode is Edit.
+            ClickBlockView.Visibility = viewMode != VisualizationMode.Edit ? ViewStates.Visible : ViewStates.Gone;
 
             // Two-way, so text the player types is written straight into Question.Answer, and a
             // preset answer fills the field.

@@ -37,9 +37,9 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders.Questionnaires
             Question                   = question;
             descriptionTv.Text         = Question.Description;
             descriptionTv.Visibility   = string.IsNullOrWhiteSpace(Question.Description) ? Android.Views.ViewStates.Gone : Android.Views.ViewStates.Visible;
-            // ClickBlockView is shown in Edit mode and hidden otherwise, so whether the inputs
+            // ClickBlockView is hidden in Edit mode and shown otherwise, so whether the inputs
             // take touches hangs on this line.
-            ClickBlockView.Visibility  = viewMode == VisualizationMode.Edit ? Android.Views.ViewStates.Visible : Android.Views.ViewStates.Gone;
+            ClickBlockView.Visibility  = viewMode != VisualizationMode.Edit ? Android.Views.ViewStates.Visible : Android.Views.ViewStates.Gone;
             SetBindings();
         }
 

@@ -1,0 +1,88 @@
+using System.Globalization;
+using System.Linq;
+using BELDEREN.Common.Core.Managers;
+using BELDEREN.Common.Droid.Widgets;
+using Xunit;
+
+namespace TelvaLin.Coach.Tests
+{
+    /// <summary>
+    /// The Coach's profile and communication centre, opened from Home's avatar and bell.
+    /// </summary>
+    public class ProfileJobTests
+    {
+        /// <summary>
+        /// C3: the bell opens the account's notifications from the server, newest first; back
+        /// returns to Home.
+        /// </summary>
+        [Fact]
+        public void C3_BellListsTheNotificationsNewestFirst()
+        {
+            var app = CoachApp.SignedIn;
+            CoachApp.ReopenHome();
+            var stored = CoachApp.Server.Store.Account(CoachApp.CoachAccountId).Notifications.OrderByDescending(n => n.Date).ToList();
+
+            app.Menu("item_notifications");
+
+            Assert.Equal("CommunicationCenterActivity", app.CurrentActivity.GetType().Name);
+            Assert.Equal("Notifications", app.Title);
+            Assert.Equal(stored.Count, app.ItemCount("notifications_recycler_view"));
+            for (var i = 0; i < stored.Count; i++)
+            {
+                Assert.Equal(stored[i].Title, app.Text("notification_title", i));
+                Assert.Equal(stored[i].Message, app.Text("notification_message", i));
+                Assert.Equal(stored[i].Date.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture), app.Text("notification_date", i));
+            }
+
+            app.Back();
+
+            Assert.Equal("HomeActivity", app.CurrentActivity.GetType().Name);
+            Assert.Empty(app.Errors);
+        }
+
+        /// <summary>
+        /// C4: the avatar opens the profile with the greeting, the photo and the version, and only
+        /// the change-password option; change password shows the provider's page; Close returns to
+        /// Home; Logout returns to the login screen alone, and signing in again lands on Home.
+        /// </summary>
+        [Fact]
+        public void C4_ProfileShowsTheUserAndLogoutSignsOut()
+        {
+            var app = CoachApp.SignedIn;
+            CoachApp.ReopenHome();
+            var account = CoachApp.Server.Store.Account(CoachApp.CoachAccountId);
+
+            app.Menu("item_profile");
+
+            Assert.Equal("BraraDorProfileActivity", app.CurrentActivity.GetType().Name);
+            Assert.Equal("Hello, " + account.FirstName, app.Text("salutation_message"));
+            Assert.Contains("/api/Files/Get?fileToken=" + account.Photo.Path + "&", app.Find<BindableImageView>("user_profile_photo").ImageUrl);
+            Assert.Equal("Version 1.0", app.Text("version_label"));
+            Assert.True(app.IsShown("change_password_option"));
+            Assert.False(app.IsShown("fingerprint_config_option"));
+            Assert.False(app.IsShown("connections_options_view"));
+            Assert.False(app.IsShown("documents_options_view"));
+
+            app.Tap("change_password_option");
+            Assert.Equal(CoachApp.Server.BaseAddress + "/account/changepassword", app.BrowserUrl);
+            app.Back();
+
+            app.Tap("close_button");
+            Assert.Equal("HomeActivity", app.CurrentActivity.GetType().Name);
+
+            app.Menu("item_profile");
+            app.Tap("logout_option");
+            Assert.True(app.WaitUntil(() => app.CurrentActivity?.GetType().Name == "BraraDorLoginActivity"));
+            Assert.Single(app.Activities);
+            Assert.Null(SettingsManager.Token);
+            Assert.Null(SettingsManager.UserName);
+
+            app.Tap("buttonLogin");
+            Assert.True(app.WaitUntil(() => app.CurrentActivity?.GetType().Name == "HomeActivity"));
+            Assert.Single(app.Activities);
+            Assert.Contains(account.FirstName, app.Title);
+            Assert.NotNull(SettingsManager.Token);
+            Assert.Empty(app.Errors);
+        }
+    }
+}
