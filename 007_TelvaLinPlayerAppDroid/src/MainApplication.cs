@@ -60,6 +60,7 @@ namespace TelvaLin.PlayerApp.Droid
             navigationService.Configure("ExerciseFeedbackView", typeof(ExerciseFeedbackActivity));
             navigationService.Configure("QuestionnairesView", typeof(QuestionnairesActivity));
             navigationService.Configure("QuestionnaireDetailView", typeof(QuestionnaireDetailActivity));
+            navigationService.Configure("WellBeingView", typeof(WellBeingActivity));
             navigationService.Configure("HealthView", typeof(HealthActivity));
             navigationService.Configure("HealthConnectStepOneView", typeof(HealthConnectStepOneActivity));
             navigationService.Configure("HealthConnectStepTwoView", typeof(HealthConnectStepTwoActivity));

@@ -64,7 +64,7 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                 Set(() => FocusedDate, ref focusedDate, value);
                 // Every change of month triggers a full reload of the five-month window, even when
                 // most of those months are still cached.
-                LoadData(); // call LoadData every time we change month and reload the events for the focused month
+                LoadDataAsync(); // call LoadDataAsync every time we change month and reload the events for the focused month
             }
         }
 

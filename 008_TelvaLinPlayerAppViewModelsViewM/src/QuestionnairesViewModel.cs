@@ -228,7 +228,8 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
 
             if (inicialLoadDone)
             {
-
+                // The day's cached list may predate an answer just sent, so it is fetched again.
+                Barrel.Current.Empty(SelectedDate.Date.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
                 var selectedDateQuestionnaries = (await GetCalendarQuestionnairesAsync(SelectedDate.Date)).Where(q => q.StartDateTime.Date == SelectedDate.Date).ToList();
 
                 foreach (var questionnaire in selectedDateQuestionnaries)

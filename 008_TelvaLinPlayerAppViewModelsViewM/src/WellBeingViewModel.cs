@@ -339,7 +339,7 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                         }
                         IsLoading = false;
                         // Reloads after every attempt so a saved day comes back as view-only.
-                        LoadData();
+                        await LoadDataAsync();
                     }));
             }
         }

@@ -70,6 +70,18 @@ namespace MonkeyCache.FileStore
                 return true;
             return DateTime.UtcNow >= entry.ExpiresAt;
         }
+
+        /// <summary>
+        /// Removes the entries stored under the keys.
+        /// </summary>
+        public void Empty(params string[] key)
+        {
+            foreach (var k in key ?? Array.Empty<string>())
+            {
+                if (k != null)
+                    entries.TryRemove(k, out _);
+            }
+        }
         #endregion
 
         private sealed class Entry

@@ -14,5 +14,7 @@ namespace MonkeyCache
         T Get<T>(string key);
 
         bool IsExpired(string key);
+
+        void Empty(params string[] key);
     }
 }

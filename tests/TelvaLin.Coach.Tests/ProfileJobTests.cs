@@ -56,7 +56,7 @@ namespace TelvaLin.Coach.Tests
 
             Assert.Equal("BraraDorProfileActivity", app.CurrentActivity.GetType().Name);
             Assert.Equal("Hello, " + account.FirstName, app.Text("salutation_message"));
-            Assert.Contains("/api/Files/Get?fileToken=" + account.Photo.Path + "&", app.Find<BindableImageView>("user_profile_photo").ImageUrl);
+            Assert.Contains("/api/Files/Get?fileToken=" + account.Photo.Token + "&", app.Find<BindableImageView>("user_profile_photo").ImageUrl);
             Assert.Equal("Version 1.0", app.Text("version_label"));
             Assert.True(app.IsShown("change_password_option"));
             Assert.False(app.IsShown("fingerprint_config_option"));

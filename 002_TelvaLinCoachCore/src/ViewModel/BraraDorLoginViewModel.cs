@@ -99,7 +99,7 @@ namespace TelvaLin.Coach.Core.ViewModel
                             // The user's profile details are optional; when that call fails the
                             // app still navigates home, just without a name and photo.
                             SettingsManager.UserName = resultUserInfo.Data.Result.FirstName;
-                            SettingsManager.UserPhoto = resultUserInfo.Data.Result.Photo?.Path;
+                            SettingsManager.UserPhoto = resultUserInfo.Data.Result.Photo?.Token;
                         }
                         // The New stack mode starts a fresh navigation stack after sign-in.
                         navigationService.NavigateTo("HomeView", BELDEREN.Common.Core.Enums.NavigationStackModeEnum.New);

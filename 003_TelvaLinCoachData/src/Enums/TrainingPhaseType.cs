@@ -18,11 +18,11 @@ namespace TelvaLin.Coach.Data.Enums
 
         [Description("MotorSkillsDevelopment")]
         MotorSkillsDevelopment = 5,
-        Reactivation = 6,
-        Preparation = 7,
-        Field = 8,
-        Cooldown = 9,
-        Report = 10
+        Reactivation = Initial,
+        Preparation = 6,
+        Field = Principal,
+        Cooldown = Final,
+        Report = 7
 
     }
 }

@@ -82,9 +82,11 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         protected override async void OnResume()
         {
             base.OnResume();
-            // Data is reloaded every time the screen resumes, and each new QuestionList resets the
-            // pager to the first question.
+            // Data is reloaded every time the screen resumes, and the reloaded questions reset the
+            // pager to the first question (QuestionList stays the same collection, so its binding
+            // does not fire again).
             await ViewModel.LoadDataAsync();
+            UpdateQuestions();
         }
 
         protected override void OnDestroy()

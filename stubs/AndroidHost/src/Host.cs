@@ -217,19 +217,34 @@ namespace AndroidHost
                 : "'" + id + "'" + (n > 0 ? " #" + n : string.Empty) + " is not on screen.");
         }
 
-        /// <summary>The number of shown views with the id in the front window.</summary>
-        private static int CountShown(string id)
+        /// <summary>
+        /// The n-th child of the shown view group with the id (e.g. an area of a body diagram), when there is no n-th
+        /// view with that id or nothing reacts to a tap on it; null otherwise.
+        /// </summary>
+        private static View ChildTarget(string id, int n)
         {
             var number = IdOf(id);
             var roots = Roots();
-            return roots.Count == 0 ? 0 : Walk(roots[0], true).Count(v => v.Id == number);
+            if (roots.Count == 0) return null;
+            var shown = Walk(roots[0], true).Where(v => v.Id == number).ToList();
+            if (shown.Count > n && Reacts(shown[n])) return null;
+            return shown.Count > 0 && shown[0] is ViewGroup group && n < group.ChildCount ? group.GetChildAt(n) : null;
+        }
+
+        private static bool Reacts(View view)
+        {
+            for (var v = view; v != null; v = v.ParentGroup)
+            {
+                if (v.Clickable || v.HasOnClickListeners) return true;
+            }
+            return false;
         }
 
         #endregion
 
         #region Input
 
-        /// <summary>Taps a view; with n, the n-th item of a list (or the n-th view with that id, or else the n-th child of a view group).</summary>
+        /// <summary>Taps a view; with n, the n-th item of a list (or the n-th view with that id, or else the n-th child of a view group with that id).</summary>
         public string Tap(string id, int? n = null)
         {
             Input(() =>
@@ -241,10 +256,9 @@ namespace AndroidHost
                         ?? throw new HostException("Item " + n + " of '" + id + "' is not in view (" + list.ChildCount + " shown; scroll first).");
                     view = holder.ItemView;
                 }
-                else if (n != null && CountShown(id) <= n.Value && Target(id, 0) is ViewGroup group && n.Value < group.ChildCount)
+                else if (n != null && ChildTarget(id, n.Value) is View child)
                 {
-                    // No n-th view with that id: the n-th child of a view group (e.g. an area of a body diagram).
-                    view = group.GetChildAt(n.Value);
+                    view = child;
                 }
                 else
                 {
