@@ -255,6 +255,11 @@ namespace AndroidHost
                     var holder = list.FindViewHolderForAdapterPosition(n.Value)
                         ?? throw new HostException("Item " + n + " of '" + id + "' is not in view (" + list.ChildCount + " shown; scroll first).");
                     view = holder.ItemView;
+                    // The touch lands on the clickable view covering the row (e.g. a card inside it).
+                    if (!(view.Clickable || view.HasOnClickListeners))
+                    {
+                        view = Walk(view, true).FirstOrDefault(v => v.Clickable || v.HasOnClickListeners) ?? view;
+                    }
                 }
                 else if (n != null && ChildTarget(id, n.Value) is View child)
                 {
@@ -398,7 +403,7 @@ namespace AndroidHost
             return Screen();
         }
 
-        /// <summary>Scrolls a list (ten more items come into view), a pager to its next page, or the lists inside a view.</summary>
+        /// <summary>Scrolls a list (ten more rows come into view), a pager to its next page, or the lists inside a view.</summary>
         public string Scroll(string id)
         {
             Input(() =>

@@ -12,7 +12,7 @@ using Android.Views;
 namespace AndroidX.RecyclerView.Widget
 {
     /// <summary>
-    /// A list. Each layout pass binds the first items (ten, more after each scroll) through the
+    /// A list. Each layout pass binds the first items (ten rows, more after each scroll) through the
     /// adapter's OnCreateViewHolder/OnBindViewHolder, reusing holders of the same view type, and
     /// rebinds after the adapter's Notify* calls.
     /// </summary>
@@ -36,6 +36,7 @@ namespace AndroidX.RecyclerView.Widget
         private readonly Observer observer;
         private bool dataChanged = true;
         private bool dataSetChanged;
+        private int rowsInView = PageSize;
 
         public RecyclerView(Context context) : this(context, null) { }
         public RecyclerView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
@@ -60,8 +61,10 @@ namespace AndroidX.RecyclerView.Widget
         }
         protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        /// <summary>How many items are in view: the first ten, ten more after each scroll.</summary>
-        internal int InView { get; private set; } = PageSize;
+        /// <summary>How many items are in view: the first ten rows, ten more after each scroll (a grid's row holds SpanCount items).</summary>
+        internal int InView => rowsInView * ItemsPerRow;
+
+        private int ItemsPerRow => Math.Max(1, (layoutManager as GridLayoutManager)?.SpanCount ?? 1);
 
         #region Adapter and layout manager
 
@@ -80,7 +83,7 @@ namespace AndroidX.RecyclerView.Widget
                 adapter.RegisterAdapterDataObserver(observer);
                 adapter.OnAttachedToRecyclerView(this);
             }
-            InView = PageSize;
+            rowsInView = PageSize;
             MarkChanged();
         }
 
@@ -169,17 +172,18 @@ namespace AndroidX.RecyclerView.Widget
 
         public virtual void ScrollToPosition(int position)
         {
-            if (position + 1 > InView) InView = ((position / PageSize) + 1) * PageSize;
+            var row = position / ItemsPerRow;
+            if (row + 1 > rowsInView) rowsInView = ((row / PageSize) + 1) * PageSize;
             MarkChanged();
         }
 
         public virtual void SmoothScrollToPosition(int position) => ScrollToPosition(position);
 
-        /// <summary>The user scrolls the list: ten more items come into view.</summary>
+        /// <summary>The user scrolls the list: ten more rows come into view.</summary>
         internal void ScrollByPage()
         {
             var before = InView;
-            InView += PageSize;
+            rowsInView += PageSize;
             foreach (var listener in scrollListeners.ToList()) listener.OnScrollStateChanged(this, ScrollStateDragging);
             foreach (var listener in scrollListeners.ToList())
             {

@@ -23,17 +23,29 @@ namespace Android.StandIn
         private static bool frameRequested;
         private static int outstanding;
         private static int background;
+        private static int running;
         private static long sequence;
         private static long lastMessageAt;
 
         /// <summary>
         /// An async void method still running while nothing else happens (no message for this long,
-        /// no HTTP request or browser fetch in flight) is waiting for the user, so the app counts as idle.
+        /// no HTTP request or browser fetch in flight, no other thread running work started on the
+        /// looper) is waiting for the user, so the app counts as idle.
         /// </summary>
         internal static readonly long QuietMillis = 250;
 
         /// <summary>Delayed posts due within this horizon keep the app from counting as idle.</summary>
         internal static readonly long IdleHorizonMillis = 3000;
+
+        /// <summary>
+        /// Set on the looper, so every piece of work started from it (Task.Run, continuations with
+        /// ConfigureAwait(false), HTTP completions) carries it in its ExecutionContext; its change
+        /// notifications count the other threads running such work.
+        /// </summary>
+        private static readonly AsyncLocal<object> startedOnLooper = new AsyncLocal<object>(OnContextChanged);
+
+        [ThreadStatic]
+        private static bool runningHere;
 
         internal static readonly List<Exception> Errors = new List<Exception>();
 
@@ -110,6 +122,24 @@ namespace Android.StandIn
             }
         }
 
+        /// <summary>A thread other than the looper enters or leaves the context of work started on the looper.</summary>
+        private static void OnContextChanged(AsyncLocalValueChangedArgs<object> args)
+        {
+            if (!args.ThreadContextChanged || IsCurrent) return;
+            var inside = args.CurrentValue != null;
+            if (inside == runningHere) return;
+            runningHere = inside;
+            if (inside)
+            {
+                Interlocked.Increment(ref running);
+            }
+            else
+            {
+                Volatile.Write(ref lastMessageAt, clock.ElapsedMilliseconds);
+                Interlocked.Decrement(ref running);
+            }
+        }
+
         internal static void OperationStarted()
         {
             Interlocked.Increment(ref outstanding);
@@ -150,8 +180,9 @@ namespace Android.StandIn
         }
 
         /// <summary>
-        /// Waits until nothing is queued, no frame is pending, no async void method started on the
-        /// looper is still running and no delayed post is due soon. False when the timeout passed first.
+        /// Waits until nothing is queued, no frame is pending, no HTTP request or browser fetch is in
+        /// flight, no other thread runs work started on the looper, no async void method started on
+        /// the looper is still running and no delayed post is due soon. False when the timeout passed first.
         /// </summary>
         internal static bool WaitIdle(TimeSpan timeout)
         {
@@ -166,7 +197,7 @@ namespace Android.StandIn
                 {
                     var now = clock.ElapsedMilliseconds;
                     var settled = queue.Count == 0 && !busy && !frameRequested && Volatile.Read(ref background) <= 0
-                        && !delayed.Exists(d => d.Due <= now + IdleHorizonMillis);
+                        && Volatile.Read(ref running) <= 0 && !delayed.Exists(d => d.Due <= now + IdleHorizonMillis);
                     if (!settled)
                     {
                         quietSince = -1;
@@ -206,6 +237,7 @@ namespace Android.StandIn
         private static void Loop()
         {
             SynchronizationContext.SetSynchronizationContext(Context);
+            startedOnLooper.Value = Context;
             while (true)
             {
                 Action next = null;
