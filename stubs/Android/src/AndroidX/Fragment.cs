@@ -649,10 +649,4 @@ namespace AndroidX.Fragment.App
         public override LayoutInflater LayoutInflater => Android.Views.LayoutInflater.From(Dialog?.Context ?? Context);
     }
 
-    /// <summary>A view that hosts fragments (android:name is not supported; fragments are added in code).</summary>
-    public sealed class FragmentContainerView : FrameLayout
-    {
-        public FragmentContainerView(Context context) : base(context) { }
-        public FragmentContainerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
 }

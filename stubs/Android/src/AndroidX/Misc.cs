@@ -1,4 +1,4 @@
-// Stand-in for the smaller AndroidX libraries: ConstraintLayout, SwipeRefreshLayout, CardView, CoordinatorLayout, NestedScrollView, Core (ContextCompat), Browser (Custom Tabs).
+// Stand-in for the smaller AndroidX libraries: ConstraintLayout, SwipeRefreshLayout, NestedScrollView, Core (ContextCompat), Browser (Custom Tabs).
 using System;
 using Android.App;
 using Android.Content;
@@ -38,11 +38,6 @@ namespace AndroidX.ConstraintLayout.Widget
         }
     }
 
-    public class Guideline : View
-    {
-        public Guideline(Context context) : base(context) { }
-        public Guideline(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
 }
 
 namespace AndroidX.SwipeRefreshLayout.Widget
@@ -85,49 +80,7 @@ namespace AndroidX.SwipeRefreshLayout.Widget
     }
 }
 
-namespace AndroidX.CardView.Widget
-{
-    public class CardView : FrameLayout
-    {
-        public CardView(Context context) : base(context) { }
-        public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public CardView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected CardView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public virtual ColorStateList CardBackgroundColor { get; private set; }
-
-        public virtual void SetCardBackgroundColor(int color) => CardBackgroundColor = ColorStateList.ValueOf(new Color(color));
-
-        public virtual void SetCardBackgroundColor(ColorStateList color) => CardBackgroundColor = color;
-
-        public virtual float Radius { get; set; }
-
-        public virtual float CardElevation { get; set; }
-
-        public virtual bool UseCompatPadding { get; set; }
-
-        public virtual void SetContentPadding(int left, int top, int right, int bottom) => SetPadding(left, top, right, bottom);
-    }
-}
-
-namespace AndroidX.CoordinatorLayout.Widget
-{
-    public class CoordinatorLayout : ViewGroup
-    {
-        public CoordinatorLayout(Context context) : base(context) { }
-        public CoordinatorLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected CoordinatorLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
-
-        public new class LayoutParams : ViewGroup.MarginLayoutParams
-        {
-            public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
-        }
-    }
-}
 
 namespace AndroidX.Core.Widget
 {

@@ -1,4 +1,4 @@
-// Stand-in for Google.Android.Material (tabs, bottom navigation, bottom sheets, text fields, chips, cards, buttons, app bar).
+// Stand-in for Google.Android.Material (tabs, bottom navigation, bottom sheets, text fields, chips, app bar).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -565,11 +565,6 @@ namespace Google.Android.Material.Navigation
         }
     }
 
-    public class NavigationView : FrameLayout
-    {
-        public NavigationView(Context context) : base(context) { }
-        public NavigationView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
 }
 
 namespace Google.Android.Material.BottomNavigation
@@ -745,93 +740,10 @@ namespace Google.Android.Material.Chip
         }
     }
 
-    public class ChipGroup : ViewGroup
-    {
-        public ChipGroup(Context context) : base(context) { }
-        public ChipGroup(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-            SingleSelection = XmlAttributeSet.App(attrs, "singleSelection") == "true";
-        }
-        protected ChipGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public bool SingleSelection { get; set; }
-
-        public int CheckedChipId => Children.OfType<Chip>().FirstOrDefault(c => c.Checked)?.Id ?? NoId;
-
-        public IList<int> CheckedChipIds => Children.OfType<Chip>().Where(c => c.Checked).Select(c => c.Id).ToList();
-
-        public void Check(int id)
-        {
-            foreach (var chip in Children.OfType<Chip>())
-            {
-                if (chip.Id == id) chip.Checked = true;
-                else if (SingleSelection) chip.Checked = false;
-            }
-        }
-
-        public void ClearCheck()
-        {
-            foreach (var chip in Children.OfType<Chip>()) chip.Checked = false;
-        }
-    }
 }
 
-namespace Google.Android.Material.Card
-{
-    public class MaterialCardView : AndroidX.CardView.Widget.CardView
-    {
-        public MaterialCardView(Context context) : base(context) { }
-        public MaterialCardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public MaterialCardView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected MaterialCardView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public int StrokeColor { get; set; }
 
-        public int StrokeWidth { get; set; }
-
-        public bool Checkable { get; set; }
-
-        public bool Checked { get; set; }
-    }
-}
-
-namespace Google.Android.Material.Button
-{
-    public class MaterialButton : AndroidX.AppCompat.Widget.AppCompatButton
-    {
-        public MaterialButton(Context context) : base(context) { }
-        public MaterialButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public MaterialButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected MaterialButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public ColorStateList IconTint { get; set; }
-
-        public Drawable Icon { get; set; }
-
-        public void SetIconResource(int iconResourceId) => Icon = Context.Resources.GetDrawable(iconResourceId, null);
-
-        public ColorStateList StrokeColor { get; set; }
-
-        public int StrokeWidth { get; set; }
-
-        public int CornerRadius { get; set; }
-    }
-}
-
-namespace Google.Android.Material.FloatingActionButton
-{
-    public class FloatingActionButton : ImageButton
-    {
-        public FloatingActionButton(Context context) : base(context) { }
-        public FloatingActionButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public FloatingActionButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected FloatingActionButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public void Show() => Visibility = ViewStates.Visible;
-
-        public void Hide() => Visibility = ViewStates.Gone;
-    }
-}
 
 namespace Google.Android.Material.AppBar
 {
@@ -849,10 +761,4 @@ namespace Google.Android.Material.AppBar
         public void SetExpanded(bool expanded, bool animate) { }
     }
 
-    public class MaterialToolbar : Toolbar
-    {
-        public MaterialToolbar(Context context) : base(context) { }
-        public MaterialToolbar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public MaterialToolbar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-    }
 }
