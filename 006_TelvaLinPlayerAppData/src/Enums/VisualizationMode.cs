@@ -4,7 +4,6 @@ namespace TelvaLin.PlayerApp.Data.Enums
     {
         View = 0,
         Edit = 1,
-        Display = 2,
-        Visualization = 3
+        Display = 2
     }
 }
