@@ -48,7 +48,7 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                 // Changing the focused date always triggers a full reload, even if the value is
                 // unchanged.
                 Set(() => FocusedDate, ref focusedDate, value);
-                LoadData();
+                LoadDataAsync();
             }
         }
 

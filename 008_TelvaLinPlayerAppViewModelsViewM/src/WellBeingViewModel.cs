@@ -45,7 +45,7 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
             set
             {
                 Set(() => FocusedDate, ref focusedDate, value);
-                LoadData();
+                LoadDataAsync();
             }
         }
 

@@ -36,6 +36,7 @@ namespace TelvaLin.Coach.Tests
             Assert.Contains(DateTime.Now.ToString("yyyy"), app.Text("trainingDateTextView"));
             Assert.True(app.ItemCount("trainingSessionsRecyclerView") > 1);
             Assert.True(app.ItemCount("nextGamesRecyclerView") > 1);
+            Assert.Equal("Under-19 A", app.Text("homeTeamNameTextView", 0));
             Assert.True(app.IsShown("trainingSessionsRecyclerView"));
             Assert.False(app.IsShown("noTrainingSessionsTextView"));
             Assert.True(app.IsShown("badgeImageView"));

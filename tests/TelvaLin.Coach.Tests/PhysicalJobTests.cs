@@ -105,8 +105,8 @@ namespace TelvaLin.Coach.Tests
 
             app.Tab("activity_pdetail_tablayout", 1);
             Assert.Equal(report.PeriodicPhysicalEvaluation.Resistance.ToString(), app.Text("resistanceEditText"));
-            app.Type("resistanceEditText", "7");
-            app.Type("linearVelocity10EditText", 1.65m.ToString());
+            app.Type("resistanceEditText", "x7");
+            app.Type("linearVelocity10EditText", 1.65m.ToString() + "m");
             app.Type("finalNotesEditText", "Sharper on the turn.");
             app.Type("observationsEditText", "Retest in a month.");
             app.Type("yoYoResistanceEditText", "");

@@ -41,12 +41,12 @@ namespace TelvaLin.PlayerApp.Tests
             var app = PlayerApp.SignedIn;
             var errors = app.Errors.Count;
             PlayerApp.ReopenHome();
-            var data = PlayerApp.Account.PlayerData;
+            var store = PlayerApp.Server.Store;
 
             Assert.Contains("Leo", app.Title);
             Assert.Equal(DateTime.Now.AddDays(-6).ToString("ddd dd/MM"), app.Text("tv_training_date"));
-            Assert.Equal(new[] { Week(d => data.IntensityStatistics.SingleOrDefault(s => s.Date.Date == d)?.AutoEvalIntensity), Week(d => data.IntensityStatistics.SingleOrDefault(s => s.Date.Date == d)?.ExpectedIntensity) }, ChartLines(app, "chart_training"));
-            Assert.Equal(new[] { Week(d => data.WellbeingStatistics.SingleOrDefault(s => s.Date.Date == d)?.Value) }, ChartLines(app, "chart_wellbeing"));
+            Assert.Equal(new[] { Week(d => store.IntensityStatistic(PlayerApp.Account, d).AutoEvalIntensity), Week(d => store.IntensityStatistic(PlayerApp.Account, d).ExpectedIntensity) }, ChartLines(app, "chart_training"));
+            Assert.Equal(new[] { Week(d => store.WellbeingStatistic(PlayerApp.Account, d).Value) }, ChartLines(app, "chart_wellbeing"));
 
             app.Tap("iv_training_info");
             Assert.Single(app.Dialogs);

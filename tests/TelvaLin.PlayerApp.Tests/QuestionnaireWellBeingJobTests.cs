@@ -88,8 +88,9 @@ namespace TelvaLin.PlayerApp.Tests
 
         /// <summary>
         /// P6: today's form takes the times, the six answers, the temperature and the painful areas
-        /// and saves them (success dialog); the day then shows them read-only; a day older than ten
-        /// days cannot be chosen; another day saved without a temperature stores none.
+        /// and saves them (success dialog); the day then shows them read-only (the pain map still
+        /// turns to its other side); a day older than ten days cannot be chosen; another day saved
+        /// without a temperature stores none.
         /// </summary>
         [Fact]
         public void P6_FillInTodaysWellBeingThenADayWithoutTemperature()
@@ -143,6 +144,9 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal(new[] { 8, 7, 3, 2, 9, 4 }, new[] { "sleep_quality", "readiness_to_train", "soreness", "stress", "mood", "urine_color" }
                 .Select(s => app.Run(() => app.Find<SliderWithUiAndTextFeedback>("player_wellbeing_" + s).Progress)));
             Assert.Equal(new[] { "Lower trunk" }, Texts(app, "player_wellbeing_injured_areas", "name_textview"));
+            app.Tap("player_wellbeing_injuries", 0);
+            app.Tap("player_wellbeing_injuries", AreaChild(InjuryZone.PelvisAndHips));
+            Assert.Equal(new[] { "Right knee" }, Texts(app, "player_wellbeing_injured_areas", "name_textview"));
 
             var tooOld = today.AddDays(-11);
             SelectDay(app, "player_wellbeing_calendar", tooOld);

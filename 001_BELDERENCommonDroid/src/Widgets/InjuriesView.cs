@@ -79,6 +79,23 @@ namespace BELDEREN.Common.Droid.Widgets
         }
 
         /// <summary>
+        /// A disabled diagram shows its marks only: its areas take no taps, while the Front/Back
+        /// toggle still turns it.
+        /// </summary>
+        public override bool Enabled
+        {
+            get => base.Enabled;
+            set
+            {
+                base.Enabled = value;
+                for (var i = 1; i < ChildCount; i++)
+                {
+                    GetChildAt(i).Enabled = value;
+                }
+            }
+        }
+
+        /// <summary>
         /// The marked injuries; taps add to and remove from this collection, and its changes are
         /// shown.
         /// </summary>

@@ -61,9 +61,7 @@ namespace TelvaLin.Coach.Core.ViewModel
             set
             {
                 Set(() => FocusedDate, ref focusedDate, value);
-                // Changing the focused month only calls the synchronous LoadData; the cached
-                // four-month window is not fetched again here.
-                LoadData();
+                LoadDataAsync();
             }
         }
 

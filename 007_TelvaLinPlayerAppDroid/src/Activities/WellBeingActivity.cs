@@ -163,8 +163,9 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         }
 
         /// <summary>
-        /// A day that cannot take a record shows its values only: the inputs are disabled, the pain
-        /// map is covered and the save button is gone.
+        /// A day that cannot take a record shows its values only: the inputs and the pain map's
+        /// areas are disabled (its Front/Back toggle still turns it), the marked areas' list is
+        /// covered and the save button is gone.
         /// </summary>
         private void EnableDisableFields(bool enabled)
         {
@@ -177,6 +178,7 @@ namespace TelvaLin.PlayerApp.Droid.Activities
             MoodSlider.Enabled = enabled;
             UrineColorSlider.Enabled = enabled;
             TemperatureEditText.Enabled = enabled;
+            InjuriesView.Enabled = enabled;
             PainBlockView.Visibility = enabled ? ViewStates.Gone : ViewStates.Visible;
             SaveButton.Visibility = enabled ? ViewStates.Visible : ViewStates.Gone;
         }

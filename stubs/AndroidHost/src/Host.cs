@@ -295,7 +295,7 @@ namespace AndroidHost
                     ?? throw new HostException(Describe(view) + " is not a text field.");
                 if (!field.Enabled) throw new HostException(Describe(field) + " is disabled.");
                 field.RequestFocus();
-                field.Text = text ?? string.Empty;
+                field.Type(text ?? string.Empty);
             });
             return Screen();
         }

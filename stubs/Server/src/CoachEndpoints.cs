@@ -132,7 +132,7 @@ namespace Stubs.Server
             app.MapGet("/api/Coach/Dashboard/GetNextGames", (HttpContext context) =>
             {
                 var account = Api.AccountOf(context);
-                var games = store.Games.Where(g => (account.TeamIds.Contains(g.HomeTeamId) || account.TeamIds.Contains(g.AwayTeamId)) && g.Date >= DateTime.Today);
+                var games = store.Games.Select(g => g.Game).Where(g => (account.TeamIds.Contains(g.HomeTeamId) || account.TeamIds.Contains(g.AwayTeamId)) && g.Date >= DateTime.Today);
                 return Api.Ok(new NextGameResponse { Result = games.OrderBy(g => g.Date).ToList() });
             });
 

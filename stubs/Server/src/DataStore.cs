@@ -113,6 +113,17 @@ namespace Stubs.Server
         public InternalReport Report { get; set; }
     }
 
+    /// <summary>
+    /// A game of the club's teams, with the line of each player listed for it (planned and
+    /// recorded intensity, and the player's own rating).
+    /// </summary>
+    public class GameRecord
+    {
+        public Guid Id { get; set; }
+        public NextGame Game { get; set; }
+        public List<TelvaLin.Coach.Data.Domain.Training.TrainingUnitPlayer> Players { get; set; } = new List<TelvaLin.Coach.Data.Domain.Training.TrainingUnitPlayer>();
+    }
+
     public class QuestionnaireRecord
     {
         public bool IsAnswered { get; set; }
@@ -133,8 +144,6 @@ namespace Stubs.Server
         public List<RehabilitationPlan> RehabilitationPlans { get; set; }
         public Dictionary<Guid, List<ExerciseFeedbackRecord>> ExerciseFeedbacks { get; set; }
         public List<QuestionnaireRecord> Questionnaires { get; set; }
-        public List<IntensityStatistic> IntensityStatistics { get; set; }
-        public List<WellbeingStatistic> WellbeingStatistics { get; set; }
         public LastUpdateHealth LastUpdateHealth { get; set; }
         public List<UpdateHealth> HealthUpdates { get; set; } = new List<UpdateHealth>();
 
@@ -162,7 +171,7 @@ namespace Stubs.Server
         public List<PlayerRecord> Players { get; set; }
         public List<CoachTrainingUnit> TrainingUnits { get; set; }
         public List<CoachTrainingSession> TrainingSessions { get; set; }
-        public List<NextGame> Games { get; set; }
+        public List<GameRecord> Games { get; set; }
         public List<TeamCalendarEvent> CalendarEvents { get; set; }
         public List<TeamWelBeingDailyRecord> TeamWellBeing { get; set; }
         public List<InternalReportRecord> InternalReports { get; set; }
@@ -373,6 +382,35 @@ namespace Stubs.Server
             };
         }
 
+        /// <summary>
+        /// The dashboard's intensities of one day: the mean over the player's lines of that day's
+        /// shared units and games (null where no line has the value).
+        /// </summary>
+        public IntensityStatistic IntensityStatistic(Account account, DateTime day)
+        {
+            var lines = UnitsSharedWith(account).Where(u => u.Date.Date == day).SelectMany(u => u.TrainingUnityPlayers)
+                .Concat(Games.Where(g => g.Game.Date.Date == day).SelectMany(g => g.Players))
+                .Where(p => p.PlayerId == account.PlayerId).ToList();
+            return new IntensityStatistic
+            {
+                Date = day, ExpectedIntensity = lines.Average(p => p.ExpectedIntensity),
+                AutoEvalIntensity = lines.Average(p => p.AutoEvalIntensity), Intensity = lines.Average(p => p.Intensity)
+            };
+        }
+
+        /// <summary>
+        /// The dashboard's well-being of one day: the mean of the answers of that day's record.
+        /// </summary>
+        public WellbeingStatistic WellbeingStatistic(Account account, DateTime day)
+        {
+            var record = account.PlayerData.WellBeingRecords.FirstOrDefault(r => r.Date.Date == day);
+            return new WellbeingStatistic
+            {
+                Date = day,
+                Value = record == null ? null : new[] { record.ReadinessToTrain, record.SleepQuality, record.Soreness, record.Stress, record.Mood, record.UrineColorLevel }.Average()
+            };
+        }
+
         public PhysicalPlayer PhysicalPlayer(PlayerRecord player)
         {
             var reports = InternalReports.Where(r => r.Report.PlayerId == player.Id).ToList();
@@ -440,7 +478,7 @@ namespace Stubs.Server
 
         /// <summary>
         /// POST Training/UpdateIntensity: the player's own rating of a session or game. It leaves
-        /// the list of sessions to rate; a training unit's player line gets it as its
+        /// the list of sessions to rate; the unit's or game's player line gets it as its
         /// self-evaluated intensity.
         /// </summary>
         public bool UpdateIntensity(Account account, Guid id, int? intensity, bool isGame)
@@ -451,7 +489,8 @@ namespace Stubs.Server
                 return false;
 
             sessions.Remove(session);
-            var unitPlayer = TrainingUnits.FirstOrDefault(u => u.Id == id)?.TrainingUnityPlayers.FirstOrDefault(p => p.PlayerId == account.PlayerId);
+            var lines = isGame ? Games.FirstOrDefault(g => g.Id == id)?.Players : TrainingUnits.FirstOrDefault(u => u.Id == id)?.TrainingUnityPlayers;
+            var unitPlayer = lines?.FirstOrDefault(p => p.PlayerId == account.PlayerId);
             if (unitPlayer != null)
                 unitPlayer.AutoEvalIntensity = intensity;
             return true;

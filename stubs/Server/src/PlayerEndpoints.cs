@@ -1,6 +1,7 @@
 // Stand-in of the apps' backend: the Player app's endpoints (/api/Player/...), over the signed-in
 // player's own data. JSON is made from the Player app's own classes (TelvaLin.PlayerApp.Data).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BELDEREN.Common.Core.Data.Domain.Health;
@@ -47,10 +48,10 @@ namespace Stubs.Server
 
             #region Dashboard and statistics
             app.MapGet("/api/Player/Dashboard/GetIntensityStatistics", (HttpContext context) =>
-                Api.Ok(new DashboardIntensityResponse { Result = Data(context).IntensityStatistics.Where(s => LastWeek(s.Date)).OrderBy(s => s.Date).ToList() }));
+                Api.Ok(new DashboardIntensityResponse { Result = LastWeek(store).Select(d => store.IntensityStatistic(Api.AccountOf(context), d)).ToList() }));
 
             app.MapGet("/api/Player/Dashboard/GetWellbeingStatistics", (HttpContext context) =>
-                Api.Ok(new DashboardWellbeingResponse { Result = Data(context).WellbeingStatistics.Where(s => LastWeek(s.Date)).OrderBy(s => s.Date).ToList() }));
+                Api.Ok(new DashboardWellbeingResponse { Result = LastWeek(store).Select(d => store.WellbeingStatistic(Api.AccountOf(context), d)).ToList() }));
 
             // An empty seasonId is the current season; another season has no figures here.
             app.MapGet("/api/Player/Statistics/Training/Get", (HttpContext context) =>
@@ -184,7 +185,7 @@ namespace Stubs.Server
         /// <summary>
         /// Today and the six days before it: the dashboard's seven days.
         /// </summary>
-        private static bool LastWeek(DateTime date) => date.Date > DateTime.Today.AddDays(-7) && date.Date <= DateTime.Today;
+        private static IEnumerable<DateTime> LastWeek(DataStore store) => Enumerable.Range(-6, 7).Select(i => store.Today.AddDays(i));
 
         private static bool CurrentSeason(HttpContext context, DataStore store)
         {

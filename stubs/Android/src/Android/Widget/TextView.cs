@@ -58,6 +58,8 @@ namespace Android.Widget
             var enabled = XmlAttributeSet.Android(attrs, "enabled");
             var size = XmlAttributeSet.Android(attrs, "textSize");
             if (size != null) TextSize = ResourceStore.ParseDimension(size);
+            foreach (var type in (XmlAttributeSet.Android(attrs, "inputType") ?? string.Empty).Split('|'))
+                InputType |= type switch { "number" => InputTypes.ClassNumber, "numberDecimal" => InputTypes.ClassNumber | InputTypes.NumberFlagDecimal, "numberSigned" => InputTypes.ClassNumber | InputTypes.NumberFlagSigned, _ => InputTypes.Null };
             var style = XmlAttributeSet.Android(attrs, "textStyle");
             if (style != null) Typeface = Typeface.Create(Typeface.Default, style.Contains("bold") ? (style.Contains("italic") ? TypefaceStyle.BoldItalic : TypefaceStyle.Bold) : style.Contains("italic") ? TypefaceStyle.Italic : TypefaceStyle.Normal);
         }
@@ -239,6 +241,30 @@ namespace Android.Widget
         }
 
         public void SelectAll() => SetSelection(0, Text.Length);
+
+        /// <summary>
+        /// Text typed on the keyboard, replacing the field's text. A number field keeps only what its key listener
+        /// accepts, as Android's DigitsKeyListener does: digits, a leading minus when signed, one decimal separator
+        /// when decimal.
+        /// </summary>
+        public void Type(string typed)
+        {
+            if (((int)InputType & 0xF) != (int)InputTypes.ClassNumber)
+            {
+                Text = typed;
+                return;
+            }
+            var separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator[0];
+            var kept = new System.Text.StringBuilder();
+            foreach (var c in typed)
+            {
+                if ((c >= '0' && c <= '9')
+                    || (c == '-' && kept.Length == 0 && InputType.HasFlag(InputTypes.NumberFlagSigned))
+                    || (c == separator && InputType.HasFlag(InputTypes.NumberFlagDecimal) && kept.ToString().IndexOf(separator) < 0))
+                    kept.Append(c);
+            }
+            Text = kept.ToString();
+        }
     }
 
     public class AutoCompleteTextView : EditText
