@@ -2,6 +2,7 @@ using Android.App;
 using BELDEREN.Common.Core.Interfaces;
 using BELDEREN.Common.Droid.Services;
 using GalaSoft.MvvmLight.Ioc;
+using Stubs.Health;
 
 namespace BELDEREN.Common.Droid
 {
@@ -24,7 +25,7 @@ namespace BELDEREN.Common.Droid
             SimpleIoc.Default.Register<IDialogService>(() => new DialogService(navigationService));
             SimpleIoc.Default.Register<IFingerprintService, FingerprintService>();
             SimpleIoc.Default.Register<IAppVersionManager, AppVersionManager>();
-            SimpleIoc.Default.Register<IHealthService, HealthService>();
+            SimpleIoc.Default.Register<IHealthService, DeviceHealthService>();
 
             return navigationService;
         }

@@ -34,7 +34,6 @@ namespace TelvaLin.Coach.Droid
 
             Barrel.ApplicationId = Constants.APP_ID;
 
-            // Page keys whose screens are not in the build yet come with later issues.
             navigationService.Configure("HomeView", typeof(HomeActivity));
             navigationService.Configure("AgendaView", typeof(AgendaActivity));
             navigationService.Configure("TrainingView", typeof(TrainingActivity));

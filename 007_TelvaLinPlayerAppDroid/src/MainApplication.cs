@@ -2,11 +2,8 @@ using System;
 using Android.App;
 using Android.Runtime;
 using BELDEREN.Common.Core;
-using BELDEREN.Common.Core.Interfaces;
 using BELDEREN.Common.Droid;
-using GalaSoft.MvvmLight.Ioc;
 using MonkeyCache.FileStore;
-using Stubs.Health;
 using TelvaLin.PlayerApp.Droid.Activities;
 using TelvaLin.PlayerApp.ViewModels;
 
@@ -32,17 +29,11 @@ namespace TelvaLin.PlayerApp.Droid
 
             ViewModelLocator.Setup();
             var navigationService = DroidSetup.Register(this);
-
-            // The phone's health platform, in place of the library's one that connects none.
-            SimpleIoc.Default.Unregister<IHealthService>();
-            SimpleIoc.Default.Register<IHealthService, DeviceHealthService>();
-
             App.Setup();
 
             // Constants.APP_ID is a placeholder; the player's cache id is the one its view models use.
             Barrel.ApplicationId = "belderen_player";
 
-            // Page keys whose screens are not in the build yet come with later issues.
             navigationService.Configure("HomeView", typeof(HomeActivity));
             navigationService.Configure("TrainingSessionView", typeof(TrainingSessionActivity));
             navigationService.Configure("LoginView", typeof(BraraDorLoginActivity));

@@ -1,8 +1,8 @@
-// Stand-in for the phone's health platform (Google Fit on Android) behind the Player app's
-// IHealthService: there is no device or Google account here. Connecting and the read permissions
-// are granted, a sync returns the readings the phone recorded on each day asked for (worked out
-// from the day itself, so a day always reads the same), and opening the platform's settings is
-// recorded.
+// Stand-in for the phone's health platform (Google Fit on Android) behind the apps'
+// IHealthService (the shared library registers it): there is no device or Google account here.
+// Connecting and the read permissions are granted, a sync returns the readings the phone recorded
+// on each day asked for (worked out from the day itself, so a day always reads the same), and
+// opening the platform's settings is recorded.
 using System;
 using System.Threading.Tasks;
 using BELDEREN.Common.Core.Data.Domain.Health;

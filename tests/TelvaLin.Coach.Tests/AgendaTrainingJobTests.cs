@@ -92,31 +92,28 @@ namespace TelvaLin.Coach.Tests
             Assert.NotEmpty(unitDays);
             Assert.Equal(unitDays, MarkedDays(app));
 
-            // A day with units, and a coach's team without a unit that day when there is one.
+            // A day with units, and a coach's team without a unit that day.
             var coachTeams = CoachApp.Server.Store.TeamsOf(Coach).Select(t => t.Name).ToList();
             var day = unitDays.OrderBy(d => units.Where(u => u.Date.Day == d).Select(u => u.TeamName).Distinct().Count()).First();
             var dayUnits = units.Where(u => u.Date.Day == day).ToList();
             var team = dayUnits[0].TeamName;
-            var otherTeam = coachTeams.FirstOrDefault(t => dayUnits.All(u => u.TeamName != t));
+            var otherTeam = coachTeams.First(t => dayUnits.All(u => u.TeamName != t));
 
             app.Tap("calendar_days", day - 1);
             Assert.Equal(dayUnits.Count, app.ItemCount("trainingList"));
             Assert.False(app.IsShown("place_holders_container"));
 
-            if (otherTeam != null)
-            {
-                ChooseTeam(app, otherTeam);
-                Assert.Equal(otherTeam, app.Text("filter_name"));
-                Assert.True(app.IsShown("iv_filter_badge"));
-                Assert.Equal(0, app.ItemCount("trainingList"));
-                Assert.True(app.IsShown("noFilteredContentLabel"));
-                Assert.False(app.IsShown("noContentLabel"));
+            ChooseTeam(app, otherTeam);
+            Assert.Equal(otherTeam, app.Text("filter_name"));
+            Assert.True(app.IsShown("iv_filter_badge"));
+            Assert.Equal(0, app.ItemCount("trainingList"));
+            Assert.True(app.IsShown("noFilteredContentLabel"));
+            Assert.False(app.IsShown("noContentLabel"));
 
-                app.Tap("clearFiltersLabel");
-                Assert.False(app.IsShown("active_filters_recyclerView"));
-                Assert.False(app.IsShown("iv_filter_badge"));
-                Assert.Equal(dayUnits.Count, app.ItemCount("trainingList"));
-            }
+            app.Tap("clearFiltersLabel");
+            Assert.False(app.IsShown("active_filters_recyclerView"));
+            Assert.False(app.IsShown("iv_filter_badge"));
+            Assert.Equal(dayUnits.Count, app.ItemCount("trainingList"));
 
             ChooseTeam(app, team);
             Assert.True(app.IsShown("active_filters_recyclerView"));
@@ -139,15 +136,8 @@ namespace TelvaLin.Coach.Tests
             app.Tap("calendar_days", day - 1);
             app.Tap("trainingList", 0);
             var navigation = (NavigationService)SimpleIoc.Default.GetInstance<INavigationService>();
-            if (navigation.IsConfigured("TrainingDetailView"))
-            {
-                Assert.Equal("TrainingDetailView", app.Run(() => navigation.CurrentPageKey));
-                Assert.Empty(app.Errors);
-            }
-            else
-            {
-                Assert.Contains(app.Errors, e => e.Message.Contains("TrainingDetailView"));
-            }
+            Assert.Equal("TrainingDetailView", app.Run(() => navigation.CurrentPageKey));
+            Assert.Empty(app.Errors);
         }
         #endregion
 

@@ -53,10 +53,8 @@ namespace TelvaLin.Coach.Tests
             var withoutReports = store.Players.First(p => p.TeamId == team.Id && !store.InternalReports.Any(r => r.Report.PlayerId == p.Id));
             var row = teamNames.IndexOf(withoutReports.FullName);
             Assert.False(app.IsShown("chevronImageView", row));
-            // A row that once had a tap handler stays clickable (as on Android) but does nothing;
-            // one that never had one takes no tap at all.
-            var tap = Record.Exception(() => app.Tap("mainView", row));
-            Assert.True(tap == null || tap is HostException);
+            // A tap on the row of a player without reports opens nothing.
+            app.Tap("mainView", row);
             Assert.Equal("PhysicalActivity", app.CurrentActivity.GetType().Name);
 
             var withReports = store.Players.First(p => p.TeamId == team.Id && store.InternalReports.Any(r => r.Report.PlayerId == p.Id));

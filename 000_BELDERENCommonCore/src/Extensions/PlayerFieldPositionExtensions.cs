@@ -7,10 +7,10 @@ namespace BELDEREN.Common.Core.Extensions
         #region Colours
         // The same values as TelvaLin.Coach.Data.Resources.LanronexColors.GamePosition (and its
         // WHITE), copied because the shared core does not reference the coach data.
-        private const string GOALKEEPER_COLOR = "#ec932f";
-        private const string DEFENSE_COLOR = "#e14d57";
-        private const string MIDFIELDER_COLOR = "#71b37c";
-        private const string FORWARD_COLOR = "#5290e9";
+        public const string GOALKEEPER_COLOR = "#ec932f";
+        public const string DEFENSE_COLOR = "#e14d57";
+        public const string MIDFIELDER_COLOR = "#71b37c";
+        public const string FORWARD_COLOR = "#5290e9";
         private const string UNKNOWN_COLOR = "#FFFFFF";
         #endregion
 

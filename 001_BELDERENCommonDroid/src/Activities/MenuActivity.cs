@@ -62,8 +62,7 @@ namespace BELDEREN.Common.Droid.Activities
 
         #region Methods
         /// <summary>
-        /// Opens the tapped item's page over Home; the item is left unselected when its page has no
-        /// activity configured, and the current page's item does nothing.
+        /// Opens the tapped item's page over Home; the current page's item does nothing.
         /// </summary>
         private void BottomNavigationView_ItemSelected(object sender, NavigationBarView.ItemSelectedEventArgs e)
         {
@@ -71,12 +70,6 @@ namespace BELDEREN.Common.Droid.Activities
             if (pageKey == NavigationService.CurrentPageKey)
             {
                 e.Handled = true;
-                return;
-            }
-
-            if (!NavigationService.IsConfigured(pageKey))
-            {
-                e.Handled = false;
                 return;
             }
 

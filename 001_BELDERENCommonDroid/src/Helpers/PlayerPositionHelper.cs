@@ -1,10 +1,11 @@
 using BELDEREN.Common.Core.Enums;
+using BELDEREN.Common.Core.Extensions;
 
 namespace BELDEREN.Common.Droid.Helpers
 {
     /// <summary>
-    /// The badge drawable and the initials of a player's position. The badges follow the lines of
-    /// GetPositionColor (goalkeeper, defense, midfield, attack).
+    /// The badge drawable and the initials of a player's position. The badges follow the lines that
+    /// GetPositionColor groups the positions in (goalkeeper, defense, midfield, attack).
     /// </summary>
     public static class PlayerPositionHelper
     {
@@ -14,29 +15,15 @@ namespace BELDEREN.Common.Droid.Helpers
         /// </summary>
         public static int GetPositionDrawable(PlayerFieldPositionEnum position)
         {
-            switch (position)
+            switch (position.GetPositionColor())
             {
-                case PlayerFieldPositionEnum.Goalkeeper:
+                case PlayerFieldPositionExtensions.GOALKEEPER_COLOR:
                     return Resource.Drawable.position_goalkeeper_background;
-                case PlayerFieldPositionEnum.RightBack:
-                case PlayerFieldPositionEnum.LeftBack:
-                case PlayerFieldPositionEnum.CentralDefender:
-                case PlayerFieldPositionEnum.DefensiveMidfield:
-                case PlayerFieldPositionEnum.Fullback:
-                case PlayerFieldPositionEnum.LeftDefensiveMidfielder:
-                case PlayerFieldPositionEnum.RightDefensiveMidfielder:
+                case PlayerFieldPositionExtensions.DEFENSE_COLOR:
                     return Resource.Drawable.position_defense_background;
-                case PlayerFieldPositionEnum.LeftWing:
-                case PlayerFieldPositionEnum.CentralMidfield:
-                case PlayerFieldPositionEnum.RightWing:
-                case PlayerFieldPositionEnum.Striker:
-                case PlayerFieldPositionEnum.LeftOutsideMidfielder:
-                case PlayerFieldPositionEnum.RightOutsideMidfielder:
+                case PlayerFieldPositionExtensions.MIDFIELDER_COLOR:
                     return Resource.Drawable.position_medium_background;
-                case PlayerFieldPositionEnum.Winger:
-                case PlayerFieldPositionEnum.Forward:
-                case PlayerFieldPositionEnum.LeftForward:
-                case PlayerFieldPositionEnum.RightForward:
+                case PlayerFieldPositionExtensions.FORWARD_COLOR:
                     return Resource.Drawable.position_attack_background;
                 default:
                     return 0;

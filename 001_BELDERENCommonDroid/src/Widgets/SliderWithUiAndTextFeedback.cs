@@ -6,6 +6,7 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
+using BELDEREN.Common.Droid.Utils;
 
 namespace BELDEREN.Common.Droid.Widgets
 {
@@ -110,34 +111,15 @@ namespace BELDEREN.Common.Droid.Widgets
         }
 
         /// <summary>
-        /// 1 to 10 show the rating's name and icon; any other value shows only the number.
+        /// 1 to 10 show the rating's name and icon (two ratings per icon: 1-2 awful ... 9-10 great);
+        /// any other value shows only the number.
         /// </summary>
         private void UpdateFeedback()
         {
             valueLabel.Text = progress.ToString();
             var hasFeedback = Enum.IsDefined(typeof(SliderFeedbackValues), progress);
             feedbackLabel.Text = hasFeedback ? ((SliderFeedbackValues)progress).ToString() : string.Empty;
-            feedbackImage.SetImageResource(hasFeedback ? GetFeedbackIcon(progress) : 0);
-        }
-
-        /// <summary>
-        /// Two ratings per icon: 1-2 awful, 3-4 bad, 5-6 normal, 7-8 good, 9-10 great.
-        /// </summary>
-        private static int GetFeedbackIcon(int value)
-        {
-            switch ((value + 1) / 2)
-            {
-                case 1:
-                    return Resource.Mipmap.smile_awful_icon;
-                case 2:
-                    return Resource.Mipmap.smile_bad_icon;
-                case 3:
-                    return Resource.Mipmap.smile_normal_icon;
-                case 4:
-                    return Resource.Mipmap.smile_good_icon;
-                default:
-                    return Resource.Mipmap.smile_great_icon;
-            }
+            feedbackImage.SetImageResource(hasFeedback ? PlayerFeedBackUtils.GetFeedBackResource((progress + 1) / 2) : 0);
         }
 
         private void RaisePropertyChanged([CallerMemberName] string propertyName = null)

@@ -41,28 +41,6 @@ namespace Stubs.Server
                 return store.UpdatePlayerIntensity(unit) ? Api.Ok(new UpdateStatusNotificationResponse()) : Api.Fail<UpdateStatusNotificationResponse>();
             });
 
-            app.MapGet("/api/Coach/Training/GetTrainingControl", (HttpContext context) =>
-            {
-                var unit = Unit(context, store);
-                if (unit == null)
-                    return Api.Fail<TrainingControlResponse>(StatusCodes.Status404NotFound);
-                var items = unit.TrainingUnityPlayers.Select(p => new TrainingControlItem
-                {
-                    Id = p.Id, PlayerId = p.PlayerId, PlayerName = p.Player.FullName, TrainingUnityId = unit.Id,
-                    ExpectedIntensity = p.ExpectedIntensity, Intensity = p.Intensity, AutoEvalIntensity = p.AutoEvalIntensity,
-                    Position = p.Player.GamePositionId
-                }).ToList();
-                var goalkeepers = unit.TrainingUnityPlayers.Where(p => store.Player(p.PlayerId).GroupPosition == "Goalkeeper").Select(p => p.Id).ToList();
-                var control = new TrainingControl
-                {
-                    Players = items.Where(i => !goalkeepers.Contains(i.Id)).ToList(),
-                    Goalkeepers = items.Where(i => goalkeepers.Contains(i.Id)).ToList()
-                };
-                foreach (var list in new[] { control.Players, control.Goalkeepers })
-                    for (int i = 0; i < list.Count; i++)
-                        list[i].IsLast = i == list.Count - 1;
-                return Api.Ok(new TrainingControlResponse { Result = control });
-            });
             #endregion
 
             #region Training evaluation (physical)
@@ -141,14 +119,6 @@ namespace Stubs.Server
                 var account = Api.AccountOf(context);
                 var sessions = store.TrainingSessions.Where(s => account.TeamIds.Contains(s.TeamId) && s.Date.Date >= DateTime.Today);
                 return Api.Ok(new TrainingSessionResponse { Result = sessions.OrderBy(s => s.Date).ThenBy(s => s.Hour).ToList() });
-            });
-
-            app.MapGet("/api/Coach/Dashboard/GetTeamStatus", (HttpContext context) =>
-            {
-                var players = TeamPlayers(context, store);
-                return players == null
-                    ? Api.Fail<TeamStatusResponse>(StatusCodes.Status404NotFound)
-                    : Api.Ok(new TeamStatusResponse { Result = players.Select(store.TeamStatus).ToList() });
             });
             #endregion
 

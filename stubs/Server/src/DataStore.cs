@@ -373,15 +373,6 @@ namespace Stubs.Server
             };
         }
 
-        public TeamStatus TeamStatus(PlayerRecord player)
-        {
-            return new TeamStatus
-            {
-                Id = player.Id, Name = player.FullName, IsAble = player.IsAble, Position = player.Position,
-                Photo = player.Photo, GroupPosition = player.GroupPosition, Order = player.Order
-            };
-        }
-
         /// <summary>
         /// The dashboard's intensities of one day: the mean over the player's lines of that day's
         /// shared units and games (null where no line has the value).

@@ -53,12 +53,11 @@ namespace Stubs.Server
             app.MapGet("/api/Player/Dashboard/GetWellbeingStatistics", (HttpContext context) =>
                 Api.Ok(new DashboardWellbeingResponse { Result = LastWeek(store).Select(d => store.WellbeingStatistic(Api.AccountOf(context), d)).ToList() }));
 
-            // An empty seasonId is the current season; another season has no figures here.
             app.MapGet("/api/Player/Statistics/Training/Get", (HttpContext context) =>
-                Api.Ok(new TrainingStatisticsResponse { Result = CurrentSeason(context, store) ? Data(context).TrainingStatistics : new TrainingStatistics() }));
+                Api.Ok(new TrainingStatisticsResponse { Result = Data(context).TrainingStatistics }));
 
             app.MapGet("/api/Player/Statistics/Game/Get", (HttpContext context) =>
-                Api.Ok(new GamesStatisticsResponse { Result = CurrentSeason(context, store) ? Data(context).GamesStatistics : new GamesStatistics() }));
+                Api.Ok(new GamesStatisticsResponse { Result = Data(context).GamesStatistics }));
             #endregion
 
             #region Well-being and health
@@ -186,12 +185,6 @@ namespace Stubs.Server
         /// Today and the six days before it: the dashboard's seven days.
         /// </summary>
         private static IEnumerable<DateTime> LastWeek(DataStore store) => Enumerable.Range(-6, 7).Select(i => store.Today.AddDays(i));
-
-        private static bool CurrentSeason(HttpContext context, DataStore store)
-        {
-            string seasonId = context.Request.Query["seasonId"];
-            return string.IsNullOrEmpty(seasonId) || (Guid.TryParse(seasonId, out var id) && id == store.Season.Id);
-        }
 
         /// <summary>
         /// The Player app's class of the same record: the Coach's training item and unit and the
