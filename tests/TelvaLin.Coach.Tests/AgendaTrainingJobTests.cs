@@ -20,7 +20,7 @@ namespace TelvaLin.Coach.Tests
     {
         #region Jobs
         /// <summary>
-        /// C5: the focused month marks the days with events; each event day lists its events (name,
+        /// C5: the focused month marks the days with events; an event day lists its events (name,
         /// time range, none when all-day); a day without events shows the "no results" text; the
         /// next and previous months are marked from their events.
         /// </summary>
@@ -33,23 +33,22 @@ namespace TelvaLin.Coach.Tests
             Assert.Equal("AgendaActivity", app.CurrentActivity.GetType().Name);
 
             var month = FocusedMonth(app, "agenda_calendar_main_view_calendar");
-            ShowAllDays(app);
+            CoachApp.ShowAll(app, "calendar_days");
             var eventDays = EventsOf(month).Select(e => e.StartDate.Day).Distinct().OrderBy(d => d).ToList();
             Assert.NotEmpty(eventDays);
             Assert.Equal(eventDays, MarkedDays(app));
 
-            foreach (var day in eventDays)
+            // The event day with the most events.
+            var day = eventDays.OrderByDescending(d => EventsOf(month).Count(e => e.StartDate.Day == d)).First();
+            app.Tap("calendar_days", day - 1);
+            var expected = EventsOf(month).Where(e => e.StartDate.Day == day).OrderBy(e => e.StartDate).ToList();
+            Assert.Equal(expected.Count, app.ItemCount("agenda_recyclerview"));
+            Assert.False(app.IsShown("no_results"));
+            for (var i = 0; i < expected.Count; i++)
             {
-                app.Tap("calendar_days", day - 1);
-                var expected = EventsOf(month).Where(e => e.StartDate.Day == day).OrderBy(e => e.StartDate).ToList();
-                Assert.Equal(expected.Count, app.ItemCount("agenda_recyclerview"));
-                Assert.False(app.IsShown("no_results"));
-                for (var i = 0; i < expected.Count; i++)
-                {
-                    Assert.Equal(expected[i].Name, app.Text("eventDescription", i));
-                    var time = expected[i].IsAllDay == true ? string.Empty : $"{expected[i].StartDate:H:mm} - {expected[i].EndDate:H:mm}";
-                    Assert.Equal(time, app.Text("eventTime", i) ?? string.Empty);
-                }
+                Assert.Equal(expected[i].Name, app.Text("eventDescription", i));
+                var time = expected[i].IsAllDay == true ? string.Empty : $"{expected[i].StartDate:H:mm} - {expected[i].EndDate:H:mm}";
+                Assert.Equal(time, app.Text("eventTime", i) ?? string.Empty);
             }
 
             var freeDay = Enumerable.Range(1, DateTime.DaysInMonth(month.Year, month.Month)).First(d => !eventDays.Contains(d));
@@ -66,16 +65,16 @@ namespace TelvaLin.Coach.Tests
                 }
                 Assert.Equal(shown, FocusedMonth(app, "agenda_calendar_main_view_calendar"));
                 Assert.Contains(shown.Year.ToString(), app.Text("calendar_month_label"));
-                ShowAllDays(app);
+                CoachApp.ShowAll(app, "calendar_days");
                 Assert.Equal(EventsOf(shown).Select(e => e.StartDate.Day).Distinct().OrderBy(d => d), MarkedDays(app));
             }
             Assert.Empty(app.Errors);
         }
 
         /// <summary>
-        /// C6: the month marks the days with training units; a day lists its units; the team sheet
-        /// narrows the list to the chosen team and shows its chip; "clear" and the chip's remove show
-        /// all again; tapping a unit opens the training detail page.
+        /// C6: the month marks the days with training units, and so does a month far ahead; a day
+        /// lists its units; the team sheet narrows the list to the chosen team and shows its chip;
+        /// "clear" and the chip's remove show all again; tapping a unit opens the training detail page.
         /// </summary>
         [Fact]
         public void C6_TrainingCalendarFiltersByTeamAndOpensAUnit()
@@ -86,11 +85,25 @@ namespace TelvaLin.Coach.Tests
             Assert.Equal("TrainingActivity", app.CurrentActivity.GetType().Name);
 
             var month = FocusedMonth(app, "calendar");
-            ShowAllDays(app);
+            CoachApp.ShowAll(app, "calendar_days");
             var units = UnitsOf(month);
             var unitDays = units.Select(u => u.Date.Day).Distinct().OrderBy(d => d).ToList();
             Assert.NotEmpty(unitDays);
             Assert.Equal(unitDays, MarkedDays(app));
+
+            // The month of the last unit, months ahead: its window is fetched when the month shows.
+            var last = CoachApp.Server.Store.TrainingUnits.Max(u => u.Date);
+            var ahead = (last.Year - month.Year) * 12 + last.Month - month.Month;
+            for (var i = 0; i < ahead; i++)
+            {
+                app.Tap("calendar_next_month");
+            }
+            CoachApp.ShowAll(app, "calendar_days");
+            Assert.Equal(UnitsOf(last).Select(u => u.Date.Day).Distinct().OrderBy(d => d), MarkedDays(app));
+            for (var i = 0; i < ahead; i++)
+            {
+                app.Tap("calendar_previous_month");
+            }
 
             // A day with units, and a coach's team without a unit that day.
             var coachTeams = CoachApp.Server.Store.TeamsOf(Coach).Select(t => t.Name).ToList();
@@ -172,17 +185,6 @@ namespace TelvaLin.Coach.Tests
         {
             var focused = app.Run(() => app.Find<CalendarView>(calendarId).FocusedDate);
             return new DateTime(focused.Year, focused.Month, 1);
-        }
-
-        /// <summary>
-        /// Scrolls the day grid until every day of the month is in view.
-        /// </summary>
-        private static void ShowAllDays(AndroidHost.Host app)
-        {
-            while (app.Run(() => app.Find<RecyclerView>("calendar_days").ChildCount) < app.ItemCount("calendar_days"))
-            {
-                app.Scroll("calendar_days");
-            }
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using AndroidX.RecyclerView.Widget;
 using BELDEREN.Common.Core.Enums;
 using BELDEREN.Common.Core.Interfaces;
 using GalaSoft.MvvmLight.Ioc;
@@ -52,6 +53,17 @@ namespace TelvaLin.Coach.Tests
             app.Run(() => SimpleIoc.Default.GetInstance<INavigationService>().NavigateTo("HomeView", NavigationStackModeEnum.New));
             app.WaitIdle();
             return app.Screen();
+        }
+
+        /// <summary>
+        /// Scrolls the list until all its items are in view.
+        /// </summary>
+        public static void ShowAll(AndroidHost.Host app, string list)
+        {
+            while (app.Run(() => app.Find<RecyclerView>(list).ChildCount) < app.ItemCount(list))
+            {
+                app.Scroll(list);
+            }
         }
     }
 }

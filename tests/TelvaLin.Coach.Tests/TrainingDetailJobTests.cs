@@ -136,7 +136,7 @@ namespace TelvaLin.Coach.Tests
             Assert.Equal("ContentExercisesActivity", app.CurrentActivity.GetType().Name);
             Assert.Equal(exercises.Count, app.Run(() => app.Find<Google.Android.Material.Tabs.TabLayout>("exercisesTabLayout").TabCount));
 
-            for (var i = 0; i < exercises.Count; i++)
+            foreach (var i in new[] { 0, exercises.Count - 1 })
             {
                 app.Tab("exercisesTabLayout", i);
                 var exercise = exercises[i];

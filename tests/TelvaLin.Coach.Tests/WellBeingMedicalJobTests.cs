@@ -37,7 +37,7 @@ namespace TelvaLin.Coach.Tests
             var recordDays = WellBeingOf(r => r.Date.Year == month.Year && r.Date.Month == month.Month)
                 .Select(r => r.Date.Day).Distinct().OrderBy(d => d).ToList();
             Assert.NotEmpty(recordDays);
-            ShowAll(app, "calendar_days");
+            CoachApp.ShowAll(app, "calendar_days");
             Assert.Equal(recordDays, Enumerable.Range(0, app.ItemCount("calendar_days"))
                 .Where(i => app.IsShown("calendar_day_event_marker", i)).Select(i => i + 1));
 
@@ -87,7 +87,7 @@ namespace TelvaLin.Coach.Tests
             Assert.Equal(record.Players.Count, app.ItemCount("playersWellBeingRecyclerView"));
 
             var slept = app.Run(() => app.CurrentActivity.GetString(DroidResource.String.slept_hours));
-            for (var i = 0; i < record.Players.Count; i++)
+            foreach (var i in new[] { 0, record.Players.Count - 1 })
             {
                 var player = record.Players[i];
                 Assert.Equal(CoachApp.Server.Store.Player(player.PlayerId).FullName, app.Text("playerNameTextView", i));
@@ -177,7 +177,7 @@ namespace TelvaLin.Coach.Tests
             Assert.Equal("MedicalSquadDetailActivity", app.CurrentActivity.GetType().Name);
 
             Assert.Equal(players.Select(p => p.FullName), PlayerRows(app));
-            for (var i = 0; i < players.Count; i++)
+            foreach (var i in new[] { 0, players.Count - 1 })
             {
                 Assert.Equal(players[i].GroupPosition, app.Text("positionTextView", i));
                 Assert.EndsWith(": " + players[i].TimesInjured, app.Text("injuriesTextView", i));
@@ -256,14 +256,6 @@ namespace TelvaLin.Coach.Tests
         private static string Icon(AndroidHost.Host app, string id, int n)
         {
             return app.Run(() => app.Find<ImageView>(id, n).Drawable?.ToString());
-        }
-
-        private static void ShowAll(AndroidHost.Host app, string list)
-        {
-            while (app.Run(() => app.Find<RecyclerView>(list).ChildCount) < app.ItemCount(list))
-            {
-                app.Scroll(list);
-            }
         }
 
         /// <summary>

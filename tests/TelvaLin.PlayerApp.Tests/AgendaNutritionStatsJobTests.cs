@@ -30,20 +30,20 @@ namespace TelvaLin.PlayerApp.Tests
             var meeting = events.Single(e => e.Name == "Video analysis");
             var freeDay = Enumerable.Range(1, 20).Select(d => store.Today.AddDays(d)).First(d => events.All(e => e.StartDate.Date != d));
 
-            Open(app, "AgendaView");
-            SelectDay(app, meeting.StartDate.Date);
+            PlayerApp.Open(app, "AgendaView");
+            PlayerApp.SelectDay(app, "calendar", meeting.StartDate.Date);
 
             Assert.Equal("Agenda", app.Title);
-            Assert.True(Marked(app, meeting.StartDate.Date));
+            Assert.True(PlayerApp.Marked(app, meeting.StartDate.Date));
             Assert.Equal(events.Count(e => e.StartDate.Date == meeting.StartDate.Date), app.ItemCount("agendaRecycler"));
             Assert.Equal(meeting.Name, app.Text("eventDescription"));
             Assert.Equal(meeting.Local, app.Text("eventLocation"));
             Assert.Equal(meeting.StartDate.ToString("H:mm") + " - " + meeting.EndDate.ToString("H:mm"), app.Text("eventTime"));
             Assert.False(app.IsShown("noResultsMessage"));
 
-            var screen = SelectDay(app, freeDay);
+            var screen = PlayerApp.SelectDay(app, "calendar", freeDay);
 
-            Assert.False(Marked(app, freeDay));
+            Assert.False(PlayerApp.Marked(app, freeDay));
             Assert.Equal(0, app.ItemCount("agendaRecycler"));
             Assert.True(app.IsShown("noResultsMessage"));
             Assert.Contains("No events on this day", screen);
@@ -65,8 +65,8 @@ namespace TelvaLin.PlayerApp.Tests
             var otherDay = plans.First(p => p.Date.Date > store.Today && p.Clean_Breakfast != today.Clean_Breakfast);
             var dayWithoutPlan = Enumerable.Range(1, 20).Select(d => store.Today.AddDays(d)).First(d => plans.All(p => p.Date.Date != d));
 
-            Open(app, "NutritionalPlanView");
-            SelectDay(app, store.Today);
+            PlayerApp.Open(app, "NutritionalPlanView");
+            PlayerApp.SelectDay(app, "calendar", store.Today);
 
             Assert.Equal("Nutritional plan", app.Title);
             Assert.Equal(Meals(today).Count, app.ItemCount("nutritionalRecyclerView"));
@@ -77,11 +77,11 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal("nutritionalplanbreakfast", app.Run(() => app.Find<BindableImageView>("nutritional_plan_image").Image));
             Assert.Equal(Meals(today), Rows(app));
 
-            SelectDay(app, otherDay.Date.Date);
+            PlayerApp.SelectDay(app, "calendar", otherDay.Date.Date);
 
             Assert.Equal(Meals(otherDay), Rows(app));
 
-            var screen = SelectDay(app, dayWithoutPlan);
+            var screen = PlayerApp.SelectDay(app, "calendar", dayWithoutPlan);
 
             Assert.Equal(0, app.ItemCount("nutritionalRecyclerView"));
             Assert.True(app.IsShown("noResultsView"));
@@ -101,14 +101,14 @@ namespace TelvaLin.PlayerApp.Tests
             var prescriptions = PlayerApp.Account.PlayerData.Prescriptions;
             var laterDay = store.Today.AddDays(5);
 
-            Open(app, "MedicalPrescriptionView");
-            SelectDay(app, store.Today);
+            PlayerApp.Open(app, "MedicalPrescriptionView");
+            PlayerApp.SelectDay(app, "calendar", store.Today);
 
             Assert.Equal("Medical prescriptions", app.Title);
             Assert.Equal(Running(prescriptions, store.Today), Prescriptions(app));
             Assert.Equal(2, app.ItemCount("recyclerView"));
 
-            SelectDay(app, laterDay);
+            PlayerApp.SelectDay(app, "calendar", laterDay);
 
             Assert.Equal(Running(prescriptions, laterDay), Prescriptions(app));
             Assert.Equal(1, app.ItemCount("recyclerView"));
@@ -128,7 +128,7 @@ namespace TelvaLin.PlayerApp.Tests
             var games = PlayerApp.Account.PlayerData.GamesStatistics;
             var training = PlayerApp.Account.PlayerData.TrainingStatistics;
 
-            Open(app, "StatisticsView");
+            PlayerApp.Open(app, "StatisticsView");
             app.Tab("statsTabLayout", 0);
 
             Assert.Equal("My statistics", app.Title);
@@ -158,47 +158,6 @@ namespace TelvaLin.PlayerApp.Tests
         }
 
         #region Helpers
-
-        /// <summary>
-        /// Opens a top-level screen through the bottom bar (its item ids are the page keys), from
-        /// Home when the current screen has no bottom bar.
-        /// </summary>
-        private static void Open(AndroidHost.Host app, string pageKey)
-        {
-            if (!app.IsShown("bottom_navigation"))
-            {
-                PlayerApp.ReopenHome();
-            }
-            app.Tap(pageKey);
-            Assert.True(app.WaitUntil(() => app.CurrentActivity.GetType().Name == pageKey.Replace("View", "Activity")));
-            app.WaitIdle();
-        }
-
-        /// <summary>
-        /// Moves the calendar to the day's month, scrolls the day into view and taps it.
-        /// </summary>
-        private static string SelectDay(AndroidHost.Host app, DateTime day)
-        {
-            var calendar = app.Find<CalendarView>("calendar");
-            var focused = app.Run(() => calendar.FocusedDate);
-            for (var months = (day.Year - focused.Year) * 12 + day.Month - focused.Month; months != 0; months -= Math.Sign(months))
-            {
-                app.Tap(months > 0 ? "calendar_next_month" : "calendar_previous_month");
-            }
-            var days = app.Find<RecyclerView>("calendar_days");
-            while (app.Run(() => days.FindViewHolderForAdapterPosition(day.Day - 1)) == null)
-            {
-                app.Scroll("calendar_days");
-            }
-            return app.Tap("calendar_days", day.Day - 1);
-        }
-
-        private static bool Marked(AndroidHost.Host app, DateTime day)
-        {
-            var days = app.Find<RecyclerView>("calendar_days");
-            var marker = AndroidHost.Host.IdOf("calendar_day_event_marker");
-            return app.Run(() => days.FindViewHolderForAdapterPosition(day.Day - 1).ItemView.FindViewById(marker).Visibility == ViewStates.Visible);
-        }
 
         /// <summary>
         /// The shown rows of a list as the texts of the given views, joined by " | ".

@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
+using Android.Views;
+using AndroidX.RecyclerView.Widget;
 using BELDEREN.Common.Core.Enums;
 using BELDEREN.Common.Core.Interfaces;
+using BELDEREN.Common.Droid.Widgets;
 using GalaSoft.MvvmLight.Ioc;
 using Stubs.Server;
 using Xunit;
@@ -61,6 +64,47 @@ namespace TelvaLin.PlayerApp.Tests
             app.Run(() => SimpleIoc.Default.GetInstance<INavigationService>().NavigateTo("HomeView", NavigationStackModeEnum.Root));
             app.WaitIdle();
             return app.Screen();
+        }
+
+        /// <summary>
+        /// Opens a top-level screen through the bottom bar (its item ids are the page keys), from
+        /// Home when the current screen has no bottom bar.
+        /// </summary>
+        public static void Open(AndroidHost.Host app, string pageKey)
+        {
+            if (!app.IsShown("bottom_navigation"))
+            {
+                ReopenHome();
+            }
+            app.Tap(pageKey);
+            Assert.True(app.WaitUntil(() => app.CurrentActivity.GetType().Name == pageKey.Replace("View", "Activity")));
+            app.WaitIdle();
+        }
+
+        /// <summary>
+        /// Moves the calendar to the day's month, scrolls the day into view and taps it.
+        /// </summary>
+        public static string SelectDay(AndroidHost.Host app, string calendarId, DateTime day)
+        {
+            var calendar = app.Find<CalendarView>(calendarId);
+            var focused = app.Run(() => calendar.FocusedDate);
+            for (var months = (day.Year - focused.Year) * 12 + day.Month - focused.Month; months != 0; months -= Math.Sign(months))
+            {
+                app.Tap(months > 0 ? "calendar_next_month" : "calendar_previous_month");
+            }
+            var days = app.Find<RecyclerView>("calendar_days");
+            while (app.Run(() => days.FindViewHolderForAdapterPosition(day.Day - 1)) == null)
+            {
+                app.Scroll("calendar_days");
+            }
+            return app.Tap("calendar_days", day.Day - 1);
+        }
+
+        public static bool Marked(AndroidHost.Host app, DateTime day)
+        {
+            var days = app.Find<RecyclerView>("calendar_days");
+            var marker = AndroidHost.Host.IdOf("calendar_day_event_marker");
+            return app.Run(() => days.FindViewHolderForAdapterPosition(day.Day - 1).ItemView.FindViewById(marker).Visibility == ViewStates.Visible);
         }
     }
 }

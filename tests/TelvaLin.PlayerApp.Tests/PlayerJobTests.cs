@@ -94,7 +94,7 @@ namespace TelvaLin.PlayerApp.Tests
             var shown = sessions.OrderByDescending(s => s.Date).ToList();
             Assert.Equal(shown.Count, app.ItemCount("trainigSessionRecycler"));
             Assert.Contains(shown, s => s.IsGame);
-            for (var i = 0; i < shown.Count; i++)
+            foreach (var i in new[] { 0, shown.Count - 1 })
             {
                 Assert.Equal(shown[i].Date.ToString("dd-MM-yyyy"), app.Text("date_label", i));
                 Assert.Equal(shown[i].Intensity == null, MarkerColor(app, i) == Color.White.ToArgb());

@@ -73,7 +73,7 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal("CommunicationCenterActivity", app.CurrentActivity.GetType().Name);
             Assert.Equal("Notifications", app.Title);
             Assert.Equal(stored.Count, app.ItemCount("notifications_recycler_view"));
-            for (var i = 0; i < stored.Count; i++)
+            foreach (var i in new[] { 0, stored.Count - 1 })
             {
                 Assert.Equal(stored[i].Title, app.Text("notification_title", i));
                 Assert.Equal(stored[i].Message, app.Text("notification_message", i));

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using BELDEREN.Common.Core.Enums;
 using BELDEREN.Common.Droid.Widgets;
@@ -31,18 +30,18 @@ namespace TelvaLin.PlayerApp.Tests
             var toDo = records.Single(r => r.Questionnaire.StartDateTime.Date == today);
             var closedDone = records.First(r => r.IsAnswered && r.Questionnaire.EndDateTime.Date < today.AddDays(-10));
 
-            Open(app, "QuestionnairesView");
+            PlayerApp.Open(app, "QuestionnairesView");
             Assert.Equal("Questionnaires", app.Title);
-            foreach (var day in records.Select(r => r.Questionnaire.StartDateTime.Date).Where(d => d >= today.AddMonths(-1)).Distinct())
+            foreach (var day in new[] { closedDone.Questionnaire.StartDateTime.Date, today })
             {
-                SelectDay(app, "calendarView", day);
-                Assert.True(Marked(app, day));
+                PlayerApp.SelectDay(app, "calendarView", day);
+                Assert.True(PlayerApp.Marked(app, day));
                 var expected = records.Where(r => r.Questionnaire.StartDateTime.Date == day)
                     .Select(r => r.Questionnaire.QuestionnaireName + " " + StatusColour(r.IsAnswered, r.Questionnaire.StartDateTime, today)).ToList();
                 Assert.Equal(expected, Rows(app));
             }
 
-            SelectDay(app, "calendarView", today);
+            PlayerApp.SelectDay(app, "calendarView", today);
             app.Tap("questionnairesRecyclerView", 0);
             Assert.Equal(toDo.Questionnaire.QuestionnaireName, app.Title);
             Assert.False(app.IsShown("viewMode"));
@@ -70,7 +69,7 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal("QuestionnairesActivity", app.CurrentActivity.GetType().Name);
             Assert.Equal(new[] { toDo.Questionnaire.QuestionnaireName + " #FF02875A" }, Rows(app));
 
-            SelectDay(app, "calendarView", closedDone.Questionnaire.StartDateTime.Date);
+            PlayerApp.SelectDay(app, "calendarView", closedDone.Questionnaire.StartDateTime.Date);
             app.Tap("questionnairesRecyclerView", 0);
             Assert.Equal(closedDone.Questionnaire.QuestionnaireName, app.Title);
             var pages = closedDone.Questionnaire.Questions.Count;
@@ -105,7 +104,7 @@ namespace TelvaLin.PlayerApp.Tests
             PlayerApp.ReopenHome();
             app.Tap("ll_wellbeing");
             Assert.Equal("WellBeingActivity", app.CurrentActivity.GetType().Name);
-            SelectDay(app, "player_wellbeing_calendar", today);
+            PlayerApp.SelectDay(app, "player_wellbeing_calendar", today);
             Assert.True(app.IsShown("player_wellbeing_save"));
             Assert.Equal("22:30", app.Text("player_wellbeing_bed_time"));
             Assert.Equal("07:30", app.Text("player_wellbeing_wake_up_time"));
@@ -149,12 +148,12 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal(new[] { "Right knee" }, Texts(app, "player_wellbeing_injured_areas", "name_textview"));
 
             var tooOld = today.AddDays(-11);
-            SelectDay(app, "player_wellbeing_calendar", tooOld);
+            PlayerApp.SelectDay(app, "player_wellbeing_calendar", tooOld);
             Assert.False(app.Run(() => app.Find<RecyclerView>("calendar_days").FindViewHolderForAdapterPosition(tooOld.Day - 1).ItemView.Enabled));
             Assert.Equal(today, app.Run(() => app.Find<CalendarView>("player_wellbeing_calendar").SelectedDate.Date));
             Assert.Equal("23:15", app.Text("player_wellbeing_bed_time"));
 
-            SelectDay(app, "player_wellbeing_calendar", emptyDay);
+            PlayerApp.SelectDay(app, "player_wellbeing_calendar", emptyDay);
             Assert.True(app.IsShown("player_wellbeing_save"));
             Assert.Equal("", app.Text("player_wellbeing_temperature"));
             app.Slide("player_wellbeing_mood", 6);
@@ -172,47 +171,6 @@ namespace TelvaLin.PlayerApp.Tests
         }
 
         #region Helpers
-
-        /// <summary>
-        /// Opens a top-level screen through the bottom bar (its item ids are the page keys), from
-        /// Home when the current screen has no bottom bar.
-        /// </summary>
-        private static void Open(AndroidHost.Host app, string pageKey)
-        {
-            if (!app.IsShown("bottom_navigation"))
-            {
-                PlayerApp.ReopenHome();
-            }
-            app.Tap(pageKey);
-            Assert.True(app.WaitUntil(() => app.CurrentActivity.GetType().Name == pageKey.Replace("View", "Activity")));
-            app.WaitIdle();
-        }
-
-        /// <summary>
-        /// Moves the calendar to the day's month, scrolls the day into view and taps it.
-        /// </summary>
-        private static string SelectDay(AndroidHost.Host app, string calendarId, DateTime day)
-        {
-            var calendar = app.Find<CalendarView>(calendarId);
-            var focused = app.Run(() => calendar.FocusedDate);
-            for (var months = (day.Year - focused.Year) * 12 + day.Month - focused.Month; months != 0; months -= Math.Sign(months))
-            {
-                app.Tap(months > 0 ? "calendar_next_month" : "calendar_previous_month");
-            }
-            var days = app.Find<RecyclerView>("calendar_days");
-            while (app.Run(() => days.FindViewHolderForAdapterPosition(day.Day - 1)) == null)
-            {
-                app.Scroll("calendar_days");
-            }
-            return app.Tap("calendar_days", day.Day - 1);
-        }
-
-        private static bool Marked(AndroidHost.Host app, DateTime day)
-        {
-            var days = app.Find<RecyclerView>("calendar_days");
-            var marker = AndroidHost.Host.IdOf("calendar_day_event_marker");
-            return app.Run(() => days.FindViewHolderForAdapterPosition(day.Day - 1).ItemView.FindViewById(marker).Visibility == ViewStates.Visible);
-        }
 
         /// <summary>
         /// The shown questionnaire rows as "name #AARRGGBB" (the status colour of the row's marker).

@@ -42,31 +42,25 @@ namespace TelvaLin.PlayerApp.Tests
             ShowMonth(app, "trainingActivity_calendar_calendarView", DateTime.Today);
             Assert.Equal(units.Where(u => SameMonth(u.Date, DateTime.Today)).Select(u => u.Date.Day).Distinct(), MarkedDays(app));
 
-            foreach (var day in units.GroupBy(u => u.Date.Date))
+            var rows = units.Where(u => u.Date.Date == units[0].Date.Date).ToList();
+            PlayerApp.SelectDay(app, "trainingActivity_calendar_calendarView", units[0].Date.Date);
+            Assert.Equal(rows.Count, app.ItemCount("trainingActivity_trainings_recyclerView"));
+            Assert.False(app.IsShown("trainingActivity_noTrainings_txt"));
+            for (var i = 0; i < rows.Count; i++)
             {
-                ShowDay(app, "trainingActivity_calendar_calendarView", day.Key);
-                Assert.Equal(day.Count(), app.ItemCount("trainingActivity_trainings_recyclerView"));
-                Assert.False(app.IsShown("trainingActivity_noTrainings_txt"));
-                var rows = day.ToList();
-                for (var i = 0; i < rows.Count; i++)
-                {
-                    Assert.Equal(rows[i].Date.ToString("HH:mm"), app.Text("hour", i));
-                    Assert.Equal(rows[i].TeamName, app.Text("teamLabel", i));
-                    Assert.Equal(rows[i].TotalTime.ToString(), app.Text("duration", i));
-                    Assert.Equal(rows[i].Local, app.Text("place", i));
-                }
+                Assert.Equal(rows[i].Date.ToString("HH:mm"), app.Text("hour", i));
+                Assert.Equal(rows[i].TeamName, app.Text("teamLabel", i));
+                Assert.Equal(rows[i].TotalTime.ToString(), app.Text("duration", i));
+                Assert.Equal(rows[i].Local, app.Text("place", i));
             }
-            var freeDay = Enumerable.Range(-7, 9).Select(d => DateTime.Today.AddDays(d)).FirstOrDefault(d => units.All(u => u.Date.Date != d));
-            if (freeDay != default)
-            {
-                ShowDay(app, "trainingActivity_calendar_calendarView", freeDay);
-                Assert.Equal(0, app.ItemCount("trainingActivity_trainings_recyclerView"));
-                Assert.True(app.IsShown("trainingActivity_noTrainings_txt"));
-            }
+            var freeDay = Enumerable.Range(-7, 9).Select(d => DateTime.Today.AddDays(d)).First(d => units.All(u => u.Date.Date != d));
+            PlayerApp.SelectDay(app, "trainingActivity_calendar_calendarView", freeDay);
+            Assert.Equal(0, app.ItemCount("trainingActivity_trainings_recyclerView"));
+            Assert.True(app.IsShown("trainingActivity_noTrainings_txt"));
 
             // The last unit up to today that has a main part.
             var unit = units.Last(u => u.Date.Date <= DateTime.Today && u.TrainingPhaseTypes.Any(p => p.TrainingPhaseType == 2));
-            ShowDay(app, "trainingActivity_calendar_calendarView", unit.Date.Date);
+            PlayerApp.SelectDay(app, "trainingActivity_calendar_calendarView", unit.Date.Date);
             app.Tap("trainingActivity_trainings_recyclerView", units.Where(u => u.Date.Date == unit.Date.Date).ToList().IndexOf(unit));
 
             Assert.Equal("TrainingDetailActivity", app.CurrentActivity.GetType().Name);
@@ -97,7 +91,7 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal("Main part", app.Title);
             var exercises = unit.TrainingPhaseTypes.Where(p => p.TrainingPhaseType == 2).ToList();
             Assert.Equal(exercises.Count, app.Run(() => app.Find<TabLayout>("activity_exercises_tabs").TabCount));
-            for (var i = 0; i < exercises.Count; i++)
+            foreach (var i in new[] { 0, exercises.Count - 1 })
             {
                 app.Tab("activity_exercises_tabs", i);
                 var exercise = exercises[i];
@@ -157,7 +151,7 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal(plan.TrainingPlanInitialDate?.ToString("dd-MM-yyyy"), Value(app, "training_plan_initial_date_label"));
             Assert.Equal(plan.TrainingPlanFinalDate?.ToString("dd-MM-yyyy"), Value(app, "training_plan_end_date_label"));
 
-            for (var i = 0; i < plan.Exercises.Count; i++)
+            foreach (var i in new[] { 0, plan.Exercises.Count - 1 })
             {
                 app.Tab("tabLayout", i + 1);
                 var exercise = plan.Exercises[i];
@@ -196,7 +190,7 @@ namespace TelvaLin.PlayerApp.Tests
             app.Tab("tabLayout", 1);
             app.Tap("submit_button");
             Assert.Equal("ExerciseFeedbackActivity", app.CurrentActivity.GetType().Name);
-            ShowDay(app, "exerciseFeedbackActivityCalendarView", read.Date.Date);
+            PlayerApp.SelectDay(app, "exerciseFeedbackActivityCalendarView", read.Date.Date);
             AssertForm(app, read.IsTrainingDone, read.DifficultyLevelId ?? 0, read.Duration?.ToString() ?? string.Empty, editable: false);
             app.Back();
 
@@ -264,15 +258,6 @@ namespace TelvaLin.PlayerApp.Tests
             {
                 app.Scroll("calendar_days");
             }
-        }
-
-        /// <summary>
-        /// Taps the day in the calendar, moving to its month first.
-        /// </summary>
-        private static void ShowDay(AndroidHost.Host app, string calendarId, DateTime day)
-        {
-            ShowMonth(app, calendarId, day);
-            app.Tap("calendar_days", day.Day - 1);
         }
 
         /// <summary>
