@@ -13,7 +13,6 @@ using AndroidX.AppCompat.Widget;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
 using AndroidX.ViewPager2.Widget;
-using Google.Android.Material.Navigation;
 
 namespace AndroidHost
 {
@@ -144,9 +143,6 @@ namespace AndroidHost
                     break;
                 case SwipeRefreshLayout swipe:
                     if (swipe.Refreshing) line.Append(" (refreshing)");
-                    break;
-                case NavigationBarView bar:
-                    foreach (var badge in bar.Badges.Where(b => b.Value.IsVisible)) line.Append(" badge:").Append(IdName(badge.Key)).Append(badge.Value.HasNumber ? "=" + badge.Value.Number : string.Empty);
                     break;
             }
             if (!(view is ImageView) && view.BackgroundTintList != null) line.Append(" tint=#").Append(((uint)view.BackgroundTintList.DefaultColor).ToString("X8"));

@@ -70,9 +70,6 @@ namespace GalaSoft.MvvmLight.Helpers
         /// <summary>Name of the last member of the path.</summary>
         public string LeafName => members.Length > 0 ? members[members.Length - 1].Name : null;
 
-        /// <summary>Type of the last member of the path.</summary>
-        public Type LeafType => members.Length > 0 ? MemberType(members[members.Length - 1]) : null;
-
         public override string ToString() => text;
 
         #endregion
@@ -260,11 +257,6 @@ namespace GalaSoft.MvvmLight.Helpers
                 default:
                     return false;
             }
-        }
-
-        private static Type MemberType(MemberInfo member)
-        {
-            return member is PropertyInfo property ? property.PropertyType : ((FieldInfo)member).FieldType;
         }
 
         #endregion

@@ -32,17 +32,14 @@ namespace Stubs.Server
         /// </summary>
         public DataStore Store { get; }
 
-        public IdentityProvider Identity { get; }
-
         private readonly WebApplication app;
         #endregion
 
         #region Start and stop
-        private StubServer(WebApplication app, DataStore store, IdentityProvider identity)
+        private StubServer(WebApplication app, DataStore store)
         {
             this.app = app;
             Store = store;
-            Identity = identity;
             BaseAddress = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First().TrimEnd('/');
         }
 
@@ -79,7 +76,7 @@ namespace Stubs.Server
             PlayerEndpoints.Map(app, store);
 
             await app.StartAsync();
-            return new StubServer(app, store, identity);
+            return new StubServer(app, store);
         }
 
         public Task StopAsync()
@@ -97,14 +94,6 @@ namespace Stubs.Server
             DisposeAsync().AsTask().GetAwaiter().GetResult();
         }
         #endregion
-
-        /// <summary>
-        /// An access token of the account (id, e.g. from Store.Accounts), as its sign-in would give.
-        /// </summary>
-        public string IssueToken(string accountId)
-        {
-            return Identity.IssueAccessToken(Store.Account(accountId));
-        }
 
         /// <summary>
         /// Every /api call needs an access token of this server: in the Authorization header, or as

@@ -5,7 +5,6 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.Res;
-using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Runtime;
@@ -95,10 +94,6 @@ namespace AndroidX.AppCompat.App
             }
         }
 
-        public virtual void SupportInvalidateOptionsMenu() => InvalidateOptionsMenu();
-
-        public AppCompatDelegate Delegate => new AppCompatDelegate();
-
         public override bool OnMenuItemSelected(int featureId, IMenuItem item)
         {
             if (base.OnMenuItemSelected(featureId, item)) return true;
@@ -108,13 +103,6 @@ namespace AndroidX.AppCompat.App
             }
             return false;
         }
-    }
-
-    public class AppCompatDelegate : Java.Lang.Object
-    {
-        public const int ModeNightNo = 1;
-        public const int ModeNightYes = 2;
-        public static int DefaultNightMode { get; set; } = ModeNightNo;
     }
 
     /// <summary>The support action bar; writes through to its toolbar.</summary>
@@ -148,8 +136,6 @@ namespace AndroidX.AppCompat.App
 
         public virtual void SetTitle(int resId) => Title = activity.GetString(resId);
 
-        public virtual void SetSubtitle(int resId) => Subtitle = activity.GetString(resId);
-
         public virtual void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
         {
             HomeAsUp = showHomeAsUp;
@@ -161,10 +147,6 @@ namespace AndroidX.AppCompat.App
         public virtual void SetHomeButtonEnabled(bool enabled) { }
 
         public virtual void SetDisplayShowTitleEnabled(bool showTitle) => toolbar.ShowsTitle = showTitle;
-
-        public virtual void SetDisplayShowCustomEnabled(bool showCustom) { }
-
-        public virtual void SetDisplayUseLogoEnabled(bool useLogo) { }
 
         public virtual void SetHomeAsUpIndicator(int resId) => toolbar.SetNavigationIcon(resId);
 
@@ -231,12 +213,6 @@ namespace AndroidX.AppCompat.App
         public void SetView(View view) => customView = view;
 
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = (text, handler);
-
-        public Button GetButton(int whichButton)
-        {
-            var id = whichButton == (int)DialogButtonType.Positive ? Android.Resource.Id.Button1 : whichButton == (int)DialogButtonType.Negative ? Android.Resource.Id.Button2 : Android.Resource.Id.Button3;
-            return Window.Decor.FindViewById<Button>(id);
-        }
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -346,7 +322,6 @@ namespace AndroidX.AppCompat.Widget
     public class Toolbar : ViewGroup
     {
         private string title;
-        private View.IOnClickListener navigationListener;
 
         public Toolbar(Context context) : this(context, null) { }
         public Toolbar(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
@@ -387,10 +362,6 @@ namespace AndroidX.AppCompat.Widget
 
         public virtual string Subtitle { get; set; }
 
-        public virtual void SetTitleTextColor(Color color) { }
-
-        public virtual void SetSubtitleTextColor(Color color) { }
-
         public virtual Drawable NavigationIcon { get; set; }
 
         public virtual void SetNavigationIcon(int resId)
@@ -407,14 +378,11 @@ namespace AndroidX.AppCompat.Widget
 
         public event EventHandler<NavigationClickEventArgs> NavigationClick;
 
-        public void SetNavigationOnClickListener(View.IOnClickListener listener) => navigationListener = listener;
-
         /// <summary>The navigation button was tapped: its listeners, or "up" for the support action bar.</summary>
         internal bool PerformNavigationClick()
         {
-            if (NavigationClick != null || navigationListener != null)
+            if (NavigationClick != null)
             {
-                navigationListener?.OnClick(this);
                 NavigationClick?.Invoke(this, new NavigationClickEventArgs(this));
                 return true;
             }
@@ -499,7 +467,6 @@ namespace AndroidX.AppCompat.Widget
     public class SearchView : LinearLayoutCompat
     {
         private readonly SearchAutoComplete queryText;
-        private IOnQueryTextListener listener;
 
         public SearchView(Context context) : this(context, null) { }
         public SearchView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
@@ -524,53 +491,29 @@ namespace AndroidX.AppCompat.Widget
 
         public virtual string QueryHint { get; set; }
 
-        public void SetQueryHint(string hint)
-        {
-            QueryHint = hint;
-            queryText.Hint = hint;
-        }
-
         public virtual bool Iconified { get; set; }
-
-        public void SetIconifiedByDefault(bool iconified) => Iconified = iconified;
-
-        public virtual void SetQuery(string query, bool submit)
-        {
-            queryText.Text = query ?? string.Empty;
-            if (submit) Submit();
-        }
 
         /// <summary>The user presses the search key.</summary>
         internal void Submit()
         {
             var text = queryText.Text;
-            var handled = listener != null && listener.OnQueryTextSubmit(text);
             if (QueryTextSubmit != null)
             {
-                var args = new QueryTextSubmitEventArgs(handled, text);
+                var args = new QueryTextSubmitEventArgs(false, text);
                 QueryTextSubmit(this, args);
             }
         }
 
         private void OnQueryTextChanged(string text)
         {
-            listener?.OnQueryTextChange(text);
             QueryTextChange?.Invoke(this, new QueryTextChangeEventArgs(false, text));
         }
-
-        public void SetOnQueryTextListener(IOnQueryTextListener listener) => this.listener = listener;
 
         public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
 
         public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
 
         public event EventHandler<CloseEventArgs> Close;
-
-        public interface IOnQueryTextListener : IJavaObject
-        {
-            bool OnQueryTextChange(string newText);
-            bool OnQueryTextSubmit(string query);
-        }
 
         public class QueryTextChangeEventArgs : EventArgs
         {

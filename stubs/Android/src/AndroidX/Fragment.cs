@@ -19,14 +19,12 @@ namespace AndroidX.Lifecycle
     {
         public sealed class State : Java.Lang.Object
         {
-            private readonly int level;
-            private State(int level) { this.level = level; }
-            public static State Destroyed { get; } = new State(0);
-            public static State Initialized { get; } = new State(1);
-            public static State Created { get; } = new State(2);
-            public static State Started { get; } = new State(3);
-            public static State Resumed { get; } = new State(4);
-            public bool IsAtLeast(State state) => level >= state.level;
+            private State() { }
+            public static State Destroyed { get; } = new State();
+            public static State Initialized { get; } = new State();
+            public static State Created { get; } = new State();
+            public static State Started { get; } = new State();
+            public static State Resumed { get; } = new State();
         }
 
         public abstract State CurrentState { get; }
@@ -106,7 +104,6 @@ namespace AndroidX.Fragment.App
         private readonly FragmentActivity activity;
         private readonly Fragment parent;
         private readonly List<Fragment> fragments = new List<Fragment>();
-        private readonly List<FragmentTransaction> backStack = new List<FragmentTransaction>();
         private readonly List<FragmentTransaction> pending = new List<FragmentTransaction>();
 
         internal FragmentManager(FragmentActivity activity, Fragment parent)
@@ -136,13 +133,7 @@ namespace AndroidX.Fragment.App
 
         public IList<Fragment> Fragments => fragments.ToList();
 
-        public int BackStackEntryCount => backStack.Count;
-
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-
-        public Fragment FindFragmentByTag(string tag) => fragments.LastOrDefault(f => f.Tag == tag);
-
-        public Fragment FindFragmentById(int id) => fragments.LastOrDefault(f => f.Id == id);
 
         public bool ExecutePendingTransactions()
         {
@@ -156,31 +147,7 @@ namespace AndroidX.Fragment.App
             return any;
         }
 
-        public void PopBackStack() => MainThread.Post(() => PopBackStackImmediate());
-
-        public bool PopBackStackImmediate()
-        {
-            if (backStack.Count == 0) return false;
-            var transaction = backStack[backStack.Count - 1];
-            backStack.RemoveAt(backStack.Count - 1);
-            foreach (var op in Enumerable.Reverse(transaction.Ops))
-            {
-                switch (op.Kind)
-                {
-                    case FragmentTransaction.OpKind.Add:
-                        RemoveFragment(op.Fragment);
-                        break;
-                    case FragmentTransaction.OpKind.Remove:
-                        AddFragment(op.Fragment, op.ContainerId, op.Tag, null);
-                        break;
-                    case FragmentTransaction.OpKind.Replace:
-                        RemoveFragment(op.Fragment);
-                        foreach (var old in op.Replaced) AddFragment(old, op.ContainerId, old.Tag, null);
-                        break;
-                }
-            }
-            return true;
-        }
+        public bool PopBackStackImmediate() => false;
 
         internal void Enqueue(FragmentTransaction transaction)
         {
@@ -207,7 +174,6 @@ namespace AndroidX.Fragment.App
                         break;
                 }
             }
-            if (transaction.BackStackName != null || transaction.AddedToBackStack) backStack.Add(transaction);
         }
 
         /// <summary>Adds a fragment now; with a container view, the fragment's view goes there (pager pages).</summary>
@@ -264,10 +230,6 @@ namespace AndroidX.Fragment.App
 
         internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
 
-        internal string BackStackName { get; private set; }
-
-        internal bool AddedToBackStack { get; private set; }
-
         public FragmentTransaction Add(Fragment fragment, string tag) => Add(0, fragment, tag);
 
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => Add(containerViewId, fragment, null);
@@ -292,17 +254,6 @@ namespace AndroidX.Fragment.App
             return this;
         }
 
-        public FragmentTransaction AddToBackStack(string name)
-        {
-            AddedToBackStack = true;
-            BackStackName = name;
-            return this;
-        }
-
-        public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
-
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
-
         public int Commit()
         {
             if (committed) throw new Java.Lang.IllegalStateException("commit already called");
@@ -310,17 +261,6 @@ namespace AndroidX.Fragment.App
             manager.Enqueue(this);
             return 0;
         }
-
-        public int CommitAllowingStateLoss() => Commit();
-
-        public void CommitNow()
-        {
-            if (committed) throw new Java.Lang.IllegalStateException("commit already called");
-            committed = true;
-            manager.Execute(this);
-        }
-
-        public void CommitNowAllowingStateLoss() => CommitNow();
     }
 
     /// <summary>A part of an activity's UI with its own lifecycle, driven by its FragmentManager.</summary>
@@ -435,29 +375,17 @@ namespace AndroidX.Fragment.App
 
         public View View { get; internal set; }
 
-        public Bundle Arguments { get; set; }
-
         public string Tag { get; internal set; }
 
         public int Id => ContainerId;
 
         public bool IsAdded => Manager != null && Level > 0;
 
-        public bool IsResumed => Level >= 4;
-
         public bool IsVisible => IsAdded && View != null && View.IsShown;
-
-        public bool IsDetached => Manager == null;
-
-        public bool IsRemoving => false;
 
         public FragmentManager FragmentManager => Manager;
 
-        public FragmentManager ParentFragmentManager => Manager ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not associated with a fragment manager.");
-
         public FragmentManager ChildFragmentManager => childManager ?? (childManager = new FragmentManager(null, this));
-
-        public Fragment ParentFragment => null;
 
         public virtual LayoutInflater LayoutInflater => Android.Views.LayoutInflater.From(Context);
 
@@ -465,17 +393,11 @@ namespace AndroidX.Fragment.App
 
         public Context RequireContext() => Context ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to a context.");
 
-        public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to an activity.");
-
-        public View RequireView() => View ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " did not return a View from onCreateView() or this was called before onCreateView().");
-
         public string GetString(int resId) => Resources.GetString(resId);
 
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
 
         public void StartActivity(Intent intent) => RequireContext().StartActivity(intent);
-
-        public virtual void SetHasOptionsMenu(bool hasMenu) { }
 
         #endregion
 
@@ -508,8 +430,6 @@ namespace AndroidX.Fragment.App
 
         public virtual void OnDetach() { }
 
-        public virtual void OnHiddenChanged(bool hidden) { }
-
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
 
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
@@ -521,9 +441,6 @@ namespace AndroidX.Fragment.App
     public class DialogFragment : Fragment, IDialogInterfaceOnCancelListener, IDialogInterfaceOnDismissListener
     {
         public const int StyleNormal = 0;
-        public const int StyleNoTitle = 1;
-        public const int StyleNoFrame = 2;
-        public const int StyleNoInput = 3;
 
         private bool dismissed;
         private bool cancelable = true;
@@ -558,18 +475,10 @@ namespace AndroidX.Fragment.App
 
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(RequireContext(), Theme);
 
-        public virtual Dialog RequireDialog() => Dialog ?? throw new Java.Lang.IllegalStateException("DialogFragment " + this + " does not have a Dialog.");
-
         public virtual void Show(FragmentManager manager, string tag)
         {
             dismissed = false;
             manager.BeginTransaction().Add(this, tag).Commit();
-        }
-
-        public virtual void ShowNow(FragmentManager manager, string tag)
-        {
-            dismissed = false;
-            manager.BeginTransaction().Add(this, tag).CommitNow();
         }
 
         public virtual int Show(FragmentTransaction transaction, string tag)
@@ -581,8 +490,6 @@ namespace AndroidX.Fragment.App
 
         /// <summary>Closes the dialog: OnDismiss, then the fragment is removed (OnDestroyView, OnDestroy).</summary>
         public virtual void Dismiss() => DismissInternal();
-
-        public virtual void DismissAllowingStateLoss() => DismissInternal();
 
         private void DismissInternal()
         {

@@ -2,13 +2,10 @@
 using System;
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
 using Android.Content.Res;
-using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Runtime;
-using Android.StandIn;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
@@ -32,9 +29,6 @@ namespace AndroidX.ConstraintLayout.Widget
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
-            public float HorizontalBias { get; set; } = 0.5f;
-            public float VerticalBias { get; set; } = 0.5f;
-            public string DimensionRatio { get; set; }
         }
     }
 
@@ -45,8 +39,6 @@ namespace AndroidX.SwipeRefreshLayout.Widget
     /// <summary>Pull to refresh: the user's pull sets Refreshing and raises Refresh.</summary>
     public class SwipeRefreshLayout : ViewGroup
     {
-        private IOnRefreshListener listener;
-
         public SwipeRefreshLayout(Context context) : base(context) { }
         public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
@@ -55,27 +47,13 @@ namespace AndroidX.SwipeRefreshLayout.Widget
 
         public event EventHandler Refresh;
 
-        public void SetOnRefreshListener(IOnRefreshListener l) => listener = l;
-
-        public void SetColorSchemeColors(params int[] colors) { }
-
-        public void SetColorSchemeResources(params int[] colorResIds) { }
-
-        public void SetProgressBackgroundColorSchemeColor(int color) { }
-
         /// <summary>The user pulls the list down.</summary>
         internal bool Pull()
         {
             if (!Enabled || Refreshing) return false;
             Refreshing = true;
-            listener?.OnRefresh();
             Refresh?.Invoke(this, EventArgs.Empty);
             return true;
-        }
-
-        public interface IOnRefreshListener : IJavaObject
-        {
-            void OnRefresh();
         }
     }
 }
@@ -108,35 +86,15 @@ namespace AndroidX.Core.Content
 
         public static ColorStateList GetColorStateList(Context context, int id) => context.Resources.GetColorStateList(id, context.Theme);
 
-        public static Permission CheckSelfPermission(Context context, string permission) => Permission.Granted;
-
         public static void StartActivity(Context context, Intent intent, Bundle options) => context.StartActivity(intent);
     }
 }
 
 namespace AndroidX.Core.App
 {
+    /// <summary>No member is called; the apps' <c>using AndroidX.Core.App;</c> needs a type in the namespace.</summary>
     public static class ActivityCompat
     {
-        public static void RequestPermissions(global::Android.App.Activity activity, string[] permissions, int requestCode)
-        {
-            var granted = new Permission[permissions.Length];
-            MainThread.Post(() => activity.OnRequestPermissionsResult(requestCode, permissions, granted));
-        }
-
-        public static void FinishAffinity(global::Android.App.Activity activity) => activity.FinishAffinity();
-    }
-}
-
-namespace AndroidX.Core.Content.Res
-{
-    public static class ResourcesCompat
-    {
-        public static int GetColor(Resources res, int id, Resources.Theme theme) => res.GetColor(id, theme);
-
-        public static Drawable GetDrawable(Resources res, int id, Resources.Theme theme) => res.GetDrawable(id, theme);
-
-        public static Typeface GetFont(Context context, int id) => Typeface.Default;
     }
 }
 
@@ -160,12 +118,6 @@ namespace AndroidX.Browser.CustomTabs
         public global::Android.App.Activity ParentActivity { get; }
 
         public CustomTabsSession Session { get; } = new CustomTabsSession();
-
-        public bool BindService() => true;
-
-        public void UnbindService() { }
-
-        public bool Warmup() => true;
 
         public bool MayLaunchUrl(string url, Bundle extras, System.Collections.Generic.IList<string> otherLikelyUrls) => true;
     }
@@ -195,14 +147,6 @@ namespace AndroidX.Browser.CustomTabs
             public Builder SetShowTitle(bool showTitle) => this;
 
             public Builder EnableUrlBarHiding() => this;
-
-            public Builder SetUrlBarHidingEnabled(bool enabled) => this;
-
-            public Builder AddDefaultShareMenuItem() => this;
-
-            public Builder SetStartAnimations(Context context, int enterResId, int exitResId) => this;
-
-            public Builder SetExitAnimations(Context context, int enterResId, int exitResId) => this;
 
             public CustomTabsIntent Build() => new CustomTabsIntent(new Intent(Intent.ActionView));
         }

@@ -21,16 +21,12 @@ namespace AndroidX.RecyclerView.Widget
         public const int Horizontal = 0;
         public const int Vertical = 1;
         public const int NoPosition = -1;
-        public const int ScrollStateIdle = 0;
-        public const int ScrollStateDragging = 1;
-        public const int ScrollStateSettling = 2;
 
         internal const int PageSize = 10;
 
         private Adapter adapter;
         private LayoutManager layoutManager;
         private readonly List<ItemDecoration> decorations = new List<ItemDecoration>();
-        private readonly List<OnScrollListener> scrollListeners = new List<OnScrollListener>();
         private readonly List<ViewHolder> shown = new List<ViewHolder>();
         private readonly Dictionary<int, Stack<ViewHolder>> pool = new Dictionary<int, Stack<ViewHolder>>();
         private readonly Observer observer;
@@ -87,8 +83,6 @@ namespace AndroidX.RecyclerView.Widget
             MarkChanged();
         }
 
-        public virtual void SwapAdapter(Adapter newAdapter, bool removeAndRecycleExistingViews) => SetAdapter(newAdapter);
-
         public Adapter GetAdapter() => adapter;
 
         public virtual void SetLayoutManager(LayoutManager layout)
@@ -102,16 +96,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public LayoutManager GetLayoutManager() => layoutManager;
 
-        public virtual void SetHasFixedSize(bool hasFixedSize) { }
-
-        public bool HasFixedSize => false;
-
-        public virtual ItemAnimator GetItemAnimator() => null;
-
-        public virtual void SetItemAnimator(ItemAnimator animator) { }
-
-        public virtual void SetItemViewCacheSize(int size) { }
-
         public void AddItemDecoration(ItemDecoration decor)
         {
             decorations.Add(decor);
@@ -124,29 +108,11 @@ namespace AndroidX.RecyclerView.Widget
             MarkChanged();
         }
 
-        public void RemoveItemDecoration(ItemDecoration decor)
-        {
-            decorations.Remove(decor);
-            MarkChanged();
-        }
-
-        public int ItemDecorationCount => decorations.Count;
-
-        public ItemDecoration GetItemDecorationAt(int index) => decorations[index];
-
-        public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
-
-        public void RemoveOnScrollListener(OnScrollListener listener) => scrollListeners.Remove(listener);
-
-        public void ClearOnScrollListeners() => scrollListeners.Clear();
-
         #endregion
 
         #region Positions
 
         public int GetChildAdapterPosition(View child) => GetChildViewHolder(child)?.AdapterPosition ?? NoPosition;
-
-        public int GetChildLayoutPosition(View child) => GetChildViewHolder(child)?.LayoutPosition ?? NoPosition;
 
         public ViewHolder GetChildViewHolder(View child)
         {
@@ -156,41 +122,17 @@ namespace AndroidX.RecyclerView.Widget
 
         public ViewHolder FindViewHolderForAdapterPosition(int position) => shown.FirstOrDefault(h => h.AdapterPosition == position);
 
-        public ViewHolder FindViewHolderForLayoutPosition(int position) => shown.FirstOrDefault(h => h.LayoutPosition == position);
-
-        public View FindContainingItemView(View view)
-        {
-            while (view != null && view.ParentGroup != this) view = view.ParentGroup;
-            return view;
-        }
-
         internal IList<ViewHolder> Shown => shown;
 
         #endregion
 
         #region Scrolling
 
-        public virtual void ScrollToPosition(int position)
-        {
-            var row = position / ItemsPerRow;
-            if (row + 1 > rowsInView) rowsInView = ((row / PageSize) + 1) * PageSize;
-            MarkChanged();
-        }
-
-        public virtual void SmoothScrollToPosition(int position) => ScrollToPosition(position);
-
         /// <summary>The user scrolls the list: ten more rows come into view.</summary>
         internal void ScrollByPage()
         {
             var before = InView;
             rowsInView += PageSize;
-            foreach (var listener in scrollListeners.ToList()) listener.OnScrollStateChanged(this, ScrollStateDragging);
-            foreach (var listener in scrollListeners.ToList())
-            {
-                var horizontal = (layoutManager as LinearLayoutManager)?.Orientation == Horizontal;
-                listener.OnScrolled(this, horizontal ? 500 : 0, horizontal ? 0 : 500);
-            }
-            foreach (var listener in scrollListeners.ToList()) listener.OnScrollStateChanged(this, ScrollStateIdle);
             OnScrolled(0, 500);
             MarkChanged();
         }
@@ -337,7 +279,6 @@ namespace AndroidX.RecyclerView.Widget
         public abstract class Adapter : Java.Lang.Object
         {
             private readonly List<AdapterDataObserver> observers = new List<AdapterDataObserver>();
-            private bool hasStableIds;
 
             protected Adapter() { }
 
@@ -348,10 +289,6 @@ namespace AndroidX.RecyclerView.Widget
             public virtual int GetItemViewType(int position) => 0;
 
             public virtual long GetItemId(int position) => NoPosition;
-
-            public bool HasStableIds => hasStableIds;
-
-            public virtual void SetHasStableIds(bool hasStableIds) => this.hasStableIds = hasStableIds;
 
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
 
@@ -383,7 +320,6 @@ namespace AndroidX.RecyclerView.Widget
             public void BindViewHolder(ViewHolder holder, int position)
             {
                 holder.SetPosition(position);
-                if (hasStableIds) holder.ItemId = GetItemId(position);
                 OnBindViewHolder(holder, position, new List<Java.Lang.Object>());
             }
 
@@ -393,8 +329,6 @@ namespace AndroidX.RecyclerView.Widget
             }
 
             public void UnregisterAdapterDataObserver(AdapterDataObserver observer) => observers.Remove(observer);
-
-            public bool HasObservers => observers.Count > 0;
 
             private void Each(Action<AdapterDataObserver> action)
             {
@@ -406,9 +340,7 @@ namespace AndroidX.RecyclerView.Widget
             public void NotifyItemChanged(int position, Java.Lang.Object payload) => Each(o => o.OnItemRangeChanged(position, 1, payload));
             public void NotifyItemRangeChanged(int positionStart, int itemCount) => Each(o => o.OnItemRangeChanged(positionStart, itemCount));
             public void NotifyItemRangeChanged(int positionStart, int itemCount, Java.Lang.Object payload) => Each(o => o.OnItemRangeChanged(positionStart, itemCount, payload));
-            public void NotifyItemInserted(int position) => Each(o => o.OnItemRangeInserted(position, 1));
             public void NotifyItemRangeInserted(int positionStart, int itemCount) => Each(o => o.OnItemRangeInserted(positionStart, itemCount));
-            public void NotifyItemRemoved(int position) => Each(o => o.OnItemRangeRemoved(position, 1));
             public void NotifyItemRangeRemoved(int positionStart, int itemCount) => Each(o => o.OnItemRangeRemoved(positionStart, itemCount));
             public void NotifyItemMoved(int fromPosition, int toPosition) => Each(o => o.OnItemRangeMoved(fromPosition, toPosition, 1));
         }
@@ -441,21 +373,7 @@ namespace AndroidX.RecyclerView.Widget
 
             public int AdapterPosition => position;
 
-            public int BindingAdapterPosition => position;
-
-            public int AbsoluteAdapterPosition => position;
-
-            public int LayoutPosition => position;
-
-            public int OldPosition => NoPosition;
-
             public int ItemViewType { get; internal set; }
-
-            public long ItemId { get; internal set; } = NoPosition;
-
-            public bool IsRecyclable { get; private set; } = true;
-
-            public void SetIsRecyclable(bool recyclable) => IsRecyclable = recyclable;
 
             public override string ToString() => "ViewHolder{position=" + position + "}";
         }
@@ -473,17 +391,12 @@ namespace AndroidX.RecyclerView.Widget
             public virtual bool CanScrollVertically() => true;
 
             public virtual bool CanScrollHorizontally() => false;
-
-            public virtual void ScrollToPosition(int position) => Owner?.ScrollToPosition(position);
-
-            public View FindViewByPosition(int position) => Owner?.FindViewHolderForLayoutPosition(position)?.ItemView;
         }
 
         public class State : Java.Lang.Object
         {
             internal State(int itemCount) { ItemCount = itemCount; }
             public int ItemCount { get; }
-            public bool IsPreLayout => false;
         }
 
         public abstract class ItemDecoration : Java.Lang.Object
@@ -491,16 +404,6 @@ namespace AndroidX.RecyclerView.Widget
             protected ItemDecoration() { }
             protected ItemDecoration(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             public virtual void GetItemOffsets(Rect outRect, View view, RecyclerView parent, State state) { }
-        }
-
-        public abstract class ItemAnimator : Java.Lang.Object
-        {
-        }
-
-        public abstract class OnScrollListener : Java.Lang.Object
-        {
-            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
-            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
         }
 
         #endregion
@@ -525,21 +428,9 @@ namespace AndroidX.RecyclerView.Widget
 
         public virtual bool ReverseLayout { get; set; }
 
-        public virtual bool StackFromEnd { get; set; }
-
         public override bool CanScrollVertically() => Orientation == Vertical;
 
         public override bool CanScrollHorizontally() => Orientation == Horizontal;
-
-        public int FindFirstVisibleItemPosition() => Owner == null || Owner.Shown.Count == 0 ? RecyclerView.NoPosition : Owner.Shown[0].LayoutPosition;
-
-        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
-
-        public int FindLastVisibleItemPosition() => Owner == null || Owner.Shown.Count == 0 ? RecyclerView.NoPosition : Owner.Shown[Owner.Shown.Count - 1].LayoutPosition;
-
-        public int FindLastCompletelyVisibleItemPosition() => FindLastVisibleItemPosition();
-
-        public void ScrollToPositionWithOffset(int position, int offset) => ScrollToPosition(position);
     }
 
     public class GridLayoutManager : LinearLayoutManager
@@ -552,17 +443,6 @@ namespace AndroidX.RecyclerView.Widget
         }
 
         public virtual int SpanCount { get; set; }
-
-        public virtual SpanSizeLookup GetSpanSizeLookup() => spanSizeLookup;
-
-        public virtual void SetSpanSizeLookup(SpanSizeLookup lookup) => spanSizeLookup = lookup;
-
-        private SpanSizeLookup spanSizeLookup;
-
-        public abstract class SpanSizeLookup : Java.Lang.Object
-        {
-            public abstract int GetSpanSize(int position);
-        }
     }
 
     public class OrientationHelper : Java.Lang.Object
@@ -577,7 +457,5 @@ namespace AndroidX.RecyclerView.Widget
         public const int Vertical = 1;
 
         public DividerItemDecoration(Context context, int orientation) { }
-
-        public void SetDrawable(Android.Graphics.Drawables.Drawable drawable) { }
     }
 }

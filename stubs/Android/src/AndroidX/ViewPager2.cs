@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
-using Android.Runtime;
 using Android.StandIn;
 using Android.Util;
 using Android.Views;
@@ -20,10 +19,6 @@ namespace AndroidX.ViewPager2.Widget
     {
         public const int OrientationHorizontal = 0;
         public const int OrientationVertical = 1;
-        public const int ScrollStateIdle = 0;
-        public const int ScrollStateDragging = 1;
-        public const int ScrollStateSettling = 2;
-        public const int OffscreenPageLimitDefault = -1;
 
         private RecyclerView.Adapter adapter;
         private readonly List<OnPageChangeCallback> callbacks = new List<OnPageChangeCallback>();
@@ -84,15 +79,9 @@ namespace AndroidX.ViewPager2.Widget
 
         public int Orientation { get; set; }
 
-        public int OffscreenPageLimit { get; set; } = OffscreenPageLimitDefault;
-
-        public int ScrollState => ScrollStateIdle;
-
         public void RegisterOnPageChangeCallback(OnPageChangeCallback callback) => callbacks.Add(callback);
 
         public void UnregisterOnPageChangeCallback(OnPageChangeCallback callback) => callbacks.Remove(callback);
-
-        public void SetPageTransformer(IPageTransformer transformer) { }
 
         internal RecyclerView.ViewHolder Page => page;
 
@@ -163,14 +152,7 @@ namespace AndroidX.ViewPager2.Widget
 
         public abstract class OnPageChangeCallback : Java.Lang.Object
         {
-            public virtual void OnPageScrollStateChanged(int state) { }
-            public virtual void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels) { }
             public virtual void OnPageSelected(int position) { }
-        }
-
-        public interface IPageTransformer : IJavaObject
-        {
-            void TransformPage(View page, float position);
         }
     }
 }
@@ -200,8 +182,6 @@ namespace AndroidX.ViewPager2.Adapter
         public abstract Fragment CreateFragment(int position);
 
         public override long GetItemId(int position) => position;
-
-        public virtual bool ContainsItem(long itemId) => itemId >= 0 && itemId < ItemCount;
 
         public sealed override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {

@@ -11,16 +11,11 @@ namespace Android.Flexbox
     public static class FlexDirection
     {
         public const int Row = 0;
-        public const int RowReverse = 1;
-        public const int Column = 2;
-        public const int ColumnReverse = 3;
     }
 
     public static class FlexWrap
     {
-        public const int Nowrap = 0;
         public const int Wrap = 1;
-        public const int WrapReverse = 2;
     }
 
     public static class JustifyContent
@@ -28,9 +23,6 @@ namespace Android.Flexbox
         public const int FlexStart = 0;
         public const int FlexEnd = 1;
         public const int Center = 2;
-        public const int SpaceBetween = 3;
-        public const int SpaceAround = 4;
-        public const int SpaceEvenly = 5;
     }
 
     public static class AlignItems
@@ -38,7 +30,6 @@ namespace Android.Flexbox
         public const int FlexStart = 0;
         public const int FlexEnd = 1;
         public const int Center = 2;
-        public const int Baseline = 3;
         public const int Stretch = 4;
     }
 

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Android.App;
 using Android.Content;
-using Android.Content.Res;
-using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Runtime;
@@ -23,13 +21,6 @@ namespace Google.Android.Material.Tabs
     /// <summary>A row of tabs; each tab is a TabView child, showing its text or its custom view.</summary>
     public class TabLayout : HorizontalScrollView
     {
-        public const int ModeScrollable = 0;
-        public const int ModeFixed = 1;
-        public const int ModeAuto = 2;
-        public const int GravityFill = 0;
-        public const int GravityCenter = 1;
-        public const int GravityStart = 2;
-
         private readonly List<Tab> tabs = new List<Tab>();
         private readonly LinearLayout strip;
         private readonly List<IOnTabSelectedListener> listeners = new List<IOnTabSelectedListener>();
@@ -45,18 +36,6 @@ namespace Google.Android.Material.Tabs
         protected TabLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int TabCount => tabs.Count;
-
-        public int SelectedTabPosition => selected?.Position ?? -1;
-
-        public int TabMode { get; set; } = ModeFixed;
-
-        public int TabGravity { get; set; }
-
-        public ColorStateList TabTextColors { get; set; }
-
-        public void SetSelectedTabIndicatorColor(int color) { }
-
-        public void SetTabTextColors(int normalColor, int selectedColor) => TabTextColors = ColorStateList.ValueOf(new Color(selectedColor));
 
         public Tab NewTab() => new Tab(this);
 
@@ -81,14 +60,6 @@ namespace Google.Android.Material.Tabs
             tabs.Clear();
             strip.RemoveAllViews();
             selected = null;
-        }
-
-        public void RemoveTabAt(int position)
-        {
-            var tab = tabs[position];
-            tabs.RemoveAt(position);
-            strip.RemoveView(tab.View);
-            if (selected == tab) selected = null;
         }
 
         public void SelectTab(Tab tab)
@@ -120,8 +91,6 @@ namespace Google.Android.Material.Tabs
         public void AddOnTabSelectedListener(IOnTabSelectedListener listener) => listeners.Add(listener);
 
         public void RemoveOnTabSelectedListener(IOnTabSelectedListener listener) => listeners.Remove(listener);
-
-        public void ClearOnTabSelectedListeners() => listeners.Clear();
 
         public event EventHandler<TabSelectedEventArgs> TabSelected;
 
@@ -235,14 +204,6 @@ namespace Google.Android.Material.Tabs
                 return this;
             }
 
-            public Java.Lang.Object Tag { get; set; }
-
-            public Tab SetTag(Java.Lang.Object tag)
-            {
-                Tag = tag;
-                return this;
-            }
-
             public string ContentDescription { get; set; }
 
             public void Select() => Parent.SelectTab(this);
@@ -290,8 +251,6 @@ namespace Google.Android.Material.Tabs
             this.smoothScroll = smoothScroll;
             strategy = tabConfigurationStrategy;
         }
-
-        public bool IsAttached => attached;
 
         public void Attach()
         {
@@ -376,35 +335,13 @@ namespace Google.Android.Material.Tabs
     }
 }
 
-namespace Google.Android.Material.Badge
-{
-    public class BadgeDrawable : Drawable
-    {
-        public int Number { get; set; }
-        public bool HasNumber => Number > 0;
-        public void ClearNumber() => Number = 0;
-        public bool IsVisible { get; private set; } = true;
-        public void SetVisible(bool visible) => IsVisible = visible;
-        public int BackgroundColor { get; set; }
-        public override string ToString() => IsVisible ? "badge" + (HasNumber ? " " + Number : string.Empty) : string.Empty;
-    }
-}
-
 namespace Google.Android.Material.Navigation
 {
     /// <summary>A bar of menu items (app:menu); tapping one raises ItemSelected and checks it when handled.</summary>
     public abstract class NavigationBarView : FrameLayout
     {
-        public const int LabelVisibilityAuto = -1;
-        public const int LabelVisibilitySelected = 0;
-        public const int LabelVisibilityLabeled = 1;
-        public const int LabelVisibilityUnlabeled = 2;
-
         private readonly MenuBuilder menu;
         private readonly LinearLayout itemsView;
-        private IOnItemSelectedListener selectedListener;
-        private IOnItemReselectedListener reselectedListener;
-        internal readonly Dictionary<int, Google.Android.Material.Badge.BadgeDrawable> Badges = new Dictionary<int, Google.Android.Material.Badge.BadgeDrawable>();
 
         protected NavigationBarView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
         protected NavigationBarView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
@@ -443,53 +380,16 @@ namespace Google.Android.Material.Navigation
             }
         }
 
-        public int SelectedItemId
-        {
-            get => menu.Items.FirstOrDefault(i => i.IsChecked)?.ItemId ?? 0;
-            set
-            {
-                var item = menu.FindItem(value) as global::Android.Views.MenuItem;
-                if (item != null) PerformSelect(item);
-            }
-        }
-
-        public int LabelVisibilityMode { get; set; } = LabelVisibilityAuto;
-
-        public ColorStateList ItemIconTintList { get; set; }
-
-        public ColorStateList ItemTextColor { get; set; }
-
-        public int ItemBackgroundResource { get; set; }
-
-        public Google.Android.Material.Badge.BadgeDrawable GetOrCreateBadge(int menuItemId)
-        {
-            if (!Badges.TryGetValue(menuItemId, out var badge)) Badges[menuItemId] = badge = new Google.Android.Material.Badge.BadgeDrawable();
-            return badge;
-        }
-
-        public Google.Android.Material.Badge.BadgeDrawable GetBadge(int menuItemId) => Badges.TryGetValue(menuItemId, out var badge) ? badge : null;
-
-        public void RemoveBadge(int menuItemId) => Badges.Remove(menuItemId);
-
-        public void SetOnItemSelectedListener(IOnItemSelectedListener listener) => selectedListener = listener;
-
-        public void SetOnItemReselectedListener(IOnItemReselectedListener listener) => reselectedListener = listener;
-
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 
         public event EventHandler<ItemReselectedEventArgs> ItemReselected;
 
-        internal virtual bool HasReselectedHandlers => reselectedListener != null || ItemReselected != null;
+        internal virtual bool HasReselectedHandlers => ItemReselected != null;
 
         internal virtual bool RaiseSelected(IMenuItem item)
         {
             var handled = true;
             var any = false;
-            if (selectedListener != null)
-            {
-                any = true;
-                handled = selectedListener.OnNavigationItemSelected(item);
-            }
             if (ItemSelected != null)
             {
                 any = true;
@@ -502,7 +402,6 @@ namespace Google.Android.Material.Navigation
 
         internal virtual void RaiseReselected(IMenuItem item)
         {
-            reselectedListener?.OnNavigationItemReselected(item);
             ItemReselected?.Invoke(this, new ItemReselectedEventArgs(item));
         }
 
@@ -518,16 +417,6 @@ namespace Google.Android.Material.Navigation
             {
                 foreach (var other in menu.Items) other.SetChecked(other == item);
             }
-        }
-
-        public interface IOnItemSelectedListener : IJavaObject
-        {
-            bool OnNavigationItemSelected(IMenuItem item);
-        }
-
-        public interface IOnItemReselectedListener : IJavaObject
-        {
-            void OnNavigationItemReselected(IMenuItem item);
         }
 
         public class ItemSelectedEventArgs : EventArgs
@@ -571,17 +460,10 @@ namespace Google.Android.Material.BottomNavigation
 {
     public class BottomNavigationView : Google.Android.Material.Navigation.NavigationBarView
     {
-        private IOnNavigationItemSelectedListener navigationListener;
-
         public BottomNavigationView(Context context) : this(context, null) { }
         public BottomNavigationView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public BottomNavigationView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected BottomNavigationView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public bool ItemHorizontalTranslationEnabled { get; set; }
-
-        [Obsolete]
-        public void SetOnNavigationItemSelectedListener(IOnNavigationItemSelectedListener listener) => navigationListener = listener;
 
         [Obsolete]
         public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
@@ -594,7 +476,6 @@ namespace Google.Android.Material.BottomNavigation
         internal override bool RaiseSelected(IMenuItem item)
         {
             var handled = base.RaiseSelected(item);
-            if (navigationListener != null) handled = navigationListener.OnNavigationItemSelected(item) && handled;
             if (NavigationItemSelected != null)
             {
                 var args = new NavigationItemSelectedEventArgs(true, item);
@@ -608,11 +489,6 @@ namespace Google.Android.Material.BottomNavigation
         {
             base.RaiseReselected(item);
             NavigationItemReselected?.Invoke(this, new NavigationItemReselectedEventArgs(item));
-        }
-
-        public interface IOnNavigationItemSelectedListener : IJavaObject
-        {
-            bool OnNavigationItemSelected(IMenuItem item);
         }
 
         public class NavigationItemSelectedEventArgs : EventArgs
@@ -642,24 +518,6 @@ namespace Google.Android.Material.BottomSheet
         public BottomSheetDialog(Context context) : base(context) { }
         public BottomSheetDialog(Context context, int theme) : base(context, theme) { }
         protected BottomSheetDialog(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public BottomSheetBehavior Behavior { get; } = new BottomSheetBehavior();
-
-        public bool DismissWithAnimation { get; set; }
-    }
-
-    public class BottomSheetBehavior : Java.Lang.Object
-    {
-        public const int StateExpanded = 3;
-        public const int StateCollapsed = 4;
-        public const int StateHidden = 5;
-        public const int StateHalfExpanded = 6;
-
-        public int State { get; set; } = StateCollapsed;
-        public int PeekHeight { get; set; }
-        public bool SkipCollapsed { get; set; }
-        public bool Hideable { get; set; } = true;
-        public bool Draggable { get; set; } = true;
     }
 
     public class BottomSheetDialogFragment : AppCompatDialogFragment
@@ -689,20 +547,6 @@ namespace Google.Android.Material.TextField
         public string Hint { get; set; }
 
         public string Error { get; set; }
-
-        public bool ErrorEnabled { get; set; }
-
-        public string HelperText { get; set; }
-
-        public bool HelperTextEnabled { get; set; }
-
-        public bool HintEnabled { get; set; } = true;
-
-        public int EndIconMode { get; set; }
-
-        public ColorStateList BoxStrokeColorStateList { get; set; }
-
-        public void SetBoxStrokeColor(int color) { }
     }
 
     public class TextInputEditText : AndroidX.AppCompat.Widget.AppCompatEditText
@@ -727,12 +571,6 @@ namespace Google.Android.Material.Chip
         protected Chip(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public bool Checkable { get; set; }
-
-        public bool CloseIconVisible { get; set; }
-
-        public ColorStateList ChipBackgroundColor { get; set; }
-
-        public void SetChipBackgroundColorResource(int id) => ChipBackgroundColor = Context.Resources.GetColorStateList(id, null);
 
         public override void Toggle()
         {

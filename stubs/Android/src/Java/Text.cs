@@ -10,19 +10,5 @@ namespace Java.Text
         {
             return (string[])CultureInfo.CurrentCulture.DateTimeFormat.MonthNames.Clone();
         }
-
-        public virtual string[] GetShortMonths()
-        {
-            return (string[])CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedMonthNames.Clone();
-        }
-
-        public virtual string[] GetWeekdays()
-        {
-            var days = CultureInfo.CurrentCulture.DateTimeFormat.DayNames;
-            var result = new string[8];
-            result[0] = string.Empty;
-            for (var i = 0; i < 7; i++) result[i + 1] = days[i];
-            return result;
-        }
     }
 }

@@ -349,11 +349,6 @@ namespace Android.StandIn
             MainThread.Post(() => Remove(activity));
         }
 
-        internal static void FinishAll(Activity activity)
-        {
-            foreach (var a in Stack.ToList()) Finish(a);
-        }
-
         private static void Remove(Activity activity)
         {
             if (activity.State == ActivityState.Destroyed || !Stack.Contains(activity)) return;

@@ -324,26 +324,6 @@ namespace Android.StandIn
             return text == null ? (bool?)null : text == "true";
         }
 
-        internal static string[] StringArray(string name)
-        {
-            var element = Element("array", name);
-            return element?.Elements("item").Select(item =>
-            {
-                var text = item.Value.Trim();
-                return text.StartsWith("@string/") ? String(text.Substring(8)) : StringText(item);
-            }).ToArray();
-        }
-
-        internal static int[] IntArray(string name)
-        {
-            var element = Element("array", name);
-            return element?.Elements("item").Select(item =>
-            {
-                var text = item.Value.Trim();
-                return text.StartsWith("@integer/") ? Integer(text.Substring(9)) ?? 0 : int.Parse(text, CultureInfo.InvariantCulture);
-            }).ToArray();
-        }
-
         /// <summary>Resolves an attribute value of a layout or menu: @string/x and literals to text.</summary>
         internal static string Text(string value)
         {

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
-using Android.Content.PM;
 using Android.Content.Res;
 using Android.OS;
 using Android.Runtime;
@@ -88,10 +87,6 @@ namespace Android.App
 
         public bool IsFinishing { get; internal set; }
 
-        public bool IsDestroyed => State == ActivityState.Destroyed;
-
-        public ScreenOrientation RequestedOrientation { get; set; }
-
         public virtual string Title
         {
             get => title;
@@ -173,10 +168,6 @@ namespace Android.App
 
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
 
-        public virtual void OnWindowFocusChanged(bool hasFocus) { }
-
-        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
-
         internal void PerformCreate(Bundle bundle) { OnCreate(bundle); OnPostCreate(bundle); }
         internal void PerformStart() => OnStart();
         internal void PerformRestart() => OnRestart();
@@ -197,11 +188,6 @@ namespace Android.App
         public virtual void Finish()
         {
             AppRuntime.Finish(this);
-        }
-
-        public virtual void FinishAffinity()
-        {
-            AppRuntime.FinishAll(this);
         }
 
         public virtual void OnBackPressed()
@@ -231,10 +217,6 @@ namespace Android.App
             ResultData = data;
         }
 
-        public virtual void OverridePendingTransition(int enterAnim, int exitAnim) { }
-
-        public virtual void RequestPermissions(string[] permissions, int requestCode) { }
-
         #endregion
 
         #region Options menu
@@ -246,14 +228,6 @@ namespace Android.App
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
 
         public virtual bool OnMenuItemSelected(int featureId, IMenuItem item) => OnOptionsItemSelected(item);
-
-        public virtual void InvalidateOptionsMenu()
-        {
-            if (State >= ActivityState.Created && State < ActivityState.Destroyed)
-            {
-                MainThread.Post(() => AppRuntime.CreateOptionsMenu(this));
-            }
-        }
 
         #endregion
     }
@@ -284,11 +258,7 @@ namespace Android.App
 
         public virtual void OnCreate() { }
 
-        public virtual void OnTerminate() { }
-
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Add(callback);
-
-        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Remove(callback);
 
         internal IList<IActivityLifecycleCallbacks> LifecycleCallbacks => callbacks.ToList();
 
@@ -310,15 +280,6 @@ namespace Android.App
     }
 }
 
-namespace Android.Content.PM
-{
-    public enum Permission
-    {
-        Denied = -1,
-        Granted = 0,
-    }
-}
-
 namespace Android.Views
 {
     public class ContextThemeWrapper : Android.Content.ContextWrapper
@@ -328,7 +289,5 @@ namespace Android.Views
         public ContextThemeWrapper(Android.Content.Context @base, int themeResId) : base(@base) { }
 
         protected ContextThemeWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public virtual void SetTheme(int resid) { }
     }
 }

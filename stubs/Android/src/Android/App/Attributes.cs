@@ -1,15 +1,12 @@
 // Stand-in for the Android.App manifest attributes of Mono.Android ([Activity], [Application], [IntentFilter], [UsesPermission]).
 using System;
 using Android.Content.PM;
-using Android.Views;
 
 namespace Android.App
 {
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class ActivityAttribute : Attribute
     {
-        public bool AlwaysRetainTaskState { get; set; }
-        public ConfigChanges ConfigurationChanges { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Exported { get; set; }
         public string Icon { get; set; }
@@ -21,25 +18,17 @@ namespace Android.App
         public Type ParentActivity { get; set; }
         public string RoundIcon { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; } = ScreenOrientation.Unspecified;
-        public string TaskAffinity { get; set; }
         public string Theme { get; set; }
-        public SoftInput WindowSoftInputMode { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = false, Inherited = false)]
     public sealed class ApplicationAttribute : Attribute
     {
-        public bool AllowBackup { get; set; } = true;
-        public bool Debuggable { get; set; }
         public string Icon { get; set; }
         public string Label { get; set; }
-        public bool LargeHeap { get; set; }
         public string Name { get; set; }
-        public string NetworkSecurityConfig { get; set; }
         public string RoundIcon { get; set; }
-        public bool SupportsRtl { get; set; }
         public string Theme { get; set; }
-        public bool UsesCleartextTraffic { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = false)]
@@ -48,18 +37,14 @@ namespace Android.App
         public IntentFilterAttribute(string[] actions) { Actions = actions; }
 
         public string[] Actions { get; }
-        public bool AutoVerify { get; set; }
         public string[] Categories { get; set; }
         public string DataHost { get; set; }
         public string[] DataHosts { get; set; }
-        public string DataMimeType { get; set; }
         public string DataPath { get; set; }
         public string DataPathPrefix { get; set; }
-        public string DataPort { get; set; }
         public string DataScheme { get; set; }
         public string[] DataSchemes { get; set; }
         public string Label { get; set; }
-        public int Priority { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]

@@ -55,8 +55,6 @@ namespace Android.App
 
         public virtual void SetCancelable(bool flag) => Cancelable = flag;
 
-        public virtual void SetCanceledOnTouchOutside(bool cancel) { }
-
         #endregion
 
         #region Lifecycle

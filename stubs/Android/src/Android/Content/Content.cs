@@ -50,12 +50,6 @@ namespace Android.Content
             StartActivity(new Intent(this, type));
         }
 
-        public virtual void SendBroadcast(Intent intent)
-        {
-        }
-
-        public virtual Java.Lang.Object GetSystemService(string name) => null;
-
         public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => ObtainStyledAttributes(set, attrs, 0, 0);
 
         public TypedArray ObtainStyledAttributes(int[] attrs) => ObtainStyledAttributes(null, attrs, 0, 0);
@@ -117,7 +111,6 @@ namespace Android.Content
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
-        public const string ExtraText = "android.intent.extra.TEXT";
 
         private Bundle extras;
         private readonly List<string> categories = new List<string>();
@@ -151,13 +144,7 @@ namespace Android.Content
 
         public virtual ActivityFlags Flags { get; private set; }
 
-        public virtual Bundle Extras => extras == null ? null : new Bundle(extras);
-
         public virtual ICollection<string> Categories => categories;
-
-        public virtual ComponentName Component => ComponentType == null ? null : new ComponentName(AppRuntime.PackageName, ComponentType.FullName);
-
-        public virtual Intent SetAction(string action) { Action = action; return this; }
 
         public virtual Intent SetData(Android.Net.Uri data) { Data = data; return this; }
 
@@ -182,19 +169,6 @@ namespace Android.Content
         public virtual Intent PutExtras(Bundle extras) { Bag.PutAll(extras); return this; }
         public virtual Intent PutExtras(Intent src) { Bag.PutAll(src.extras); return this; }
 
-        public virtual bool HasExtra(string name) => extras != null && extras.ContainsKey(name);
-        public virtual string GetStringExtra(string name) => extras?.GetString(name);
-        public virtual int GetIntExtra(string name, int defaultValue) => extras == null ? defaultValue : extras.GetInt(name, defaultValue);
-        public virtual long GetLongExtra(string name, long defaultValue) => extras == null ? defaultValue : extras.GetLong(name, defaultValue);
-        public virtual bool GetBooleanExtra(string name, bool defaultValue) => extras == null ? defaultValue : extras.GetBoolean(name, defaultValue);
-        public virtual double GetDoubleExtra(string name, double defaultValue) => extras == null ? defaultValue : extras.GetDouble(name, defaultValue);
-        public virtual float GetFloatExtra(string name, float defaultValue) => extras == null ? defaultValue : extras.GetFloat(name, defaultValue);
-        public virtual string[] GetStringArrayExtra(string name) => extras?.GetStringArray(name);
-        public virtual Bundle GetBundleExtra(string name) => extras?.GetBundle(name);
-        public virtual void RemoveExtra(string name) => extras?.Remove(name);
-
-        public static Intent CreateChooser(Intent target, string title) => target;
-
         public override string ToString()
         {
             var parts = new List<string>();
@@ -205,13 +179,6 @@ namespace Android.Content
             if (extras != null && !extras.IsEmpty) parts.Add("extras=" + string.Join(",", extras.Values.Select(p => p.Key + "=" + p.Value)));
             return "Intent { " + string.Join(" ", parts) + " }";
         }
-    }
-
-    public sealed class ComponentName : Java.Lang.Object
-    {
-        public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
-        public string PackageName { get; }
-        public string ClassName { get; }
     }
 
     public interface IDialogInterface : IJavaObject
@@ -275,20 +242,5 @@ namespace Android.Content.PM
         SingleTop = 1,
         SingleTask = 2,
         SingleInstance = 3,
-    }
-
-    [Flags]
-    public enum ConfigChanges
-    {
-        Keyboard = 0x10,
-        KeyboardHidden = 0x20,
-        Orientation = 0x80,
-        ScreenLayout = 0x100,
-        UiMode = 0x200,
-        ScreenSize = 0x400,
-        SmallestScreenSize = 0x800,
-        Density = 0x1000,
-        Locale = 0x4,
-        LayoutDirection = 0x2000,
     }
 }

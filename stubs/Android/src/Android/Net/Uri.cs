@@ -1,7 +1,5 @@
 // Stand-in for Android.Net.Uri of Mono.Android.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace Android.Net
 {
@@ -20,8 +18,6 @@ namespace Android.Net
         public static Uri Parse(string uriString) => new StringUri(uriString ?? throw new ArgumentNullException(nameof(uriString)));
 
         public static Uri Empty { get; } = new StringUri(string.Empty);
-
-        public static string Encode(string s) => System.Uri.EscapeDataString(s ?? string.Empty);
 
         public static string Decode(string s) => s == null ? null : System.Uri.UnescapeDataString(s.Replace('+', ' '));
 
@@ -62,16 +58,6 @@ namespace Android.Net
             }
         }
 
-        public virtual int Port
-        {
-            get
-            {
-                var authority = Authority;
-                var colon = authority?.LastIndexOf(':') ?? -1;
-                return colon >= 0 && int.TryParse(authority.Substring(colon + 1), out var port) ? port : -1;
-            }
-        }
-
         public virtual string Path
         {
             get
@@ -108,23 +94,6 @@ namespace Android.Net
                 var hash = text.IndexOf('#');
                 return hash < 0 ? null : Decode(text.Substring(hash + 1));
             }
-        }
-
-        public virtual IList<string> PathSegments => (Path ?? string.Empty).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList();
-
-        public virtual string LastPathSegment => PathSegments.LastOrDefault();
-
-        public virtual string GetQueryParameter(string key)
-        {
-            var query = EncodedQuery;
-            if (query == null) return null;
-            foreach (var pair in query.Split('&'))
-            {
-                var eq = pair.IndexOf('=');
-                var name = Decode(eq < 0 ? pair : pair.Substring(0, eq));
-                if (name == key) return eq < 0 ? string.Empty : Decode(pair.Substring(eq + 1));
-            }
-            return null;
         }
 
         public override string ToString() => text;

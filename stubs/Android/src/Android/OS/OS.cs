@@ -19,7 +19,6 @@ namespace Android.OS
 
         public bool IsEmpty => Values.Count == 0;
         public int Size() => Values.Count;
-        public ICollection<string> KeySet() => Values.Keys;
         public bool ContainsKey(string key) => key != null && Values.ContainsKey(key);
         public void Remove(string key) => Values.Remove(key);
         public void Clear() => Values.Clear();
@@ -34,20 +33,7 @@ namespace Android.OS
         public void PutStringArray(string key, string[] value) => Values[key] = value;
         public void PutBundle(string key, Bundle value) => Values[key] = value;
 
-        public string GetString(string key) => Values.TryGetValue(key, out var v) ? v as string : null;
         public string GetString(string key, string defaultValue) => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public int GetInt(string key) => GetInt(key, 0);
-        public int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public long GetLong(string key) => GetLong(key, 0);
-        public long GetLong(string key, long defaultValue) => Values.TryGetValue(key, out var v) && v is long l ? l : defaultValue;
-        public bool GetBoolean(string key) => GetBoolean(key, false);
-        public bool GetBoolean(string key, bool defaultValue) => Values.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
-        public double GetDouble(string key) => GetDouble(key, 0);
-        public double GetDouble(string key, double defaultValue) => Values.TryGetValue(key, out var v) && v is double d ? d : defaultValue;
-        public float GetFloat(string key) => GetFloat(key, 0);
-        public float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public string[] GetStringArray(string key) => Values.TryGetValue(key, out var v) ? v as string[] : null;
-        public Bundle GetBundle(string key) => Values.TryGetValue(key, out var v) ? v as Bundle : null;
 
         public Java.Lang.Object Get(string key)
         {
@@ -74,10 +60,6 @@ namespace Android.OS
         private Looper() { }
 
         public static Looper MainLooper => main;
-
-        public static Looper MyLooper() => MainThread.IsCurrent ? main : null;
-
-        public bool IsCurrentThread => MainThread.IsCurrent;
     }
 
     /// <summary>Posts work to the main looper.</summary>
@@ -112,34 +94,10 @@ namespace Android.OS
             MainThread.PostDelayed(runnable.Run, delayMillis);
             return true;
         }
-
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token)
-        {
-        }
-    }
-
-    public enum BuildVersionCodes
-    {
-        Lollipop = 21,
-        M = 23,
-        N = 24,
-        O = 26,
-        P = 28,
-        Q = 29,
-        R = 30,
-        S = 31,
-        Tiramisu = 33,
     }
 
     public static class Build
     {
-        public static string Manufacturer => "stand-in";
         public static string Model => "host";
-
-        public static class VERSION
-        {
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.Tiramisu;
-            public static string Release => "13";
-        }
     }
 }

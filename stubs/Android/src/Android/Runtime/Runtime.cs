@@ -30,8 +30,6 @@ namespace Android.Runtime
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
     public sealed class PreserveAttribute : Attribute
     {
-        public bool AllMembers;
-        public bool Conditional;
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]
@@ -42,7 +40,6 @@ namespace Android.Runtime
         public string Name { get; }
         public string Signature { get; set; }
         public string Connector { get; set; }
-        public bool DoNotGenerateAcw { get; set; }
     }
 
     /// <summary>

@@ -128,19 +128,6 @@ namespace Android.Text
 
         public IEditable Editable { get; }
     }
-
-    public static class TextUtils
-    {
-        public static bool IsEmpty(string str) => string.IsNullOrEmpty(str);
-
-        public enum TruncateAt
-        {
-            End = 2,
-            Marquee = 3,
-            Middle = 1,
-            Start = 0,
-        }
-    }
 }
 
 namespace Android.Text.Style
@@ -167,10 +154,5 @@ namespace Java.Lang
 {
     public sealed class Class : Java.Lang.Object
     {
-        private Class(Type type) { Type = type; }
-        internal Type Type { get; }
-        public static Class FromType(Type type) => new Class(type);
-        public string Name => Type.FullName;
-        public string SimpleName => Type.Name;
     }
 }

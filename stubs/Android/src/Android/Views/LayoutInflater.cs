@@ -48,8 +48,6 @@ namespace Android.Views
             return new LayoutInflater(context);
         }
 
-        public virtual LayoutInflater CloneInContext(Context newContext) => new LayoutInflater(newContext);
-
         public virtual View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
 
         /// <summary>

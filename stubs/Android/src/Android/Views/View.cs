@@ -1,6 +1,5 @@
 // Stand-in for Android.Views.View of Mono.Android: a node of the view tree that keeps its state and raises its events.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
 using Android.Content.Res;
@@ -67,9 +66,7 @@ namespace Android.Views
         private ViewStates visibility = ViewStates.Visible;
         private bool enabled = true;
         private ViewGroup.LayoutParams layoutParameters;
-        private readonly Dictionary<int, Java.Lang.Object> keyedTags = new Dictionary<int, Java.Lang.Object>();
         private EventHandler click;
-        private IOnClickListener clickListener;
         internal bool LayoutRequested = true;
 
         #region Constructors
@@ -177,8 +174,6 @@ namespace Android.Views
 
         public virtual void Invalidate() { }
 
-        public virtual void PostInvalidate() { }
-
         /// <summary>Run by the frame traversal for every shown view; lists bind their items here.</summary>
         internal virtual void OnFrame()
         {
@@ -258,39 +253,21 @@ namespace Android.Views
 
         public virtual bool Clickable { get; set; }
 
-        public virtual bool LongClickable { get; set; }
-
         public virtual bool Focusable { get; set; }
 
         public virtual bool FocusableInTouchMode { get; set; }
 
         public virtual bool Selected { get; set; }
 
-        public virtual bool Activated { get; set; }
-
         public virtual float Alpha { get; set; } = 1f;
 
         public virtual float Elevation { get; set; }
-
-        public virtual float TranslationX { get; set; }
-
-        public virtual float TranslationY { get; set; }
-
-        public virtual float Rotation { get; set; }
-
-        public virtual float ScaleX { get; set; } = 1f;
-
-        public virtual float ScaleY { get; set; } = 1f;
 
         public virtual bool NestedScrollingEnabled { get; set; } = true;
 
         public virtual string ContentDescription { get; set; }
 
         public virtual Java.Lang.Object Tag { get; set; }
-
-        public virtual Java.Lang.Object GetTag(int key) => keyedTags.TryGetValue(key, out var value) ? value : null;
-
-        public virtual void SetTag(int key, Java.Lang.Object tag) => keyedTags[key] = tag;
 
         public virtual ViewGroup.LayoutParams LayoutParameters
         {
@@ -308,8 +285,6 @@ namespace Android.Views
 
         public virtual ColorStateList BackgroundTintList { get; set; }
 
-        public virtual void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
-
         public virtual void SetBackgroundResource(int resid) => Background = resid == 0 ? null : Resources.GetDrawable(resid, null);
 
         public virtual void SetBackgroundDrawable(Drawable background) => Background = background;
@@ -322,10 +297,6 @@ namespace Android.Views
 
         public int PaddingBottom { get; private set; }
 
-        public int PaddingStart => PaddingLeft;
-
-        public int PaddingEnd => PaddingRight;
-
         public virtual void SetPadding(int left, int top, int right, int bottom)
         {
             PaddingLeft = left;
@@ -334,16 +305,10 @@ namespace Android.Views
             PaddingBottom = bottom;
         }
 
-        public virtual void SetPaddingRelative(int start, int top, int end, int bottom) => SetPadding(start, top, end, bottom);
-
         /// <summary>Width in pixels: the layout size when fixed, the parent's for match_parent, else 0.</summary>
         public int Width => MeasureAxis(true);
 
         public int Height => MeasureAxis(false);
-
-        public int MeasuredWidth => Width;
-
-        public int MeasuredHeight => Height;
 
         private int MeasureAxis(bool horizontal)
         {
@@ -400,16 +365,6 @@ namespace Android.Views
 
         #region Click
 
-        public interface IOnClickListener : IJavaObject
-        {
-            void OnClick(View v);
-        }
-
-        public interface IOnLongClickListener : IJavaObject
-        {
-            bool OnLongClick(View v);
-        }
-
         /// <summary>Raised when the view is tapped. Subscribing makes the view clickable, as the Java listener does.</summary>
         public event EventHandler Click
         {
@@ -424,52 +379,17 @@ namespace Android.Views
             }
         }
 
-        public event EventHandler<LongClickEventArgs> LongClick;
-
-        public virtual void SetOnClickListener(IOnClickListener l)
-        {
-            clickListener = l;
-            if (l != null) Clickable = true;
-        }
-
-        public virtual void SetOnLongClickListener(IOnLongClickListener l)
-        {
-            LongClick = null;
-            if (l != null) LongClick += (s, e) => e.Handled = l.OnLongClick(this);
-        }
-
-        public bool HasOnClickListeners => click != null || clickListener != null;
+        public bool HasOnClickListeners => click != null;
 
         public virtual bool PerformClick()
         {
             var handled = false;
-            if (clickListener != null)
-            {
-                clickListener.OnClick(this);
-                handled = true;
-            }
             if (click != null)
             {
                 click(this, EventArgs.Empty);
                 handled = true;
             }
             return handled;
-        }
-
-        public bool CallOnClick() => PerformClick();
-
-        public virtual bool PerformLongClick()
-        {
-            if (LongClick == null) return false;
-            var args = new LongClickEventArgs(true);
-            LongClick(this, args);
-            return args.Handled;
-        }
-
-        public class LongClickEventArgs : EventArgs
-        {
-            public LongClickEventArgs(bool handled) { Handled = handled; }
-            public bool Handled { get; set; }
         }
 
         #endregion

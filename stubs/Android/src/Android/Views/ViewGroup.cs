@@ -125,17 +125,12 @@ namespace Android.Views
             return null;
         }
 
-        public virtual bool ClipToPadding { get; set; } = true;
-
-        public virtual bool ClipChildren { get; set; } = true;
-
         public virtual DescendantFocusability DescendantFocusability { get; set; }
 
         #region LayoutParams
 
         public class LayoutParams : Java.Lang.Object
         {
-            public const int FillParent = -1;
             public const int MatchParent = -1;
             public const int WrapContent = -2;
 
@@ -212,14 +207,6 @@ namespace Android.Views
             {
                 get => RightMargin;
                 set => RightMargin = value;
-            }
-
-            public virtual void SetMargins(int left, int top, int right, int bottom)
-            {
-                LeftMargin = left;
-                TopMargin = top;
-                RightMargin = right;
-                BottomMargin = bottom;
             }
         }
 

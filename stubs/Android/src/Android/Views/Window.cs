@@ -1,7 +1,6 @@
 // Stand-in for Android.Views.Window of Mono.Android: the decor view an activity or dialog shows, with its focus.
 using System;
 using Android.Content;
-using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.StandIn;
 using Android.Widget;
@@ -18,17 +17,6 @@ namespace Android.Views
         Secure = 0x2000,
         TranslucentStatus = 0x4000000,
         TranslucentNavigation = 0x8000000,
-    }
-
-    [Flags]
-    public enum SoftInput
-    {
-        AdjustNothing = 0x30,
-        AdjustPan = 0x20,
-        AdjustResize = 0x10,
-        StateAlwaysHidden = 3,
-        StateHidden = 2,
-        StateVisible = 4,
     }
 
     /// <summary>A top-level window: its decor view holds the content frame (android:id/content).</summary>
@@ -85,23 +73,9 @@ namespace Android.Views
 
         public virtual void AddFlags(WindowManagerFlags flags) => Flags |= flags;
 
-        public virtual void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
-
         public virtual void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
 
-        public virtual void SetSoftInputMode(SoftInput mode) { }
-
-        public virtual void SetStatusBarColor(Color color) => StatusBarColor = color.ToArgb();
-
-        public virtual int StatusBarColor { get; set; }
-
-        public virtual void SetNavigationBarColor(Color color) => NavigationBarColor = color.ToArgb();
-
-        public virtual int NavigationBarColor { get; set; }
-
         public virtual void SetBackgroundDrawable(Drawable drawable) => Decor.Background = drawable;
-
-        public virtual void SetBackgroundDrawableResource(int resId) => Decor.SetBackgroundResource(resId);
 
         public virtual void SetLayout(int width, int height) { }
 

@@ -30,8 +30,6 @@ namespace Android.Widget
 
         public virtual void SetImageDrawable(Drawable drawable) => Drawable = drawable;
 
-        public virtual void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new BitmapDrawable(Resources, bm);
-
         /// <summary>The tint applied with SetColorFilter, if any.</summary>
         internal int? ColorFilter { get; private set; }
 
@@ -42,28 +40,6 @@ namespace Android.Widget
         public void ClearColorFilter() => ColorFilter = null;
 
         public virtual ColorStateList ImageTintList { get; set; }
-
-        public virtual int ImageAlpha { get; set; } = 255;
-
-        public virtual bool AdjustViewBounds { get; set; }
-
-        private ScaleType scaleType = ScaleType.FitCenter;
-
-        public virtual void SetScaleType(ScaleType scaleType) => this.scaleType = scaleType;
-
-        public virtual ScaleType GetScaleType() => scaleType;
-
-        public sealed class ScaleType : Java.Lang.Object
-        {
-            private readonly string name;
-            private ScaleType(string name) { this.name = name; }
-            public static ScaleType Center { get; } = new ScaleType("CENTER");
-            public static ScaleType CenterCrop { get; } = new ScaleType("CENTER_CROP");
-            public static ScaleType CenterInside { get; } = new ScaleType("CENTER_INSIDE");
-            public static ScaleType FitCenter { get; } = new ScaleType("FIT_CENTER");
-            public static ScaleType FitXy { get; } = new ScaleType("FIT_XY");
-            public override string ToString() => name;
-        }
     }
 
     public class ImageButton : ImageView
@@ -104,8 +80,6 @@ namespace Android.Widget
             set => SetProgressInternal(value, false);
         }
 
-        public virtual void SetProgress(int progress, bool animate) => SetProgressInternal(progress, false);
-
         internal void SetProgressInternal(int value, bool fromUser)
         {
             if (Indeterminate) return;
@@ -139,17 +113,7 @@ namespace Android.Widget
 
         public virtual bool Indeterminate { get; set; }
 
-        public virtual int SecondaryProgress { get; set; }
-
-        public void IncrementProgressBy(int diff) => Progress = progress + diff;
-
         public virtual ColorStateList ProgressTintList { get; set; }
-
-        public virtual ColorStateList ProgressBackgroundTintList { get; set; }
-
-        public virtual ColorStateList IndeterminateTintList { get; set; }
-
-        public virtual Drawable ProgressDrawable { get; set; }
     }
 
     public abstract class AbsSeekBar : ProgressBar
@@ -159,20 +123,12 @@ namespace Android.Widget
         protected AbsSeekBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
         protected AbsSeekBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public virtual Drawable Thumb { get; private set; }
-
-        public virtual void SetThumb(Drawable thumb) => Thumb = thumb;
-
         public virtual ColorStateList ThumbTintList { get; set; }
-
-        public virtual int ThumbOffset { get; set; }
     }
 
     /// <summary>A draggable progress bar; the user's drags raise the tracking and progress events.</summary>
     public class SeekBar : AbsSeekBar
     {
-        private IOnSeekBarChangeListener listener;
-
         public SeekBar(Context context) : base(context) { }
         public SeekBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public SeekBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
@@ -184,29 +140,17 @@ namespace Android.Widget
 
         public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
 
-        public void SetOnSeekBarChangeListener(IOnSeekBarChangeListener l) => listener = l;
-
         internal override void OnProgressRefresh(int value, bool fromUser)
         {
-            listener?.OnProgressChanged(this, value, fromUser);
             ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, value, fromUser));
         }
 
         /// <summary>The user drags the thumb to a value.</summary>
         internal void Slide(int value)
         {
-            listener?.OnStartTrackingTouch(this);
             StartTrackingTouch?.Invoke(this, new StartTrackingTouchEventArgs(this));
             SetProgressInternal(value, true);
-            listener?.OnStopTrackingTouch(this);
             StopTrackingTouch?.Invoke(this, new StopTrackingTouchEventArgs(this));
-        }
-
-        public interface IOnSeekBarChangeListener : IJavaObject
-        {
-            void OnProgressChanged(SeekBar seekBar, int progress, bool fromUser);
-            void OnStartTrackingTouch(SeekBar seekBar);
-            void OnStopTrackingTouch(SeekBar seekBar);
         }
 
         public class ProgressChangedEventArgs : EventArgs

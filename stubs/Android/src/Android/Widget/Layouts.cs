@@ -50,8 +50,6 @@ namespace Android.Widget
 
         public virtual Orientation Orientation { get; set; }
 
-        public virtual float WeightSum { get; set; }
-
         public virtual GravityFlags Gravity { get; set; }
 
         public virtual void SetGravity(GravityFlags gravity) => Gravity = gravity;

@@ -1,6 +1,5 @@
 // Stand-in for the Android.Widget text and button views of Mono.Android (TextView, EditText, Button, CompoundButton...).
 using System;
-using System.Collections.Generic;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
@@ -11,16 +10,6 @@ using Android.Text;
 using Android.Util;
 using Android.Views;
 using Java.Lang;
-
-namespace Android.Text
-{
-    public interface ITextWatcher : IJavaObject
-    {
-        void AfterTextChanged(IEditable s);
-        void BeforeTextChanged(ICharSequence s, int start, int count, int after);
-        void OnTextChanged(ICharSequence s, int start, int before, int count);
-    }
-}
 
 namespace Android.Views.InputMethods
 {
@@ -43,7 +32,6 @@ namespace Android.Widget
     {
         private string text = string.Empty;
         private ICharSequence formatted;
-        private readonly List<ITextWatcher> watchers = new List<ITextWatcher>();
 
         public TextView(Context context) : this(context, null) { }
         public TextView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
@@ -90,15 +78,11 @@ namespace Android.Widget
             var old = text;
             formatted = spans is ISpannable ? spans : null;
             if (old == value) return;
-            var before = new Java.Lang.String(old);
-            foreach (var w in watchers.ToArray()) w.BeforeTextChanged(before, 0, old.Length, value.Length);
             BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(old, 0, old.Length, value.Length));
             text = value;
             OnTextChanged(new Java.Lang.String(value), 0, old.Length, value.Length);
-            foreach (var w in watchers.ToArray()) w.OnTextChanged(new Java.Lang.String(value), 0, old.Length, value.Length);
             TextChanged?.Invoke(this, new TextChangedEventArgs(value, 0, old.Length, value.Length));
             var editable = new Editable(() => text, v => Text = v);
-            foreach (var w in watchers.ToArray()) w.AfterTextChanged(editable);
             AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(editable));
         }
 
@@ -110,21 +94,9 @@ namespace Android.Widget
 
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
 
-        public void AddTextChangedListener(ITextWatcher watcher) => watchers.Add(watcher);
-
-        public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
-
         public int Length() => text.Length;
 
         public virtual string Hint { get; set; }
-
-        public virtual ICharSequence HintFormatted
-        {
-            get => Hint == null ? null : new Java.Lang.String(Hint);
-            set => Hint = value?.ToString();
-        }
-
-        public void SetHint(int resid) => Hint = Resources.GetString(resid);
 
         public virtual string Error { get; set; }
 
@@ -158,8 +130,6 @@ namespace Android.Widget
 
         public int CurrentTextColor { get; private set; } = unchecked((int)0xDE000000);
 
-        public ColorStateList TextColors => ColorStateList.ValueOf(new Color(CurrentTextColor));
-
         public virtual void SetTextColor(Color color) => CurrentTextColor = color.ToArgb();
 
         public virtual void SetTextColor(ColorStateList colors) => CurrentTextColor = colors?.DefaultColor ?? CurrentTextColor;
@@ -171,8 +141,6 @@ namespace Android.Widget
         public virtual void SetHintTextColor(ColorStateList colors) => CurrentHintTextColor = colors?.DefaultColor ?? 0;
 
         public virtual float TextSize { get; set; } = 14 * ResourceStore.Density;
-
-        public virtual void SetTextSize(ComplexUnitType unit, float size) => TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics);
 
         public virtual Typeface Typeface { get; set; } = Typeface.Default;
 
@@ -186,29 +154,13 @@ namespace Android.Widget
 
         public virtual InputTypes InputType { get; set; }
 
-        public virtual Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
-
-        public virtual int MaxLines { get; set; } = int.MaxValue;
-
-        public virtual void SetMaxLines(int maxLines) => MaxLines = maxLines;
-
-        public virtual void SetLines(int lines) => MaxLines = lines;
-
-        public virtual void SetSingleLine(bool singleLine) => MaxLines = singleLine ? 1 : int.MaxValue;
-
-        public virtual TextUtils.TruncateAt Ellipsize { get; set; }
-
         public virtual void SetTextAppearance(int resId) { }
 
         public virtual void SetTextAppearance(Context context, int resId) { }
 
-        public virtual int CompoundDrawablePadding { get; set; }
-
         public virtual void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
 
         public virtual void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) { }
-
-        public virtual void SetCompoundDrawablesRelativeWithIntrinsicBounds(int start, int top, int end, int bottom) { }
 
         #endregion
     }
@@ -225,22 +177,6 @@ namespace Android.Widget
             Clickable = true;
         }
         protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public IEditable EditableText => new Editable(() => Text, v => Text = v);
-
-        public int SelectionStart { get; private set; }
-
-        public int SelectionEnd { get; private set; }
-
-        public void SetSelection(int index) => SelectionStart = SelectionEnd = index;
-
-        public void SetSelection(int start, int stop)
-        {
-            SelectionStart = start;
-            SelectionEnd = stop;
-        }
-
-        public void SelectAll() => SetSelection(0, Text.Length);
 
         /// <summary>
         /// Text typed on the keyboard, replacing the field's text. A number field keeps only what its key listener
@@ -292,7 +228,6 @@ namespace Android.Widget
     public abstract class CompoundButton : Button
     {
         private bool isChecked;
-        private IOnCheckedChangeListener listener;
 
         protected CompoundButton(Context context) : this(context, null) { }
         protected CompoundButton(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
@@ -310,7 +245,6 @@ namespace Android.Widget
             {
                 if (isChecked == value) return;
                 isChecked = value;
-                listener?.OnCheckedChanged(this, value);
                 CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
             }
         }
@@ -324,15 +258,6 @@ namespace Android.Widget
         }
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener listener) => this.listener = listener;
-
-        public virtual ColorStateList ButtonTintList { get; set; }
-
-        public interface IOnCheckedChangeListener : IJavaObject
-        {
-            void OnCheckedChanged(CompoundButton buttonView, bool isChecked);
-        }
 
         public class CheckedChangeEventArgs : EventArgs
         {
@@ -357,8 +282,6 @@ namespace Android.Widget
         protected Switch(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public virtual ColorStateList ThumbTintList { get; set; }
-
-        public virtual ColorStateList TrackTintList { get; set; }
     }
 
     public class ToggleButton : CompoundButton
@@ -395,8 +318,6 @@ namespace Android.Widget
             if (id != null) checkedId = XmlAttributeSet.ResolveId(id);
         }
         protected RadioGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public int CheckedRadioButtonId => checkedId;
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 

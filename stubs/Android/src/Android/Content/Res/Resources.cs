@@ -85,16 +85,6 @@ namespace Android.Content.Res
             return JavaFormat(GetQuantityString(id, quantity), formatArgs);
         }
 
-        public virtual string[] GetStringArray(int id)
-        {
-            return ResourceStore.StringArray(NameOf(id, "array")) ?? throw new NotFoundException("Array resource ID #0x" + id.ToString("x"));
-        }
-
-        public virtual int[] GetIntArray(int id)
-        {
-            return ResourceStore.IntArray(NameOf(id, "array")) ?? throw new NotFoundException("Array resource ID #0x" + id.ToString("x"));
-        }
-
         [Obsolete]
         public virtual int GetColor(int id) => Require(ResourceStore.Color(NameOf(id, "color")), id, "Color");
 
@@ -135,12 +125,6 @@ namespace Android.Content.Res
         {
             if (!ResourceIdManager.TryGetName(resid, out _, out var name)) throw new NotFoundException("Unable to find resource ID #0x" + resid.ToString("x"));
             return name;
-        }
-
-        public virtual string GetResourceName(int resid)
-        {
-            if (!ResourceIdManager.TryGetName(resid, out var type, out var name)) throw new NotFoundException("Unable to find resource ID #0x" + resid.ToString("x"));
-            return (IsFramework(resid) ? "android" : AppRuntime.PackageName) + ":" + type + "/" + name;
         }
 
         public virtual int GetIdentifier(string name, string defType, string defPackage)
@@ -193,10 +177,6 @@ namespace Android.Content.Res
         public virtual LayoutDirection LayoutDirection => LayoutDirection.Ltr;
 
         public Java.Util.Locale Locale => new Java.Util.Locale(CultureInfo.CurrentCulture.Name);
-
-        public int ScreenWidthDp => (int)(ResourceStore.ScreenWidth / ResourceStore.Density);
-
-        public int ScreenHeightDp => (int)(ResourceStore.ScreenHeight / ResourceStore.Density);
     }
 
     /// <summary>A color list; the stand-in keeps its default color.</summary>
@@ -215,8 +195,6 @@ namespace Android.Content.Res
 
         public virtual int DefaultColor => color;
 
-        public virtual int GetColorForState(int[] stateSet, int defaultColor) => color;
-
         public override string ToString() => "#" + ((uint)color).ToString("X8");
     }
 
@@ -233,7 +211,6 @@ namespace Android.Content.Res
         }
 
         public int Length() => values.Length;
-        public int IndexCount => values.Count(v => v != null);
         public bool HasValue(int index) => index >= 0 && index < values.Length && values[index] != null;
 
         private string Raw(int index) => HasValue(index) ? values[index] : null;
@@ -259,12 +236,6 @@ namespace Android.Content.Res
         }
 
         public int GetInteger(int index, int defValue) => GetInt(index, defValue);
-
-        public float GetFloat(int index, float defValue)
-        {
-            var raw = Raw(index);
-            return raw != null && float.TryParse(raw, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : defValue;
-        }
 
         public int GetColor(int index, int defValue)
         {
