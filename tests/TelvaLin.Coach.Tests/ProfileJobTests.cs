@@ -43,7 +43,8 @@ namespace TelvaLin.Coach.Tests
         /// <summary>
         /// C4: the avatar opens the profile with the greeting, the photo and the version, and only
         /// the change-password option; change password shows the provider's page; Close returns to
-        /// Home; Logout returns to the login screen alone, and signing in again lands on Home.
+        /// Home; the photo is round at the first and the second visit; Logout returns to the login
+        /// screen alone, and signing in again lands on Home.
         /// </summary>
         [Fact]
         public void C4_ProfileShowsTheUserAndLogoutSignsOut()
@@ -57,6 +58,7 @@ namespace TelvaLin.Coach.Tests
             Assert.Equal("BraraDorProfileActivity", app.CurrentActivity.GetType().Name);
             Assert.Equal("Hello, " + account.FirstName, app.Text("salutation_message"));
             Assert.Contains("/api/Files/Get?fileToken=" + account.Photo.Token + "&", app.Find<BindableImageView>("user_profile_photo").ImageUrl);
+            Assert.True(ShowsRoundPhoto(app));
             Assert.Equal("Version 1.0", app.Text("version_label"));
             Assert.True(app.IsShown("change_password_option"));
             Assert.False(app.IsShown("fingerprint_config_option"));
@@ -71,6 +73,7 @@ namespace TelvaLin.Coach.Tests
             Assert.Equal("HomeActivity", app.CurrentActivity.GetType().Name);
 
             app.Menu("item_profile");
+            Assert.True(ShowsRoundPhoto(app));
             app.Tap("logout_option");
             Assert.True(app.WaitUntil(() => app.CurrentActivity?.GetType().Name == "BraraDorLoginActivity"));
             Assert.Single(app.Activities);
@@ -83,6 +86,11 @@ namespace TelvaLin.Coach.Tests
             Assert.Contains(account.FirstName, app.Title);
             Assert.NotNull(SettingsManager.Token);
             Assert.Empty(app.Errors);
+        }
+
+        private static bool ShowsRoundPhoto(AndroidHost.Host app)
+        {
+            return app.WaitUntil(() => app.Run(() => app.Find<BindableImageView>("user_profile_photo").Drawable?.ToString())?.EndsWith("[CircleTransformation]") == true);
         }
     }
 }

@@ -14,8 +14,8 @@ namespace TelvaLin.PlayerApp.Tests
         /// <summary>
         /// P2: the avatar opens the profile with the greeting, the photo and the version, and the
         /// change-password and connections options; change password shows the provider's page;
-        /// Close returns to Home; Logout returns to the login screen alone, and signing in again
-        /// lands on Home.
+        /// Close returns to Home; the photo is round at the first and the second visit; Logout
+        /// returns to the login screen alone, and signing in again lands on Home.
         /// </summary>
         [Fact]
         public void P2_ProfileShowsTheUserAndLogoutSignsOut()
@@ -29,6 +29,7 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal("BraraDorProfileActivity", app.CurrentActivity.GetType().Name);
             Assert.Equal("Hello, " + account.FirstName, app.Text("salutation_message"));
             Assert.Contains("/api/Files/Get?fileToken=" + account.Photo.Token + "&", app.Find<BindableImageView>("user_profile_photo").ImageUrl);
+            Assert.True(ShowsRoundPhoto(app));
             Assert.Equal("Version 1.0", app.Text("version_label"));
             Assert.True(app.IsShown("change_password_option"));
             Assert.True(app.IsShown("connections_options_view"));
@@ -43,6 +44,7 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal("HomeActivity", app.CurrentActivity.GetType().Name);
 
             app.Menu("menu_profile");
+            Assert.True(ShowsRoundPhoto(app));
             app.Tap("logout_option");
             Assert.True(app.WaitUntil(() => app.CurrentActivity?.GetType().Name == "BraraDorLoginActivity"));
             Assert.Single(app.Activities);
@@ -84,6 +86,11 @@ namespace TelvaLin.PlayerApp.Tests
 
             Assert.Equal("HomeActivity", app.CurrentActivity.GetType().Name);
             Assert.Empty(app.Errors);
+        }
+
+        private static bool ShowsRoundPhoto(AndroidHost.Host app)
+        {
+            return app.WaitUntil(() => app.Run(() => app.Find<BindableImageView>("user_profile_photo").Drawable?.ToString())?.EndsWith("[CircleTransformation]") == true);
         }
     }
 }

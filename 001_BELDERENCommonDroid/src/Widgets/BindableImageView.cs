@@ -17,6 +17,7 @@ namespace BELDEREN.Common.Droid.Widgets
         private string imageUrl;
         private string image;
         private int imageTint;
+        private ITransformation transformation;
         #endregion
 
         #region Constructors
@@ -31,9 +32,20 @@ namespace BELDEREN.Common.Droid.Widgets
 
         #region Properties
         /// <summary>
-        /// Applied to the images loaded from ImageUrl after it is set.
+        /// Applied to the images loaded from ImageUrl; setting it loads a URL already shown again with it.
         /// </summary>
-        public ITransformation Transformation { get; set; }
+        public ITransformation Transformation
+        {
+            get => transformation;
+            set
+            {
+                transformation = value;
+                if (!string.IsNullOrWhiteSpace(imageUrl))
+                {
+                    ImageUrl = imageUrl;
+                }
+            }
+        }
 
         /// <summary>
         /// The remote image shown; setting it starts the load, and a blank URL clears the image.
