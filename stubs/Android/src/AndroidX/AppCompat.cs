@@ -473,7 +473,6 @@ namespace AndroidX.AppCompat.Widget
         public SearchView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
             QueryHint = ResourceStore.Text(XmlAttributeSet.App(attrs, "queryHint") ?? XmlAttributeSet.Android(attrs, "queryHint"));
-            Iconified = (XmlAttributeSet.App(attrs, "iconifiedByDefault") ?? XmlAttributeSet.Android(attrs, "iconifiedByDefault")) != "false";
             AddView(new ImageView(context) { Id = ResourceIdManager.EnsureId("id", "search_button") });
             var plate = new LinearLayout(context) { Id = ResourceIdManager.EnsureId("id", "search_plate") };
             queryText = new SearchAutoComplete(context) { Id = ResourceIdManager.EnsureId("id", "search_src_text"), Hint = QueryHint };
@@ -490,8 +489,6 @@ namespace AndroidX.AppCompat.Widget
         public virtual string Query => queryText.Text;
 
         public virtual string QueryHint { get; set; }
-
-        public virtual bool Iconified { get; set; }
 
         /// <summary>The user presses the search key.</summary>
         internal void Submit()
@@ -513,7 +510,6 @@ namespace AndroidX.AppCompat.Widget
 
         public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
 
-        public event EventHandler<CloseEventArgs> Close;
 
         public class QueryTextChangeEventArgs : EventArgs
         {
@@ -537,12 +533,6 @@ namespace AndroidX.AppCompat.Widget
 
             public bool Handled { get; set; }
             public string Query { get; }
-        }
-
-        public class CloseEventArgs : EventArgs
-        {
-            public CloseEventArgs(bool handled) { Handled = handled; }
-            public bool Handled { get; set; }
         }
 
         public class SearchAutoComplete : AppCompatAutoCompleteTextView

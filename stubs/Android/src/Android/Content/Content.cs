@@ -1,7 +1,6 @@
 // Stand-in for Android.Content of Mono.Android: Context, ContextWrapper, Intent and the dialog interfaces.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
 using Android.OS;
@@ -102,7 +101,7 @@ namespace Android.Content
         SingleTop = 0x20000000,
     }
 
-    /// <summary>An operation to perform: an explicit component or an action with data, plus extras and flags.</summary>
+    /// <summary>An operation to perform: an explicit component or an action with data, plus categories and flags.</summary>
     public class Intent : Java.Lang.Object
     {
         public const string ActionMain = "android.intent.action.MAIN";
@@ -112,7 +111,6 @@ namespace Android.Content
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
 
-        private Bundle extras;
         private readonly List<string> categories = new List<string>();
 
         public Intent() { }
@@ -130,7 +128,6 @@ namespace Android.Content
             ComponentType = o.ComponentType;
             Flags = o.Flags;
             categories.AddRange(o.categories);
-            if (o.extras != null) extras = new Bundle(o.extras);
         }
 
         /// <summary>The activity class of an explicit intent.</summary>
@@ -156,18 +153,6 @@ namespace Android.Content
 
         public virtual Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
 
-        private Bundle Bag => extras ?? (extras = new Bundle());
-
-        public virtual Intent PutExtra(string name, string value) { Bag.PutString(name, value); return this; }
-        public virtual Intent PutExtra(string name, int value) { Bag.PutInt(name, value); return this; }
-        public virtual Intent PutExtra(string name, long value) { Bag.PutLong(name, value); return this; }
-        public virtual Intent PutExtra(string name, bool value) { Bag.PutBoolean(name, value); return this; }
-        public virtual Intent PutExtra(string name, double value) { Bag.PutDouble(name, value); return this; }
-        public virtual Intent PutExtra(string name, float value) { Bag.PutFloat(name, value); return this; }
-        public virtual Intent PutExtra(string name, string[] value) { Bag.PutStringArray(name, value); return this; }
-        public virtual Intent PutExtra(string name, Bundle value) { Bag.PutBundle(name, value); return this; }
-        public virtual Intent PutExtras(Bundle extras) { Bag.PutAll(extras); return this; }
-        public virtual Intent PutExtras(Intent src) { Bag.PutAll(src.extras); return this; }
 
         public override string ToString()
         {
@@ -176,7 +161,6 @@ namespace Android.Content
             if (Data != null) parts.Add("dat=" + Data);
             if (ComponentType != null) parts.Add("cmp=" + ComponentType.Name);
             if (Flags != 0) parts.Add("flg=" + Flags);
-            if (extras != null && !extras.IsEmpty) parts.Add("extras=" + string.Join(",", extras.Values.Select(p => p.Key + "=" + p.Value)));
             return "Intent { " + string.Join(" ", parts) + " }";
         }
     }
@@ -185,11 +169,6 @@ namespace Android.Content
     {
         void Cancel();
         void Dismiss();
-    }
-
-    public interface IDialogInterfaceOnClickListener : IJavaObject
-    {
-        void OnClick(IDialogInterface dialog, int which);
     }
 
     public interface IDialogInterfaceOnDismissListener : IJavaObject

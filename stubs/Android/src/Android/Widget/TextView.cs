@@ -44,8 +44,6 @@ namespace Android.Widget
             var color = XmlAttributeSet.Android(attrs, "textColor");
             if (color != null && !color.StartsWith("?")) CurrentTextColor = ResourceStore.ResolveColor(color) ?? CurrentTextColor;
             var enabled = XmlAttributeSet.Android(attrs, "enabled");
-            var size = XmlAttributeSet.Android(attrs, "textSize");
-            if (size != null) TextSize = ResourceStore.ParseDimension(size);
             foreach (var type in (XmlAttributeSet.Android(attrs, "inputType") ?? string.Empty).Split('|'))
                 InputType |= type switch { "number" => InputTypes.ClassNumber, "numberDecimal" => InputTypes.ClassNumber | InputTypes.NumberFlagDecimal, "numberSigned" => InputTypes.ClassNumber | InputTypes.NumberFlagSigned, _ => InputTypes.Null };
             var style = XmlAttributeSet.Android(attrs, "textStyle");
@@ -139,8 +137,6 @@ namespace Android.Widget
         public virtual void SetHintTextColor(Color color) => CurrentHintTextColor = color.ToArgb();
 
         public virtual void SetHintTextColor(ColorStateList colors) => CurrentHintTextColor = colors?.DefaultColor ?? 0;
-
-        public virtual float TextSize { get; set; } = 14 * ResourceStore.Density;
 
         public virtual Typeface Typeface { get; set; } = Typeface.Default;
 

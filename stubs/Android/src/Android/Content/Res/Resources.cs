@@ -108,8 +108,6 @@ namespace Android.Content.Res
 
         public virtual int GetInteger(int id) => Require(ResourceStore.Integer(NameOf(id, "integer")), id, "Integer");
 
-        public virtual bool GetBoolean(int id) => Require(ResourceStore.Bool(NameOf(id, "bool")), id, "Boolean");
-
         [Obsolete]
         public virtual Drawable GetDrawable(int id) => GetDrawable(id, null);
 
@@ -218,14 +216,6 @@ namespace Android.Content.Res
         public string GetString(int index) => ResourceStore.Text(Raw(index));
         public string GetText(int index) => GetString(index);
         public Java.Lang.ICharSequence GetTextFormatted(int index) { var s = GetString(index); return s == null ? null : new Java.Lang.String(s); }
-
-        public bool GetBoolean(int index, bool defValue)
-        {
-            var raw = Raw(index);
-            if (raw == null) return defValue;
-            if (ResourceStore.TryParseReference(raw, out var type, out var name)) return ResourceStore.Bool(name) ?? defValue;
-            return raw == "true";
-        }
 
         public int GetInt(int index, int defValue)
         {
