@@ -472,10 +472,10 @@ namespace AndroidX.AppCompat.Widget
         public SearchView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
         public SearchView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
-            QueryHint = ResourceStore.Text(XmlAttributeSet.App(attrs, "queryHint") ?? XmlAttributeSet.Android(attrs, "queryHint"));
+            var queryHint = ResourceStore.Text(XmlAttributeSet.App(attrs, "queryHint") ?? XmlAttributeSet.Android(attrs, "queryHint"));
             AddView(new ImageView(context) { Id = ResourceIdManager.EnsureId("id", "search_button") });
             var plate = new LinearLayout(context) { Id = ResourceIdManager.EnsureId("id", "search_plate") };
-            queryText = new SearchAutoComplete(context) { Id = ResourceIdManager.EnsureId("id", "search_src_text"), Hint = QueryHint };
+            queryText = new SearchAutoComplete(context) { Id = ResourceIdManager.EnsureId("id", "search_src_text"), Hint = queryHint };
             plate.AddView(queryText);
             var closeButton = new ImageView(context) { Id = ResourceIdManager.EnsureId("id", "search_close_button") };
             plate.AddView(closeButton);
@@ -487,8 +487,6 @@ namespace AndroidX.AppCompat.Widget
         protected SearchView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public virtual string Query => queryText.Text;
-
-        public virtual string QueryHint { get; set; }
 
         /// <summary>The user presses the search key.</summary>
         internal void Submit()
