@@ -46,7 +46,7 @@ namespace TelvaLin.Coach.Data
         #region Login Globals
         public const string COACH_SERVICE_BASE_URL = "https://app.sportsapp.example";
         public const string LOGIN_BRARADOR_AUTHORITY = "https://auth.sportsapp.example";
-        public const string LOGIN_BRARADOR_CLIENT_SECRET = "<CLIENT_SECRET>";
+        public static readonly string LOGIN_BRARADOR_CLIENT_SECRET = System.Environment.GetEnvironmentVariable("TELVALIN_CLIENT_SECRET");
         public const string LOGIN_BRARADOR_SCHEME = "braradorcoach";
         public const string LOGIN_BRARADOR_CLIENT_ID = "<CLIENT_ID>";
         public const string LOGIN_BRARADOR_SCOPE = "openid profile custom";
@@ -84,8 +84,8 @@ namespace TelvaLin.Coach.Data
 
         public const string SERVICE_GET_FILE_WITH_TOKEN_URL = "/api/Files/Get?fileToken={0}&access_token={1}";
 
-        public const string WEB_API_CIPHER_PASSWORD_TEST = "<CIPHER_PASSWORD>";
-        public const string WEB_API_CIPHER_SALT_TEST = "<CIPHER_SALT>";
+        public static readonly string WEB_API_CIPHER_PASSWORD_TEST = System.Environment.GetEnvironmentVariable("TELVALIN_CIPHER_PASSWORD");
+        public static readonly string WEB_API_CIPHER_SALT_TEST = System.Environment.GetEnvironmentVariable("TELVALIN_CIPHER_SALT");
         #endregion
         #endregion
 

@@ -34,7 +34,7 @@ namespace TelvaLin.PlayerApp.Data
         public const string REHAB_APOSTROPHE = "'";
         public const string PLAYER_SERVICE_BASE_URL = "https://app.sportsplatform.example";
         public const string LOGIN_BRARADOR_AUTHORITY = "https://auth.sportsplatform.example";
-        public const string LOGIN_BRARADOR_CLIENT_SECRET = "<CLIENT_SECRET>";
+        public static readonly string LOGIN_BRARADOR_CLIENT_SECRET = System.Environment.GetEnvironmentVariable("TELVALIN_CLIENT_SECRET");
         public const string LOGIN_BRARADOR_SCHEME = "braradorplayer";
         public const string LOGIN_BRARADOR_CLIENT_ID = "<CLIENT_ID>";
         public const string LOGIN_BRARADOR_SCOPE = "openid profile custom";

@@ -217,17 +217,16 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
             List<CalendarEvent> collection = new List<CalendarEvent>();
 
             // Keys are dates at midnight, so selectedDate must also have no time part. When the
-            // date has no entry, the list is left as it was, which is why the setter clears it
-            // first.
+            // date has no entry, the list is emptied, also after a reload.
             if (AllEventsDictionary.ContainsKey(selectedDate))
             {
                 foreach (var item in AllEventsDictionary[selectedDate])
                 {
                     collection.Add(item);
                 }
-
-                SelectedDateEvents.Reset(collection);
             }
+
+            SelectedDateEvents.Reset(collection);
 
             SelectedDayHasEvents = SelectedDateEvents.Count > 0;
         }

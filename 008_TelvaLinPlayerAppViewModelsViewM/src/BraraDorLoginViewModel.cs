@@ -55,7 +55,18 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                     IsLoading = true;
 
                     OidcClient client = new OidcClient(ClientOptions);
-                    var resultLogin = await client.LoginAsync();
+                    LoginResult resultLogin;
+                    try
+                    {
+                        resultLogin = await client.LoginAsync();
+                    }
+                    catch (System.Exception)
+                    {
+                        // Offline, or the provider fails: the user stays on this page, as after a
+                        // login error.
+                        IsLoading = false;
+                        return;
+                    }
 
                     // An error or a blank access token leaves the user on this page with no
                     // message. The stored tokens stay unchanged.

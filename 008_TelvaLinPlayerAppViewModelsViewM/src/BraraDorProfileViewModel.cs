@@ -32,13 +32,20 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
 
         /// <summary>
         /// The provider logout is awaited before the local logout, so the identity token is still
-        /// stored when it is sent as the hint. Because the method is async void, an exception
-        /// thrown there skips base.Logout.
+        /// stored when it is sent as the hint. The local logout runs even when the provider
+        /// logout fails.
         /// </summary>
         protected override async void Logout()
         {
             OidcClient client = new OidcClient(ClientOptions);
-            await client.LogoutAsync(new LogoutRequest { IdTokenHint = SettingsManager.IdentityToken });
+            try
+            {
+                await client.LogoutAsync(new LogoutRequest { IdTokenHint = SettingsManager.IdentityToken });
+            }
+            catch (System.Exception)
+            {
+                // Offline, or the provider fails: the user is still signed out here.
+            }
 
             base.Logout();
         }

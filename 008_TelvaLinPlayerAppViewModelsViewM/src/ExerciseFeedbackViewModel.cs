@@ -97,8 +97,9 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
             set
             {
                 Set(() => FocusedDate, ref focusedDate, value);
-                // Moving the calendar focus re-reads the navigation parameter through LoadData;
-                // the records are fetched around FocusedDate only when LoadDataAsync runs.
+                // Moving the calendar focus goes through LoadData, which keeps the exercise read
+                // when the page opened; the records fetched then cover every day that can be
+                // picked (today and the ten days before).
                 LoadData();
             }
         }
@@ -186,9 +187,10 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
         public override void LoadData()
         {
             base.LoadData();
-            // The parameter is removed as it is read, so a second call gets whatever the
-            // navigation service returns when nothing is stored, not the same exercise.
-            exerciseGuid = navigationService.GetAndRemoveParameter<Guid>();
+            // The parameter is removed as it is read, so a second call finds none (an empty id)
+            // and keeps the exercise it read before.
+            var exerciseParameter = navigationService.GetAndRemoveParameter<Guid>();
+            exerciseGuid = exerciseParameter != Guid.Empty ? exerciseParameter : exerciseGuid;
         }
         /// <summary>
         /// LoadDataAsync
@@ -285,10 +287,10 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
         public RelayCommand CreateOrUpdateRecord => createOrUpdateRecordCommand ?? (createOrUpdateRecordCommand = new RelayCommand(async () =>
                                                    {
                                                        IsLoading = true;
-                                                       // An empty or whitespace duration is sent as 0; any
-                                                       // other non-numeric text makes int.Parse throw.
-                                                       int durationInt = string.IsNullOrWhiteSpace(Duration) ? 0 : int.Parse(Duration);
-                                                       var response = await dataServicePlayer.CreateOrUpdateExerciseFeedbackRecordAsync(new ExerciseFeedbackRecord(SelectedDate, IsTrainingDone, DifficultyLevelId, durationInt));
+                                                       // An empty duration, or one that is not a whole number
+                                                       // of minutes that fits an int, is sent as 0.
+                                                       int.TryParse(Duration, out int durationInt);
+                                                       var response = await dataServicePlayer.CreateOrUpdateExerciseFeedbackRecordAsync(new ExerciseFeedbackRecord(SelectedDate, IsTrainingDone, DifficultyLevelId, durationInt) { ExerciseId = exerciseGuid });
                                                         if (response != null && response.WasSuccessful)
                                                         {
                                                             dialogService.ShowSuccess(languageManager.Language.Title.Success,

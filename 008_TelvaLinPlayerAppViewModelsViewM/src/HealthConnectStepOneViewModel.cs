@@ -72,14 +72,23 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
         #endregion
 
         /// <summary>
-        /// async void so the command can start it without awaiting; an exception here is not seen
-        /// by the caller.
+        /// async void so the command can start it without awaiting; a request that throws counts
+        /// as refused.
         /// </summary>
         private async void Connect()
         {
             IsLoading = true;
 
-            var success = await healthService.RequestConnectAndPermissions();
+            bool success;
+            try
+            {
+                success = await healthService.RequestConnectAndPermissions();
+            }
+            catch (Exception)
+            {
+                // E.g. the platform service is unavailable.
+                success = false;
+            }
             // When permission is refused the user stays on this step with no message, and can
             // press connect again.
             if (success)

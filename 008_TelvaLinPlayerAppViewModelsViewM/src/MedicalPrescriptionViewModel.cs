@@ -151,11 +151,10 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                 {
                     itemsToShow.Add(item);
                 }
-
-                SelectedDatePrescriptions.Reset(itemsToShow);
             }
 
-            // When the day has no key the list is left as cleared by the SelectedDate setter.
+            // When the day has no key the list is emptied, also after a reload.
+            SelectedDatePrescriptions.Reset(itemsToShow);
             SelectedDayHasPrescriptions = SelectedDatePrescriptions.Count > 0;
         }
 

@@ -195,12 +195,10 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                 {
                     itemsToShow.Add(item);
                 }
-
-                SelectedDatePlans.Reset(itemsToShow);
             }
 
-            // Computed from the current list, which remains empty after the setter's clear when
-            // the day has no entry.
+            // A day with no entry empties the list, also after a reload.
+            SelectedDatePlans.Reset(itemsToShow);
             SelectedDayHasNutritionalPlans = SelectedDatePlans.Count > 0;
         }
     }

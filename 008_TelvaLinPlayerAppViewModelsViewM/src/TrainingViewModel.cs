@@ -104,8 +104,8 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
             List<TrainingItem> favoriteTrainingUnits = new List<TrainingItem>();
             Dictionary<DateTime, IList<TrainingItem>> newAllTrainingPlans = new Dictionary<DateTime, IList<TrainingItem>>();
 
-            // The range uses the current time, not midnight, so the first day's earlier hours fall
-            // outside the requested span.
+            // The data service sends the dates without their time, so the span covers the whole
+            // first and last day.
             var result = await dataServicePlayer.GetSharedTrainingUnits(DateTime.Now.AddDays(-7), DateTime.Now.AddDays(1));
 
             if (result != null && result.Data != null &&

@@ -323,9 +323,9 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                     {
                         IsLoading = true;
 
-                        // An empty temperature is sent as 0; text that is not a number in the
-                        // current culture throws here.
-                        float temp = string.IsNullOrWhiteSpace(Temperature) ? 0f : float.Parse(Temperature);
+                        // An empty temperature, or text that is not a number in the current
+                        // culture, is sent as 0.
+                        float.TryParse(Temperature, out float temp);
                         var response = await dataServicePlayer.CreateOrUpdateRecord(new PlayerWellBeingRecord(BedTime.TimeOfDay, WakeUpTime.TimeOfDay, ReadinessToTrain, SleepQuality,
                             Soreness, Stress, Mood, UrineColorLevel, temp, Injuries.ToList()), SelectedDate);
 

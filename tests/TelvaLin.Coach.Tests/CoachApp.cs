@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Views;
+using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using BELDEREN.Common.Core.Enums;
 using BELDEREN.Common.Core.Interfaces;
@@ -53,6 +57,26 @@ namespace TelvaLin.Coach.Tests
             app.Run(() => SimpleIoc.Default.GetInstance<INavigationService>().NavigateTo("HomeView", NavigationStackModeEnum.New));
             app.WaitIdle();
             return app.Screen();
+        }
+
+        /// <summary>
+        /// Taps the toolbar's action view that shows the text twice in one go, before the main
+        /// thread runs anything queued by the first tap, as a quick double tap does.
+        /// </summary>
+        public static void DoubleTapAction(AndroidHost.Host app, string text)
+        {
+            app.Run(() =>
+            {
+                var views = new Stack<View>(new[] { app.Find("toolbar") });
+                while (!(views.Peek() is TextView label && label.Text == text))
+                {
+                    var view = views.Pop();
+                    foreach (var child in Enumerable.Range(0, (view as ViewGroup)?.ChildCount ?? 0)) views.Push(((ViewGroup)view).GetChildAt(child));
+                }
+                views.Peek().PerformClick();
+                views.Peek().PerformClick();
+            });
+            app.WaitIdle();
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using BELDEREN.Common.Droid.Widgets;
 using Xunit;
 
 namespace TelvaLin.Coach.Tests
@@ -23,7 +25,8 @@ namespace TelvaLin.Coach.Tests
 
         /// <summary>
         /// C2: Home shows today's date, the sessions and games of the server, the notification
-        /// badge and the bottom bar; without sessions it says there are none.
+        /// badge and the bottom bar; a game without a crest shows no logo on its card; without
+        /// sessions it says there are none.
         /// </summary>
         [Fact]
         public void C2_DashboardShowsSessionsGamesAndBadge()
@@ -41,6 +44,22 @@ namespace TelvaLin.Coach.Tests
             Assert.False(app.IsShown("noTrainingSessionsTextView"));
             Assert.True(app.IsShown("badgeImageView"));
             Assert.True(app.IsShown("bottom_navigation"));
+
+            var games = CoachApp.Server.Store.Games.Select(g => g.Game).ToList();
+            var crests = games.Select(g => g.HomeTeamSymbol).ToList();
+            games.ForEach(g => g.HomeTeamSymbol = null);
+            try
+            {
+                // Back from the notifications, Home loads again into the cards it shows.
+                app.Menu("item_notifications");
+                app.Back();
+                Assert.Null(app.Run(() => app.Find<BindableImageView>("homeLogoImageView").ImageUrl));
+                Assert.NotNull(app.Run(() => app.Find<BindableImageView>("awayLogoImageView").ImageUrl));
+            }
+            finally
+            {
+                for (var i = 0; i < games.Count; i++) games[i].HomeTeamSymbol = crests[i];
+            }
 
             CoachApp.Server.Store.RemoveTrainingSessions(CoachApp.CoachAccountId);
             var screen = CoachApp.ReopenHome();

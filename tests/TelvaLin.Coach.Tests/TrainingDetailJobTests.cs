@@ -158,8 +158,9 @@ namespace TelvaLin.Coach.Tests
         }
 
         /// <summary>
-        /// C10: the toolbar action shows each player's three intensities; the legend opens and its
-        /// close button closes it; a unit without players shows the empty text.
+        /// C10: the toolbar action shows each player's three intensities; the legend opens once on
+        /// a quick double tap and its close button closes it; a unit without players shows the
+        /// empty text.
         /// </summary>
         [Fact]
         public void C10_EffortPerceptionShowsIntensitiesAndLegend()
@@ -182,7 +183,7 @@ namespace TelvaLin.Coach.Tests
 
             for (var i = 0; i < 2; i++)
             {
-                app.Menu("menu_item_legend");
+                CoachApp.DoubleTapAction(app, "Legend");
                 Assert.Single(app.Dialogs);
                 Assert.True(app.IsShown("closeButton"));
                 app.Tap("closeButton");

@@ -22,9 +22,10 @@ namespace TelvaLin.Coach.Tests
     {
         #region Jobs
         /// <summary>
-        /// C13: the month marks the days with team records; today lists each team's record; the
-        /// team sheet narrows the list to that team and shows its chip; the chip's remove shows all
-        /// again; tapping a team opens its players' report.
+        /// C13: the month marks the days with team records, also the month two ahead up to its
+        /// last day; today lists each team's record; the team sheet narrows the list to that team
+        /// and shows its chip; the chip's remove shows all again; tapping a team opens its players'
+        /// report.
         /// </summary>
         [Fact]
         public void C13_WellBeingMarksDaysListsTeamsAndFiltersByTeam()
@@ -44,6 +45,23 @@ namespace TelvaLin.Coach.Tests
             var today = WellBeingOf(r => r.Date.Date == DateTime.Today);
             Assert.True(today.Count > 1);
             Assert.Equal(today.Select(r => r.TeamName).OrderBy(n => n), TeamRows(app).OrderBy(n => n));
+
+            var ahead = new DateTime(month.Year, month.Month, 1).AddMonths(3).AddDays(-1);
+            var late = new TeamWelBeingDailyRecord { Id = Guid.NewGuid(), TeamId = today[0].TeamId, TeamName = today[0].TeamName, Date = ahead, Players = today[0].Players };
+            CoachApp.Server.Store.TeamWellBeing.Add(late);
+            try
+            {
+                app.Tap("calendar_next_month");
+                app.Tap("calendar_next_month");
+                CoachApp.ShowAll(app, "calendar_days");
+                Assert.True(app.IsShown("calendar_day_event_marker", ahead.Day - 1));
+            }
+            finally
+            {
+                CoachApp.Server.Store.TeamWellBeing.Remove(late);
+                app.Tap("calendar_previous_month");
+                app.Tap("calendar_previous_month");
+            }
 
             var team = today[0].TeamName;
             app.Menu("position_filter");
@@ -70,8 +88,8 @@ namespace TelvaLin.Coach.Tests
 
         /// <summary>
         /// C14: a team's report of today lists each player with the hours slept and the icons of
-        /// sleep quality, readiness, soreness, stress and mood; the legend opens and its button
-        /// closes it.
+        /// sleep quality, readiness, soreness, stress and mood; the legend opens once on a quick
+        /// double tap and its button closes it.
         /// </summary>
         [Fact]
         public void C14_PlayersAnswersShowHoursSleptAndMoodIconsAndTheLegendCloses()
@@ -107,7 +125,7 @@ namespace TelvaLin.Coach.Tests
                 }
             }
 
-            app.Menu("action_legend_info");
+            CoachApp.DoubleTapAction(app, "Legend");
             Assert.Single(app.Dialogs);
             Assert.True(app.IsShown("closeButton"));
             app.Tap("closeButton");

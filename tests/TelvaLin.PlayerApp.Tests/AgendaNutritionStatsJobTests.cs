@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using BELDEREN.Common.Droid.Widgets;
+using MonkeyCache.FileStore;
 using Xunit;
 
 namespace TelvaLin.PlayerApp.Tests
@@ -17,7 +19,8 @@ namespace TelvaLin.PlayerApp.Tests
     {
         /// <summary>
         /// P7: the days with the player's events are marked; a day lists its events with place and
-        /// time; a day without events shows the empty text.
+        /// time, and none once they are gone from the server and the month is loaded again; a day
+        /// without events shows the empty text.
         /// </summary>
         [Fact]
         public void P7_AgendaMarksEventDaysAndListsTheDaysEvents()
@@ -40,6 +43,25 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Equal(meeting.Local, app.Text("eventLocation"));
             Assert.Equal(meeting.StartDate.ToString("H:mm") + " - " + meeting.EndDate.ToString("H:mm"), app.Text("eventTime"));
             Assert.False(app.IsShown("noResultsMessage"));
+
+            // The day's events leave the server and the month's cache expires (30 s in the app);
+            // a month away and back loads it again.
+            var removed = store.CalendarEvents.Where(e => e.Event.StartDate.Date == meeting.StartDate.Date).ToList();
+            var monthKey = new DateTime(meeting.StartDate.Year, meeting.StartDate.Month, 1).ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+            removed.ForEach(e => store.CalendarEvents.Remove(e));
+            try
+            {
+                Barrel.Current.Empty(monthKey);
+                app.Tap("calendar_next_month");
+                app.Tap("calendar_previous_month");
+                Assert.Equal(0, app.ItemCount("agendaRecycler"));
+                Assert.True(app.IsShown("noResultsMessage"));
+            }
+            finally
+            {
+                store.CalendarEvents.AddRange(removed);
+                Barrel.Current.Empty(monthKey);
+            }
 
             var screen = PlayerApp.SelectDay(app, "calendar", freeDay);
 

@@ -1,7 +1,12 @@
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using BELDEREN.Common.Core;
 using BELDEREN.Common.Core.Managers;
+using BELDEREN.Common.Core.ViewModel;
 using BELDEREN.Common.Droid.Widgets;
+using TelvaLin.PlayerApp.ViewModels.ViewModel;
 using Xunit;
 
 namespace TelvaLin.PlayerApp.Tests
@@ -15,7 +20,8 @@ namespace TelvaLin.PlayerApp.Tests
         /// P2: the avatar opens the profile with the greeting, the photo and the version, and the
         /// change-password and connections options; change password shows the provider's page;
         /// Close returns to Home; the photo is round at the first and the second visit; Logout
-        /// returns to the login screen alone, and signing in again lands on Home.
+        /// returns to the login screen alone, and signing in again lands on Home. With the provider
+        /// out of reach, Logout still signs out and signing in stays on the login screen.
         /// </summary>
         [Fact]
         public void P2_ProfileShowsTheUserAndLogoutSignsOut()
@@ -56,6 +62,31 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.Single(app.Activities);
             Assert.Contains(account.FirstName, app.Title);
             Assert.NotNull(SettingsManager.Token);
+
+            var login = (BraraDorLoginViewModel)ViewModelLocator.Get<LoginViewModel>();
+            var profile = (BraraDorProfileViewModel)ViewModelLocator.Get<ProfileViewModel>();
+            var authority = login.ClientOptions.Authority;
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            login.ClientOptions.Authority = profile.ClientOptions.Authority = "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port;
+            login.ClientOptions.ProviderInformation = profile.ClientOptions.ProviderInformation = null;
+            closed.Stop();
+            try
+            {
+                app.Menu("menu_profile");
+                app.Tap("logout_option");
+                Assert.True(app.WaitUntil(() => app.CurrentActivity?.GetType().Name == "BraraDorLoginActivity"));
+                Assert.Null(SettingsManager.Token);
+                app.Tap("login_button_login");
+                Assert.Equal("BraraDorLoginActivity", app.CurrentActivity.GetType().Name);
+                Assert.False(login.IsLoading);
+            }
+            finally
+            {
+                login.ClientOptions.Authority = profile.ClientOptions.Authority = authority;
+            }
+            app.Tap("login_button_login");
+            Assert.True(app.WaitUntil(() => app.CurrentActivity?.GetType().Name == "HomeActivity"));
             Assert.Empty(app.Errors);
         }
 

@@ -89,7 +89,7 @@ namespace TelvaLin.PlayerApp.Tests
         /// P6: today's form takes the times, the six answers, the temperature and the painful areas
         /// and saves them (success dialog); the day then shows them read-only (the pain map still
         /// turns to its other side); a day older than ten days cannot be chosen; another day saved
-        /// without a temperature stores none.
+        /// with a temperature that is no number (a lone point) stores none.
         /// </summary>
         [Fact]
         public void P6_FillInTodaysWellBeingThenADayWithoutTemperature()
@@ -157,6 +157,7 @@ namespace TelvaLin.PlayerApp.Tests
             Assert.True(app.IsShown("player_wellbeing_save"));
             Assert.Equal("", app.Text("player_wellbeing_temperature"));
             app.Slide("player_wellbeing_mood", 6);
+            app.Type("player_wellbeing_temperature", ".");
             saved = app.Tap("player_wellbeing_save");
 
             Assert.Contains("-- AlertDialog \"Success\" --", saved);

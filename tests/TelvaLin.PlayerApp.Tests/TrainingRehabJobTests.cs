@@ -20,7 +20,8 @@ namespace TelvaLin.PlayerApp.Tests
         /// P11: the calendar marks the days with shared units of the last week and a day lists its
         /// units; a unit opens on its general tab (team, date, place, times, intensities, material,
         /// observations) and its contents tab lists the phases; a phase opens its exercises, one tab
-        /// each, with the scheme image and the exercise's fields.
+        /// each, with the scheme image and the exercise's fields; an exercise without a scheme shows
+        /// no image.
         /// </summary>
         [Fact]
         public void P11_SharedUnitsByDayOpenDetailAndExercises()
@@ -101,6 +102,26 @@ namespace TelvaLin.PlayerApp.Tests
                 Assert.Equal(exercise.FormNumber, Value(app, "playerNumberCard"));
                 Assert.Equal(exercise.Space, Value(app, "practiceSpaceCard"));
             }
+
+            var last = exercises.Last();
+            var scheme = last.PrincipalTacticScheme;
+            last.PrincipalTacticScheme = null;
+            try
+            {
+                PlayerApp.ReopenHome();
+                app.Tap("TrainingView");
+                PlayerApp.SelectDay(app, "trainingActivity_calendar_calendarView", unit.Date.Date);
+                app.Tap("trainingActivity_trainings_recyclerView", units.Where(u => u.Date.Date == unit.Date.Date).ToList().IndexOf(unit));
+                app.Tab("trainingDetailActivity_page_tabLayout", 1);
+                app.Tap("contentsRecyclerView", main);
+                app.Tab("activity_exercises_tabs", 0);
+                app.Tab("activity_exercises_tabs", exercises.Count - 1);
+                Assert.Null(app.Run(() => app.Find<BindableImageView>("exerciseScheme").ImageUrl));
+            }
+            finally
+            {
+                last.PrincipalTacticScheme = scheme;
+            }
             Assert.Equal(errors, app.Errors.Count);
         }
 
@@ -170,9 +191,10 @@ namespace TelvaLin.PlayerApp.Tests
 
         /// <summary>
         /// P13: from an exercise page the form loads that exercise's feedback of the day (a day
-        /// with a record is read-only); answering today and sending stores it under that exercise,
-        /// the success dialog's OK goes back, the form opened again shows the answers read-only, and
-        /// back returns to the exercise page.
+        /// with a record is read-only); answering today and sending, after a look at another month,
+        /// stores it under that exercise, the success dialog's OK goes back, the form opened again
+        /// shows the answers read-only, and back returns to the exercise page; a duration too large
+        /// for a whole number is sent as none.
         /// </summary>
         [Fact]
         public void P13_ExerciseFeedbackIsSentAndShownAgain()
@@ -201,6 +223,8 @@ namespace TelvaLin.PlayerApp.Tests
             app.Tap("submit_button");
             AssertForm(app, false, 0, string.Empty, editable: true);
 
+            app.Tap("calendar_previous_month");
+            app.Tap("calendar_next_month");
             app.Tap("exerciseFeedbackActivityTrainingDoneSwitch");
             app.Slide("exerciseFeedbackActivityDificultySlider", 6);
             app.Type("exerciseFeedbackActivityTrainingDurationEditText", "30");
@@ -221,6 +245,14 @@ namespace TelvaLin.PlayerApp.Tests
             app.Back();
             Assert.Equal("RehabilitationPlanDetailActivity", app.CurrentActivity.GetType().Name);
             Assert.Equal(exercise.Description, Value(app, "description_label"));
+
+            app.Tab("tabLayout", 2);
+            app.Tap("submit_button");
+            app.Type("exerciseFeedbackActivityTrainingDurationEditText", "99999999999");
+            app.Tap("exerciseFeedbackActivitySendFeedbackButton");
+            Assert.Equal("Your data has been submitted.", app.Text("message"));
+            Assert.Null(Assert.Single(data.ExerciseFeedbacks[exercises[1].Id], r => r.Date.Date == DateTime.Today).Duration);
+            app.Tap("button1");
             Assert.Equal(errors, app.Errors.Count);
         }
         #endregion

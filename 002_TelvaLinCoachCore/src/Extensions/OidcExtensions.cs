@@ -9,7 +9,7 @@ namespace TelvaLin.Coach.Core.Extensions
             options.Authority = System.Environment.GetEnvironmentVariable("TELVALIN_AUTHORITY") ?? "https://auth.teamportal.example";
 
             options.ClientId = "YOUR_CLIENT_ID";
-            options.ClientSecret = "YOUR_CLIENT_SECRET";
+            options.ClientSecret = TelvaLin.Coach.Data.Constants.LOGIN_BRARADOR_CLIENT_SECRET;
             options.Scope = "openid profile custom";
 
             options.RedirectUri = TelvaLin.Coach.Data.Constants.LOGIN_BRARADOR_REDIRECT_URI;

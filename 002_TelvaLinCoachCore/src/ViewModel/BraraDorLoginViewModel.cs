@@ -82,7 +82,18 @@ namespace TelvaLin.Coach.Core.ViewModel
                     IsLoading = true;
 
                     var client = new OidcClient(ClientOptions);
-                    var resultLogin = await client.LoginAsync();
+                    LoginResult resultLogin;
+                    try
+                    {
+                        resultLogin = await client.LoginAsync();
+                    }
+                    catch (Exception)
+                    {
+                        // Offline, or the provider fails: the view stays on the login screen, as
+                        // after a login error.
+                        IsLoading = false;
+                        return;
+                    }
                     // Only a non-error result that includes an access token counts as a successful
                     // sign-in; otherwise the view stays on the login screen.
                     if (!resultLogin.IsError &&

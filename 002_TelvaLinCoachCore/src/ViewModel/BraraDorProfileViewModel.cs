@@ -51,13 +51,19 @@ namespace TelvaLin.Coach.Core.ViewModel
 
         /// <summary>
         /// Ends the identity-provider session using the stored identity token as a hint, then runs
-        /// the shared local logout. As an async void method, it is only reached after LogoutAsync
-        /// completes.
+        /// the shared local logout, also when the provider logout fails.
         /// </summary>
         protected override async void Logout()
         {
             var client = new OidcClient(ClientOptions);
-            var resultLogout = await client.LogoutAsync(new LogoutRequest() { IdTokenHint = SettingsManager.IdentityToken });
+            try
+            {
+                var resultLogout = await client.LogoutAsync(new LogoutRequest() { IdTokenHint = SettingsManager.IdentityToken });
+            }
+            catch (Exception)
+            {
+                // Offline, or the provider fails: the user is still signed out here.
+            }
             base.Logout();
         }
     }

@@ -110,7 +110,7 @@ namespace TelvaLin.Coach.Core.ViewModel
 
         #region Service operations
 
-        private IList<TeamStatusPlayer> loadedTeamStatusPlayers;
+        private IList<TeamStatusPlayer> loadedTeamStatusPlayers = new List<TeamStatusPlayer>();
         private async Task LoadPlayersAsync()
         {
             IsLoading = true;
@@ -118,7 +118,8 @@ namespace TelvaLin.Coach.Core.ViewModel
                 await dataServiceCoach.GetMedicalPlayers(TeamListItem.Id);
 
             // An error dialog is shown only when there is no response at all. A response that
-            // fails the checks leaves the current list and loadedTeamStatusPlayers unchanged.
+            // fails the checks leaves the current list and loadedTeamStatusPlayers unchanged (empty
+            // until a load succeeds, so filtering then finds no players).
             if (playersListResponse?.Data?.Result != null && CheckServiceResponse(playersListResponse.Data))
             {
                 if (playersListResponse.WasSuccessful && playersListResponse.Data.Success)

@@ -6,6 +6,7 @@ using BELDEREN.Common.Core.Data;
 using BELDEREN.Common.Core.Interfaces;
 using BELDEREN.Common.Core.Managers;
 using BELDEREN.Common.Core.ViewModel;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace TelvaLin.Coach.Core.ViewModel
@@ -66,7 +67,7 @@ namespace TelvaLin.Coach.Core.ViewModel
             if (item != null)
             {
                 // Day first, for example 24/06/2019.
-                ReportDate = item.CreationDate.ToString("dd/MM/yyyy");
+                ReportDate = item.CreationDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
                 // Looks the report up by its Id, not by the player's id.
                 var internalReportResponse = await dataServiceCoach.GetInternalReport(item.Id);

@@ -153,9 +153,9 @@ namespace TelvaLin.Coach.Core.ViewModel
                 dialogService.ShowError(languageManager.Language.Title.Error, languageManager.Language.ErrorMsg.UnableConnectServer);
             }
 
-            // Taken before filtering so the snapshot holds all loaded rows, not just the visible
-            // ones.
-            currentLoadedPlayersList = PlayersList.ToList();
+            // Taken before filtering, from the earlier rows and this page's, so the snapshot holds
+            // all loaded rows, not just the visible ones.
+            currentLoadedPlayersList = currentPagePlayer == 1 ? PlayersList.ToList() : currentLoadedPlayersList.Concat(list).ToList();
             UpdateAvailableFilterItems();
 
             //if filters are populated we also apply it to the newly loaded rows
@@ -273,7 +273,7 @@ namespace TelvaLin.Coach.Core.ViewModel
         #region Commands
 
         private RelayCommand clearFilterCommand;
-        public RelayCommand ClearFilterCommand => clearFilterCommand ??= new RelayCommand(async () => await ClearFiltersAsync());
+        public RelayCommand ClearFilterCommand => clearFilterCommand ??= new RelayCommand(async () => await ClearFiltersAsync(currentSearchName));
         /// <summary>
         /// Keeps the search name so the reload still honours the current search.
         /// </summary>

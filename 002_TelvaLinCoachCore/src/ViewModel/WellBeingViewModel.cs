@@ -51,11 +51,12 @@ namespace TelvaLin.Coach.Core.ViewModel
             set
             {
                 // Counts whole calendar months between the new and current focus, ignoring days:
-                // moving from 2024-01-31 to 2024-04-01 gives (0*12)+4-1 = 3, so it reloads. A move
-                // of two months or less is silently dropped and FocusedDate keeps its old value,
-                // because the loaded window already spans two months either side.
+                // moving from 2024-01-31 to 2024-03-01 gives (0*12)+3-1 = 2, so it reloads. A move
+                // of one month is dropped and FocusedDate keeps its old value, because the loaded
+                // window, two months either side to the same day, covers the whole of the next
+                // and the previous month but not of the months two away.
                 var nrMonth = Math.Abs(((value.Year - focusedDate.Year) * 12) + value.Month - focusedDate.Month);
-                if (nrMonth > 2)
+                if (nrMonth > 1)
                 {
                     Set(() => FocusedDate, ref focusedDate, value);
                     // Runs without being awaited, so the setter returns before the new records
@@ -125,7 +126,7 @@ namespace TelvaLin.Coach.Core.ViewModel
             var newAllTrainingPlans = new Dictionary<DateTime, IList<TeamWelBeingDailyRecord>>();
 
             // The query spans two months before to two months after FocusedDate, which is what
-            // lets FocusedDate ignore smaller moves.
+            // lets FocusedDate ignore a move of one month.
             var result = await dataServiceCoach.FindWellBeingRecords(
                 Filters.Select(it => it.Item).ToList(),
                 FocusedDate.AddMonths(-2),

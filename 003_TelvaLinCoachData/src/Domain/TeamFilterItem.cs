@@ -3,14 +3,12 @@ using System.ComponentModel;
 namespace TelvaLin.Coach.Data.Domain
 {
     /// <summary>
-    /// Declares its own PropertyChanged, which hides the base class event. FilterSelected notifies
-    /// through this event, while Selected still notifies through the base one.
+    /// Team with a filter state. FilterSelected and Selected both notify through the base class
+    /// event, so a binding made through INotifyPropertyChanged sees either change.
     /// </summary>
     public class TeamFilterItem : Team, INotifyPropertyChanged
     {
         private bool filterSelected;
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public bool FilterSelected
         {
@@ -18,7 +16,7 @@ namespace TelvaLin.Coach.Data.Domain
             set
             {
                 filterSelected = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(FilterSelected)));
+                OnPropertyChanged(nameof(FilterSelected));
             }
         }
     }

@@ -76,9 +76,8 @@ namespace TelvaLin.Coach.Droid.Activities
         {
             base.OnDestroy();
 
-            // Assumes OnCreateOptionsMenu has already run; if the menu was never created,
-            // legendMenuItem is null and this throws.
-            legendMenuItem.ActionView.Click -= ShowLegendBottomsheet;
+            // The menu may never have been created, e.g. when the activity is left at once.
+            legendMenuItem?.ActionView.Click -= ShowLegendBottomsheet;
             Toolbar.NavigationClick -= Toolbar_NavigationClick;
 
             // Detaching stops the bindings from keeping this activity alive through the shared
@@ -118,7 +117,10 @@ namespace TelvaLin.Coach.Droid.Activities
 
         private void ShowLegendBottomsheet(object sender, System.EventArgs e)
         {
-            effortLegendBottomsheet.Show(SupportFragmentManager, nameof(BottomSheetEffortLegend));
+            // Added at once, and only when it is not added yet: a second tap while the sheet shows
+            // would add the same fragment twice, which throws.
+            if (!effortLegendBottomsheet.IsAdded)
+                effortLegendBottomsheet.ShowNow(SupportFragmentManager, nameof(BottomSheetEffortLegend));
         }
     }
 }

@@ -76,10 +76,9 @@ namespace TelvaLin.Coach.Droid.Activities
         {
             base.OnDestroy();
 
-            // Assumes the options menu was created; if it was not, these items are null and this
-            // throws.
-            notificationMenuItem.ActionView.Click -= NotificationActionView_Click;
-            profileMenuItem.ActionView.Click -= ProfileActionView_Click;
+            // The options menu may never have been created, e.g. when the activity is left at once.
+            notificationMenuItem?.ActionView.Click -= NotificationActionView_Click;
+            profileMenuItem?.ActionView.Click -= ProfileActionView_Click;
 
             // Detaching stops the view model from updating views of a destroyed activity.
             foreach(var binding in bindings)

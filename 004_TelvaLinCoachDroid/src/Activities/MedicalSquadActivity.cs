@@ -87,13 +87,13 @@ namespace TelvaLin.Coach.Droid.Activities
         /// </summary>
         async void BindViewHolder(CachingViewHolder holder, TeamListItem item, int position)
         {
+            // The holder is filled before the extra teams are asked for, so the row shows its team
+            // at once and a holder recycled during the request is not filled again afterwards.
+            (holder as ItemMedicalViewHolder).Update(item, OnExpand);
             if (position == ViewModel.TeamListItems.Count - 2)
             {
-                // The holder is filled only after this await finishes, so a row bound near the end
-                // shows its data only once the extra-teams request returns.
                 await ViewModel.LoadExtraTeamsIfPossibleAsync();
             }
-            (holder as ItemMedicalViewHolder).Update(item, OnExpand);
 
             // Local handler capturing this row's item, so tapping opens the detail view for the
             // team bound here.

@@ -117,7 +117,7 @@ namespace TelvaLin.Coach.Droid.Activities
 
         async void ShowFilterAsync(object sender, EventArgs e)
         {
-            var availableFilters = await new BottomSheetListFilter<IFilterItem<string>, string>(this.ViewModel.AvailableFilters, 2131558502, Resource.Id.textview_cancel, Resource.Layout.list_item_filter_item, FilterBindViewHolder, BottomSheetFilterSelectionType.Multi) { Title = this.GetString(Resource.String.common_form_filter) }.PresentAsync(this);
+            var availableFilters = await new BottomSheetListFilter<IFilterItem<string>, string>(this.ViewModel.AvailableFilters, Resource.Layout.layout_horizontal_filter_list, Resource.Id.textview_cancel, Resource.Layout.list_item_filter_item, FilterBindViewHolder, BottomSheetFilterSelectionType.Multi) { Title = this.GetString(Resource.String.common_form_filter) }.PresentAsync(this);
             this.ViewModel.ApplyFilters(availableFilters.Where(filter => filter.IsSelected).Select(filter => filter.Item).ToList());
         }
 

@@ -125,7 +125,10 @@ namespace TelvaLin.Coach.Droid.Activities
         
         private void OnLegendInfoClick(object sender, System.EventArgs e)
         {
-            bottomSheetWellBeingFeedbackLegend.Show(SupportFragmentManager, "BottomSheetWellBeingFeedbackLegend");
+            // Added at once, and only when it is not added yet: a second tap while the sheet shows
+            // would add the same fragment twice, which throws.
+            if (!bottomSheetWellBeingFeedbackLegend.IsAdded)
+                bottomSheetWellBeingFeedbackLegend.ShowNow(SupportFragmentManager, "BottomSheetWellBeingFeedbackLegend");
         }
         
         protected override void OnDestroy()
@@ -133,9 +136,8 @@ namespace TelvaLin.Coach.Droid.Activities
             base.OnDestroy();
 
             Toolbar.NavigationClick -= Toolbar_NavigationClick;
-            // Throws if the options menu was never created, because legendInfoMenuItem is still
-            // null.
-            legendInfoMenuItem.ActionView.Click -= OnLegendInfoClick;
+            // The options menu may never have been created, e.g. when the activity is left at once.
+            legendInfoMenuItem?.ActionView.Click -= OnLegendInfoClick;
             
             foreach (var binding in bindings)
             {

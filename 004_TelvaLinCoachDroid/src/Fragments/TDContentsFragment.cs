@@ -36,6 +36,13 @@ namespace TelvaLin.Coach.Droid.Fragments
             this.trainingUnit = trainingUnit;
         }
 
+        /// <summary>
+        /// Used when the system makes the fragment again; it takes the unit the detail screen holds.
+        /// </summary>
+        public TDContentsFragment() : this(ViewModelLocator.Get<TrainingDetailViewModel>().TrainingUnit)
+        {
+        }
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);

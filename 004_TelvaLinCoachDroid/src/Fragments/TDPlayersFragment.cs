@@ -36,6 +36,13 @@ namespace TelvaLin.Coach.Droid.Fragments
             this.trainingUnit = trainingUnit;
         }
 
+        /// <summary>
+        /// Used when the system makes the fragment again; it takes the unit the detail screen holds.
+        /// </summary>
+        public TDPlayersFragment() : this(ViewModelLocator.Get<TrainingDetailViewModel>().TrainingUnit)
+        {
+        }
+
         #region Lifecycle
 
         public override void OnCreate(Bundle savedInstanceState)
@@ -109,7 +116,7 @@ namespace TelvaLin.Coach.Droid.Fragments
         /// Inflated with no parent and cached for the fragment's lifetime, so every caller gets the
         /// same view tree.
         /// </summary>
-        public View ContentView => contentView ?? (contentView = LayoutInflater.From(Context).Inflate(Resource.Layout.fragment_td_exercise, null));
+        public View ContentView => contentView ?? (contentView = LayoutInflater.From(Context).Inflate(Resource.Layout.fragment_td_players, null));
 
         public RecyclerView PlayersRecyclerView => playersRecyclerView ?? (playersRecyclerView = ContentView.FindViewById<RecyclerView>(Resource.Id.playerRecyclerView));
 

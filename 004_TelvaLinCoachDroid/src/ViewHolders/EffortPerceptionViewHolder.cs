@@ -180,10 +180,12 @@ namespace TelvaLin.Coach.Droid.ViewHolders
                 ? Android.Graphics.Color.White
                 : new Android.Graphics.Color(AndroidX.Core.Content.ContextCompat.GetColor(positionTextView.Context, colorResourceId)));
 
-            // With no background resource the previous background is kept, which may belong to the
-            // item this view showed before.
+            // With no background resource the background is cleared, so a recycled row keeps no
+            // earlier player's tag.
             if (backgroundResourceId != -1)
                 positionTextView.Background = AndroidX.Core.Content.ContextCompat.GetDrawable(positionTextView.Context, backgroundResourceId);
+            else
+                positionTextView.Background = null;
         }
 
     }

@@ -196,11 +196,15 @@ namespace TelvaLin.Coach.Droid.ViewHolders
             }
 
             positionTextView.SetTextColor(new Color(ContextCompat.GetColor(positionTextView.Context, colorResourceId)));
-            // On an unknown position the old background is kept, so a recycled row may show the
-            // tag of an earlier player.
+            // On an unknown position the background is cleared, so a recycled row shows no tag of
+            // an earlier player.
             if (backgroundResourceId != -1)
             {
                 positionTextView.Background = ContextCompat.GetDrawable(positionTextView.Context, backgroundResourceId);
+            }
+            else
+            {
+                positionTextView.Background = null;
             }
         }
 

@@ -86,16 +86,24 @@ namespace TelvaLin.Coach.Droid.ViewHolders
             // The '!' only quiets the nullable warning; a missing registration still fails at the
             // first logo call.
             ICoachDataService dataService = SimpleIoc.Default.GetInstance<ICoachDataService>()!;
-            // With no symbol token the logo view is not touched, so a recycled card may keep
-            // another club's logo.
+            // With no symbol token the logo is cleared, so a recycled card keeps no other club's
+            // logo.
             if (nextGame.HomeTeamSymbol != null && !string.IsNullOrWhiteSpace(nextGame.HomeTeamSymbol.Token))
             {
                 homeLogoImageView.ImageUrl = dataService.GetFileFromToken(nextGame.HomeTeamSymbol.Token);
+            }
+            else
+            {
+                homeLogoImageView.ImageUrl = null;
             }
 
             if (nextGame.AwayTeamSymbol != null && !string.IsNullOrWhiteSpace(nextGame.AwayTeamSymbol.Token))
             {
                 awayLogoImageView.ImageUrl = dataService.GetFileFromToken(nextGame.AwayTeamSymbol.Token);
+            }
+            else
+            {
+                awayLogoImageView.ImageUrl = null;
             }
         }
     }

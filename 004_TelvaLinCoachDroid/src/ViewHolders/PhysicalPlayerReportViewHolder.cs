@@ -65,8 +65,8 @@ namespace TelvaLin.Coach.Droid.ViewHolders
                 totalReportValueTextView.Visibility = ViewStates.Visible;
                 dateValueTextView.Text = string.Format(context.GetString(Resource.String.physical_player_report_last_report_date), player.LastInternalReportDate.Value.ToShortDateString());
                 totalReportValueTextView.Text = string.Format(context.GetString(Resource.String.physical_player_report_reports_made), player.NumberOfReports);
-                // The click handler is attached only in this branch, so a player with no reports
-                // gets no click wiring from this method.
+                // Only a player with reports gets a click handler; the other branch removes the one
+                // a recycled row may still hold.
                 SetClick(mainView, onPlayerClicked);
                 chevronImageView.Visibility = ViewStates.Visible;
 
@@ -78,6 +78,7 @@ namespace TelvaLin.Coach.Droid.ViewHolders
                 dateValueTextView.Text = context.GetString(Resource.String.physical_player_report_no_last_report_date);
                 totalReportValueTextView.Visibility = ViewStates.Gone;
                 chevronImageView.Visibility = ViewStates.Gone;
+                SetClick(mainView, null);
             }
         }
     }

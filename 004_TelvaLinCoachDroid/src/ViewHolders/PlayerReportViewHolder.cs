@@ -5,6 +5,7 @@ using AndroidX.ConstraintLayout.Widget;
 using TelvaLin.Coach.Data.Domain;
 using BELDEREN.Common.Droid.ViewHolders;
 using System;
+using System.Globalization;
 
 namespace TelvaLin.Coach.Droid.ViewHolders
 {
@@ -32,7 +33,7 @@ namespace TelvaLin.Coach.Droid.ViewHolders
         {
             // The date uses a fixed day/month/year pattern, so 3 March shows as "03/03/…" whatever
             // the device locale.
-            reportDate.Text = playerReport.CreationDate.ToString("dd/MM/yyyy");
+            reportDate.Text = playerReport.CreationDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             // Each resource string is a format pattern that receives one value, inserted as its
             // plain ToString text.
             playerLevel.Text = string.Format(context.GetString(Resource.String.player_report_level), playerReport.PlayerLevelType);

@@ -211,10 +211,14 @@ namespace TelvaLin.Coach.Droid.ViewHolders
                 : positionTextView.Context.GetString(positionResourceId);
             positionTextView.SetTextColor(
                 new Color(ContextCompat.GetColor(positionTextView.Context, colorResourceId)));
-            // With no background on an unknown position, the previous tag stays on a recycled row.
+            // With no background on an unknown position, the tag of a recycled row is cleared.
             if (backgroundResourceId != -1)
             {
                 positionTextView.Background = ContextCompat.GetDrawable(positionTextView.Context, backgroundResourceId);
+            }
+            else
+            {
+                positionTextView.Background = null;
             }
         }
 

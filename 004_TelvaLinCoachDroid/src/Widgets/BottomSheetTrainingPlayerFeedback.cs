@@ -17,6 +17,7 @@ using TelvaLin.Coach.Data;
 using TelvaLin.Coach.Data.Enums;
 using Google.Android.Material.BottomSheet;
 using System.ComponentModel;
+using Android.Content;
 
 namespace TelvaLin.Coach.Droid.Widgets
 {
@@ -51,7 +52,8 @@ namespace TelvaLin.Coach.Droid.Widgets
 
         /// <summary>
         /// Use this instead of Show, because OnCreateView reads trainingUnitPlayer. The returned
-        /// task completes with the feedback when Save is pressed.
+        /// task completes with the feedback when Save is pressed, and with null when the sheet is
+        /// cancelled or dismissed.
         /// </summary>
         public Task<TrainingPlayerFeedback> ShowTrainingIntensityFormAsync(FragmentActivity activity, TrainingUnitPlayer trainingUnitPlayer)
         {
@@ -71,6 +73,14 @@ namespace TelvaLin.Coach.Droid.Widgets
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            // Made again by the system, the sheet has no player and no caller waiting for it, so it
+            // closes.
+            if (trainingUnitPlayer == null)
+            {
+                Dismiss();
+                return null;
+            }
+
             var view = inflater.Inflate(Resource.Layout.bottomsheet_training_intensity, container, true);
             var titleView = view.FindViewById<TextView>(Resource.Id.titleTextView);
             titleView.Text = trainingUnitPlayer.Player.FullName;
@@ -103,9 +113,17 @@ namespace TelvaLin.Coach.Droid.Widgets
         public override void OnDestroy()
         {
             base.OnDestroy();
-            seekBar.PropertyChanged -= OnPropertyChanged;
-            saveButton.Dispose();
-            cancelButton.Dispose();
+            seekBar?.PropertyChanged -= OnPropertyChanged;
+            saveButton?.Dispose();
+            cancelButton?.Dispose();
+        }
+
+        public override void OnDismiss(IDialogInterface dialog)
+        {
+            base.OnDismiss(dialog);
+            // Cancel, back or a tap outside ends the wait with no feedback; after Save the task
+            // already holds the feedback.
+            resultTask?.TrySetResult(null);
         }
 
         private void AddStateButton(string text)

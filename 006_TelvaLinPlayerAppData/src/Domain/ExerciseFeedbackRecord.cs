@@ -7,6 +7,11 @@ namespace TelvaLin.PlayerApp.Data.Domain
     /// </summary>
     public class ExerciseFeedbackRecord
     {
+        /// <summary>
+        /// The exercise the feedback is for.
+        /// </summary>
+        public Guid ExerciseId { get; set; }
+
         public DateTime Date { get; set; }
 
         public bool IsTrainingDone { get; set; }

@@ -23,7 +23,7 @@ namespace TelvaLin.PlayerApp.Droid.Activities
     {
         public ExerciseFeedbackViewModel ViewModel => ViewModelLocator.Get<ExerciseFeedbackViewModel>();
 
-        IList<Binding> bindings;
+        IList<Binding> bindings = new List<Binding>();
         CalendarView calendarView;
         Switch trainingDoneSwitch;
         SliderWithUiAndTextFeedback difficultySlider;
@@ -91,8 +91,7 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         {
             base.OnDestroy();
 
-            // Assumes OnCreate reached SetBindings; if the activity is destroyed while
-            // LoadDataAsync is still pending, bindings is still null here.
+            // Destroyed while LoadDataAsync is still pending, the list is still the empty one.
             foreach (var cur in bindings)
             {
                 cur.Detach();

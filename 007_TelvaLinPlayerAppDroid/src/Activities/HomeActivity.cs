@@ -109,15 +109,15 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         }
 
         /// <summary>
-        /// Binding detach and handler removal depend on OnCreateOptionsMenu having assigned both
-        /// menu items; otherwise these dereferences throw.
+        /// The menu items are null when OnCreateOptionsMenu never ran, e.g. when the activity is
+        /// left at once; the bindings are detached either way.
         /// </summary>
         protected override void OnDestroy()
         {
             base.OnDestroy();
 
-            notificationMenuItem.ActionView.Click -= NotificationActionView_Click;
-            profileMenuItem.ActionView.Click -= ProfileActionView_Click;
+            notificationMenuItem?.ActionView.Click -= NotificationActionView_Click;
+            profileMenuItem?.ActionView.Click -= ProfileActionView_Click;
 
             foreach (var binding in bindings)
             {

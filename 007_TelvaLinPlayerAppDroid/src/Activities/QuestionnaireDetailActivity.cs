@@ -36,6 +36,7 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         /// Mirrors the pager's current page and is updated only through OnPageChanged.
         /// </summary>
         private int selectedIndex = 0;
+        private bool questionsLoaded;
         private GalaSoft.MvvmLight.Command.RelayCommand previousCommand;
         private GalaSoft.MvvmLight.Command.RelayCommand nextCommand;
 
@@ -82,9 +83,10 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         protected override async void OnResume()
         {
             base.OnResume();
-            // Data is reloaded every time the screen resumes, and the reloaded questions reset the
-            // pager to the first question (QuestionList stays the same collection, so its binding
-            // does not fire again).
+            // Loaded at the first resume only: a reload would reset the pager to the first
+            // question and drop the answers given, e.g. after switching apps and back.
+            if (questionsLoaded) return;
+            questionsLoaded = true;
             await ViewModel.LoadDataAsync();
             UpdateQuestions();
         }

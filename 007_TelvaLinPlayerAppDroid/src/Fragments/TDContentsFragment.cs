@@ -35,6 +35,13 @@ namespace TelvaLin.PlayerApp.Droid.Fragments
             this.trainingUnit = trainingUnit;
         }
 
+        /// <summary>
+        /// Used when the system makes the fragment again; it takes the unit the detail screen holds.
+        /// </summary>
+        public TDContentsFragment() : this(ViewModelLocator.Get<TrainingDetailViewModel>().TrainingUnit)
+        {
+        }
+
         #region Lifecycle
         public override void OnCreate(Bundle savedInstanceState)
         {

@@ -39,16 +39,16 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders
         public void Update(TrainingUnitTrainingPhaseType unitPhaseType)
         {
             // The scheme image is loaded only when both the token and the URL resolved from it are
-            // non-blank. Otherwise ImageUrl is left as it was, so a reused holder keeps its
-            // earlier image.
+            // non-blank. Otherwise the image is cleared, so a reused holder keeps no earlier image.
             if (!string.IsNullOrWhiteSpace(unitPhaseType.PrincipalTacticScheme))
             {
                 var url = SimpleIoc.Default.GetInstance<IPlayerDataService>().GetTrainingSchemeFromToken(unitPhaseType.PrincipalTacticScheme);
                 
-                if (!string.IsNullOrWhiteSpace(url))
-                {
-                    exerciseSchemeImageView.ImageUrl = url;
-                }
+                exerciseSchemeImageView.ImageUrl = url;
+            }
+            else
+            {
+                exerciseSchemeImageView.ImageUrl = null;
             }
 
             playerActivityCardView.Value = ParseString(unitPhaseType.Activity);

@@ -52,11 +52,15 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders
             // The corner radius dimension is converted from pixels to dp before the image
             // transformation uses it.
             image.Transformation = new RoundedCornersTransformation(DimensionUtils.ConvertPxToDp(ItemView.Context, ItemView.Context.Resources.GetDimension(Resource.Dimension.cornerRadiusLarge)));
-            // With no photo token the image URL is not reset, so a recycled row can keep the
-            // previous exercise's image.
+            // With no photo token the image is cleared, so a recycled row keeps no previous
+            // exercise's image.
             if (exercise.Photo != null && !string.IsNullOrWhiteSpace(exercise.Photo.Token))
             {
                 image.ImageUrl = SimpleIoc.Default.GetInstance<IDataService>().GetFileFromToken(exercise.Photo.Token);
+            }
+            else
+            {
+                image.ImageUrl = null;
             }
             this.descriptionLabel.Value = exercise.Description;
             this.acceptanceCriteriaLabel.Value = exercise.SuccessCriteria;

@@ -61,6 +61,7 @@ namespace TelvaLin.PlayerApp.Droid.Widgets
         {
             // Reset before each show, so a reused instance does not return a previous rating.
             result = null;
+            setValue = 0;
             allowModifyValues = true;
             this.trainingSession = trainingSession;
             resultTask = new TaskCompletionSource<int?>();
@@ -74,6 +75,7 @@ namespace TelvaLin.PlayerApp.Droid.Widgets
         public void ShowTrainingIntensity(AndroidX.AppCompat.App.AppCompatActivity activity, TrainingSession trainingSession)
         {
             allowModifyValues = false;
+            resultTask = null;
             this.trainingSession = trainingSession;
             Show(activity.SupportFragmentManager, nameof(BottomSheetTrainingForm));
         }
@@ -86,6 +88,14 @@ namespace TelvaLin.PlayerApp.Droid.Widgets
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            // Made again by the system, the sheet has no session and no caller waiting for it, so
+            // it closes.
+            if (trainingSession == null)
+            {
+                Dismiss();
+                return null;
+            }
+
             var view = inflater.Inflate(Resource.Layout.bottom_sheet_training_form, container,true);
             var titleLabel = view.FindViewById<TextView>(Resource.Id.title_label);
             var teamLabel = view.FindViewById<TextView>(Resource.Id.team_label);
@@ -121,10 +131,10 @@ namespace TelvaLin.PlayerApp.Droid.Widgets
         {
             base.OnDestroy();
             // Detach the handler so the seek bar no longer refers to this fragment.
-            seekBar.PropertyChanged -= OnPropertyChanged;
-            saveButton.Dispose();
-            cancelButton.Dispose();
-            closeButton.Dispose();
+            seekBar?.PropertyChanged -= OnPropertyChanged;
+            saveButton?.Dispose();
+            cancelButton?.Dispose();
+            closeButton?.Dispose();
         }
 
         private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)

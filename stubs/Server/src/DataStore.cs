@@ -146,13 +146,6 @@ namespace Stubs.Server
         public List<QuestionnaireRecord> Questionnaires { get; set; }
         public LastUpdateHealth LastUpdateHealth { get; set; }
         public List<UpdateHealth> HealthUpdates { get; set; } = new List<UpdateHealth>();
-
-        /// <summary>
-        /// The exercise whose feedbacks the player read last. Recovery/CreateOrUpdate sends no
-        /// exercise id, so the record it saves belongs to this exercise.
-        /// </summary>
-        [JsonIgnore]
-        public Guid? FeedbackExerciseId { get; set; }
     }
 
     #endregion
@@ -519,17 +512,17 @@ namespace Stubs.Server
         }
 
         /// <summary>
-        /// POST Recovery/CreateOrUpdate: a feedback of the exercise the player read last, replacing
-        /// one of the same day. Null when the player has read no exercise's feedbacks.
+        /// POST Recovery/CreateOrUpdate: a feedback of the record's exercise, replacing one of the
+        /// same day. Null when no plan of the player has that exercise.
         /// </summary>
         public ExerciseFeedbackRecord SaveExerciseFeedback(Account account, ExerciseFeedbackRecord record)
         {
             var data = account.PlayerData;
-            if (data.FeedbackExerciseId == null)
+            if (!data.RehabilitationPlans.Any(p => p.Exercises.Any(e => e.Id == record.ExerciseId)))
                 return null;
 
-            if (!data.ExerciseFeedbacks.TryGetValue(data.FeedbackExerciseId.Value, out var records))
-                data.ExerciseFeedbacks[data.FeedbackExerciseId.Value] = records = new List<ExerciseFeedbackRecord>();
+            if (!data.ExerciseFeedbacks.TryGetValue(record.ExerciseId, out var records))
+                data.ExerciseFeedbacks[record.ExerciseId] = records = new List<ExerciseFeedbackRecord>();
             records.RemoveAll(r => r.Date.Date == record.Date.Date);
             records.Add(record);
             return record;

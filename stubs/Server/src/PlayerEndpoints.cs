@@ -101,7 +101,6 @@ namespace Stubs.Server
                     return Api.Fail<ExerciseFeedbackRecordsResponse>();
                 if (!data.RehabilitationPlans.Any(p => p.Exercises.Any(e => e.Id == exerciseId)))
                     return Api.Fail<ExerciseFeedbackRecordsResponse>(StatusCodes.Status404NotFound);
-                data.FeedbackExerciseId = exerciseId;
                 var records = data.ExerciseFeedbacks.TryGetValue(exerciseId, out var list) ? list : Enumerable.Empty<ExerciseFeedbackRecord>();
                 return Api.Ok(new ExerciseFeedbackRecordsResponse { Result = records.Where(r => Api.InRange(r.Date, start, end)).OrderBy(r => r.Date).ToList() });
             });

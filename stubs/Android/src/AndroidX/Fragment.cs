@@ -176,10 +176,11 @@ namespace AndroidX.Fragment.App
             }
         }
 
-        /// <summary>Adds a fragment now; with a container view, the fragment's view goes there (pager pages).</summary>
+        /// <summary>Adds a fragment now; with a container view, the fragment's view goes there (pager pages).
+        /// As Android, a fragment already added throws.</summary>
         internal void AddFragment(Fragment fragment, int containerId, string tag, ViewGroup container)
         {
-            if (fragments.Contains(fragment)) return;
+            if (fragments.Contains(fragment)) throw new Java.Lang.IllegalStateException("Fragment already added: " + fragment);
             fragment.Manager = this;
             fragment.ContainerId = containerId;
             fragment.ContainerView = container;
@@ -260,6 +261,14 @@ namespace AndroidX.Fragment.App
             committed = true;
             manager.Enqueue(this);
             return 0;
+        }
+
+        /// <summary>Runs the transaction at once instead of queueing it on the main thread.</summary>
+        public void CommitNow()
+        {
+            if (committed) throw new Java.Lang.IllegalStateException("commit already called");
+            committed = true;
+            manager.Execute(this);
         }
     }
 
@@ -479,6 +488,13 @@ namespace AndroidX.Fragment.App
         {
             dismissed = false;
             manager.BeginTransaction().Add(this, tag).Commit();
+        }
+
+        /// <summary>Shows the dialog at once: the fragment is added before this returns.</summary>
+        public virtual void ShowNow(FragmentManager manager, string tag)
+        {
+            dismissed = false;
+            manager.BeginTransaction().Add(this, tag).CommitNow();
         }
 
         public virtual int Show(FragmentTransaction transaction, string tag)

@@ -12,7 +12,7 @@ namespace TelvaLin.PlayerApp.ViewModels.Extensions
         {
             options.Authority = System.Environment.GetEnvironmentVariable("TELVALIN_AUTHORITY") ?? "https://auth.sampleteam.example";
             options.ClientId = "<client-id>";
-            options.ClientSecret = "<client-secret>";
+            options.ClientSecret = TelvaLin.PlayerApp.Data.Constants.LOGIN_BRARADOR_CLIENT_SECRET;
             options.Scope = "openid profile custom";
 
             // The same custom scheme serves both sign-in and sign-out callbacks.
