@@ -90,15 +90,9 @@ namespace AndroidX.Fragment.App
             base.OnStateDispatched(state);
             fragmentManager?.MoveAll();
         }
-
-        public override void OnBackPressed()
-        {
-            if (fragmentManager != null && fragmentManager.PopBackStackImmediate()) return;
-            base.OnBackPressed();
-        }
     }
 
-    /// <summary>Adds, replaces and removes fragments and moves them through their lifecycle with their host.</summary>
+    /// <summary>Adds and removes fragments and moves them through their lifecycle with their host.</summary>
     public class FragmentManager : Java.Lang.Object
     {
         private readonly FragmentActivity activity;
@@ -131,11 +125,9 @@ namespace AndroidX.Fragment.App
 
         internal int HostLevel => parent != null ? parent.Level : LevelOf(activity.State);
 
-        public IList<Fragment> Fragments => fragments.ToList();
-
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
-        public bool ExecutePendingTransactions()
+        internal bool ExecutePendingTransactions()
         {
             var any = pending.Count > 0;
             while (pending.Count > 0)
@@ -147,8 +139,6 @@ namespace AndroidX.Fragment.App
             return any;
         }
 
-        public bool PopBackStackImmediate() => false;
-
         internal void Enqueue(FragmentTransaction transaction)
         {
             pending.Add(transaction);
@@ -159,20 +149,7 @@ namespace AndroidX.Fragment.App
         {
             foreach (var op in transaction.Ops)
             {
-                switch (op.Kind)
-                {
-                    case FragmentTransaction.OpKind.Add:
-                        AddFragment(op.Fragment, op.ContainerId, op.Tag, null);
-                        break;
-                    case FragmentTransaction.OpKind.Remove:
-                        RemoveFragment(op.Fragment);
-                        break;
-                    case FragmentTransaction.OpKind.Replace:
-                        op.Replaced = fragments.Where(f => f.ContainerId == op.ContainerId).ToList();
-                        foreach (var old in op.Replaced) RemoveFragment(old);
-                        AddFragment(op.Fragment, op.ContainerId, op.Tag, null);
-                        break;
-                }
+                AddFragment(op.Fragment, 0, op.Tag, null);
             }
         }
 
@@ -214,15 +191,11 @@ namespace AndroidX.Fragment.App
 
     public class FragmentTransaction : Java.Lang.Object
     {
-        internal enum OpKind { Add, Remove, Replace }
-
+        /// <summary>A fragment to add, with its tag.</summary>
         internal sealed class Op
         {
-            internal OpKind Kind;
             internal Fragment Fragment;
-            internal int ContainerId;
             internal string Tag;
-            internal List<Fragment> Replaced = new List<Fragment>();
         }
 
         private readonly FragmentManager manager;
@@ -231,34 +204,15 @@ namespace AndroidX.Fragment.App
 
         internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
 
-        public FragmentTransaction Add(Fragment fragment, string tag) => Add(0, fragment, tag);
-
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) => Add(containerViewId, fragment, null);
-
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
+        public FragmentTransaction Add(Fragment fragment, string tag)
         {
-            Ops.Add(new Op { Kind = OpKind.Add, Fragment = fragment, ContainerId = containerViewId, Tag = tag });
-            return this;
-        }
-
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment, null);
-
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
-        {
-            Ops.Add(new Op { Kind = OpKind.Replace, Fragment = fragment, ContainerId = containerViewId, Tag = tag });
-            return this;
-        }
-
-        public FragmentTransaction Remove(Fragment fragment)
-        {
-            Ops.Add(new Op { Kind = OpKind.Remove, Fragment = fragment, ContainerId = fragment.ContainerId });
+            Ops.Add(new Op { Fragment = fragment, Tag = tag });
             return this;
         }
 
         public int Commit()
         {
-            if (committed) throw new Java.Lang.IllegalStateException("commit already called");
-            committed = true;
+            MarkCommitted();
             manager.Enqueue(this);
             return 0;
         }
@@ -266,9 +220,14 @@ namespace AndroidX.Fragment.App
         /// <summary>Runs the transaction at once instead of queueing it on the main thread.</summary>
         public void CommitNow()
         {
+            MarkCommitted();
+            manager.Execute(this);
+        }
+
+        private void MarkCommitted()
+        {
             if (committed) throw new Java.Lang.IllegalStateException("commit already called");
             committed = true;
-            manager.Execute(this);
         }
     }
 
@@ -495,13 +454,6 @@ namespace AndroidX.Fragment.App
         {
             dismissed = false;
             manager.BeginTransaction().Add(this, tag).CommitNow();
-        }
-
-        public virtual int Show(FragmentTransaction transaction, string tag)
-        {
-            dismissed = false;
-            transaction.Add(this, tag);
-            return transaction.Commit();
         }
 
         /// <summary>Closes the dialog: OnDismiss, then the fragment is removed (OnDestroyView, OnDestroy).</summary>
