@@ -16,14 +16,14 @@ namespace TelvaLin.Coach.Core.ViewModel
             INavigationService navigationService,
             SubscriptionsManager subscriptionsManager,
             ICoachDataService dataService,
-            IDialogService dialogServiceCoach,
+            IDialogService dialogService,
             LanguageManager<Language> languageManager
             )
             : base(
                   navigationService,
                   subscriptionsManager,
                   dataService,
-                  dialogServiceCoach,
+                  dialogService,
                   languageManager
                   )
         {
