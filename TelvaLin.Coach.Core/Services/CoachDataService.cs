@@ -76,14 +76,14 @@ namespace TelvaLin.Coach.Core.Services
                 List<FilterModel> filterModels = new List<FilterModel>();
 
                 if (fromDate != null)
-                    filterModels.Add(new FilterModel() { Name = "Date", Operator = FilterOperators.GreaterThanOrEqual, Value = fromDate?.ToString("yyyy-MM-dd") });
+                    filterModels.Add(new FilterModel() { Name = "Date", Operator = FilterOperators.GreaterThanOrEqual, Value = fromDate?.ToString(DATE_FORMAT) });
 
                 if (toDate != null)
-                    filterModels.Add(new FilterModel() { Name = "Date", Operator = FilterOperators.LessThan, Value = toDate?.ToString("yyyy-MM-dd") });
+                    filterModels.Add(new FilterModel() { Name = "Date", Operator = FilterOperators.LessThan, Value = toDate?.ToString(DATE_FORMAT) });
 
                 if (filtersSelected.Count > 0)
                 {
-                    var teams = string.Join(",", filtersSelected.Select(x => x).Select(x => x.Id));
+                    var teams = string.Join(",", filtersSelected.Select(x => x.Id));
                     filterModels.Add(new FilterModel() { Name = "TeamId", Operator = FilterOperators.In, Value = teams });
                 }
 
@@ -97,12 +97,12 @@ namespace TelvaLin.Coach.Core.Services
                 };
 
                 string body = JsonConvert.SerializeObject(request);
-                var notificationsResult = await PostWithTokenAsync(SettingsManager.Token, SettingsManager.Language, this.AppConfiguration.ServiceBaseUrl + "/api/Coach/Training/FindTrainingUnits", body);
+                var trainingUnitsResult = await PostWithTokenAsync(SettingsManager.Token, SettingsManager.Language, this.AppConfiguration.ServiceBaseUrl + "/api/Coach/Training/FindTrainingUnits", body);
 
-                if (notificationsResult == null)
+                if (trainingUnitsResult == null)
                     throw new Exception("The Service response is null");
 
-                return await ServiceResponse<PagedModelResponse<TrainingItem>>.ParseResponse(notificationsResult);
+                return await ServiceResponse<PagedModelResponse<TrainingItem>>.ParseResponse(trainingUnitsResult);
             }
             catch (Exception e)
             {
@@ -246,12 +246,12 @@ namespace TelvaLin.Coach.Core.Services
             try
             {
                 string body = JsonConvert.SerializeObject(unit);
-                var notificationsResult = await PostWithTokenAsync(SettingsManager.Token, SettingsManager.Language, this.AppConfiguration.ServiceBaseUrl + "/api/Coach/Training/UpdatePlayerIntensity", body);
+                var updateIntensityResult = await PostWithTokenAsync(SettingsManager.Token, SettingsManager.Language, this.AppConfiguration.ServiceBaseUrl + "/api/Coach/Training/UpdatePlayerIntensity", body);
 
-                if (notificationsResult == null)
+                if (updateIntensityResult == null)
                     throw new Exception("The Service response is null");
 
-                return await ServiceResponse<UpdateStatusNotificationResponse>.ParseResponse(notificationsResult);
+                return await ServiceResponse<UpdateStatusNotificationResponse>.ParseResponse(updateIntensityResult);
             }
             catch (Exception e)
             {
@@ -285,14 +285,14 @@ namespace TelvaLin.Coach.Core.Services
                 List<FilterModel> filterModels = new List<FilterModel>();
 
                 if (fromDate != null)
-                    filterModels.Add(new FilterModel() { Name = "Date", Operator = FilterOperators.GreaterThanOrEqual, Value = fromDate?.ToString("yyyy-MM-dd") });
+                    filterModels.Add(new FilterModel() { Name = "Date", Operator = FilterOperators.GreaterThanOrEqual, Value = fromDate?.ToString(DATE_FORMAT) });
 
                 if (toDate != null)
-                    filterModels.Add(new FilterModel() { Name = "Date", Operator = FilterOperators.LessThan, Value = toDate?.ToString("yyyy-MM-dd") });
+                    filterModels.Add(new FilterModel() { Name = "Date", Operator = FilterOperators.LessThan, Value = toDate?.ToString(DATE_FORMAT) });
 
                 if (filtersSelected.Count > 0)
                 {
-                    var teams = string.Join(",", filtersSelected.Select(x => x).Select(x => x.Id));
+                    var teams = string.Join(",", filtersSelected.Select(x => x.Id));
                     filterModels.Add(new FilterModel() { Name = "TeamId", Operator = FilterOperators.In, Value = teams });
                 }
 
@@ -376,8 +376,7 @@ namespace TelvaLin.Coach.Core.Services
 
         public string GetTrainingSchemeFromToken(string token)
         {
-            var url = $"{this.AppConfiguration.ServiceBaseUrl}/api/Coach/Training/GetScheme?fileToken={token}&access_token={SettingsManager.Token}";
-            return url;
+            return $"{this.AppConfiguration.ServiceBaseUrl}/api/Coach/Training/GetScheme?fileToken={token}&access_token={SettingsManager.Token}";
         }
 
         public async Task<ServiceResponse<CalendarEventsResponse>> GetCalendarEvents(DateTime startDate, DateTime endDate)
@@ -401,8 +400,7 @@ namespace TelvaLin.Coach.Core.Services
         }
         public string GetFileFromToken(string token)
         {
-            var url = $"{this.AppConfiguration.ServiceBaseUrl}/api/Files/Get?fileToken={token}&access_token={SettingsManager.Token}";
-            return url;
+            return $"{this.AppConfiguration.ServiceBaseUrl}/api/Files/Get?fileToken={token}&access_token={SettingsManager.Token}";
         }
     }
 }
