@@ -7,6 +7,7 @@ using BELDEREN.Common.Core.Services;
 using BELDEREN.Common.Core.ViewModel;
 using TelvaLin.Coach.Core.Services;
 using TelvaLin.Coach.Core.ViewModel;
+using TelvaLin.Coach.Data;
 using TelvaLin.Coach.Data.Domain;
 
 namespace TelvaLin.Coach.Core
@@ -63,8 +64,8 @@ namespace TelvaLin.Coach.Core
                     OrchestratorUrl = "https://orch.example",
                     ServiceBaseUrl = System.Environment.GetEnvironmentVariable("TELVALIN_SERVICE_URL") ?? "https://app.example",
                     HasSubscriptions = true,
-                    AccountModifier = "Coach",
-                    TokenType = "Bearer ",
+                    AccountModifier = Constants.SERVICE_ACCOUNT_MODIFIER,
+                    TokenType = Constants.TOKEN_TYPE,
 
                 });
 

@@ -10,7 +10,7 @@ namespace TelvaLin.Coach.Core.Extensions
 
             options.ClientId = "YOUR_CLIENT_ID";
             options.ClientSecret = TelvaLin.Coach.Data.Constants.LOGIN_BRARADOR_CLIENT_SECRET;
-            options.Scope = "openid profile custom";
+            options.Scope = TelvaLin.Coach.Data.Constants.LOGIN_BRARADOR_SCOPE;
 
             options.RedirectUri = TelvaLin.Coach.Data.Constants.LOGIN_BRARADOR_REDIRECT_URI;
             options.PostLogoutRedirectUri = TelvaLin.Coach.Data.Constants.LOGIN_BRARADOR_REDIRECT_URI;

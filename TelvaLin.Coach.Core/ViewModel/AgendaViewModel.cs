@@ -7,6 +7,7 @@ using TelvaLin.Coach.Core.Services.Interfaces;
 using BELDEREN.Common.Core.Interfaces;
 using BELDEREN.Common.Core.Managers;
 using BELDEREN.Common.Core.ViewModel;
+using TelvaLin.Coach.Data;
 using TelvaLin.Coach.Data.Domain.ResponseModels;
 using MonkeyCache.FileStore;
 using System;
@@ -151,7 +152,7 @@ namespace TelvaLin.Coach.Core.ViewModel
 
             // Barrel.ApplicationId has to be set before Barrel.Current is first used, because it
             // determines where the cache is stored.
-            Barrel.ApplicationId = "belderen_coach";
+            Barrel.ApplicationId = Constants.APP_ID;
 
             // Window is two months before and two after the focused month; focusing on May loads
             // March through July.

@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using TelvaLin.Coach.Core.Services.Interfaces;
+using TelvaLin.Coach.Data;
 using TelvaLin.Coach.Data.Domain;
 using TelvaLin.Coach.Data.Domain.ResponseModels;
 using BELDEREN.Common.Core.Data.Extensions;
@@ -87,7 +88,7 @@ namespace TelvaLin.Coach.Core.ViewModel
             // result still holds the placeholder, and string.Format then puts the localized
             // separator there. Example: with separator "de", 5 March 2024 becomes "05 de March de
             // 2024", with the month name in the current culture.
-            TodayDate = string.Format(DateTime.Now.ToString("dd {0} MMMM {0} yyyy"), coachLanguageManager.Language.Dashboard.DateSeparator);
+            TodayDate = string.Format(DateTime.Now.ToString(Constants.TRAINING_PLANS_DATE), coachLanguageManager.Language.Dashboard.DateSeparator);
             await LoadTrainingSessionsAsync();
             await LoadNextGamesAsync();
             IsLoading = false;
