@@ -10,7 +10,7 @@ namespace TelvaLin.Coach.Core.Helpers
         {
             switch (adductorsFlexibility)
             {
-                case var e when e == AdductorsFlexibility.NotSet:
+                case AdductorsFlexibility.NotSet:
                     return null;
             }
 

@@ -199,9 +199,9 @@ namespace TelvaLin.Coach.Core.ViewModel
             // SelectedDate is set from DateTime.Now.Date.
             if (AllEventsDictionary.ContainsKey(selectedDate))
             {
-                foreach (var x in AllEventsDictionary[selectedDate])
+                foreach (var calendarEvent in AllEventsDictionary[selectedDate])
                 {
-                    events.Add(x);
+                    events.Add(calendarEvent);
                 }
                 SelectedDateEvents.Reset(events);
             }

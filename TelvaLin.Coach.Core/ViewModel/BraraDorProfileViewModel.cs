@@ -58,7 +58,7 @@ namespace TelvaLin.Coach.Core.ViewModel
             var client = new OidcClient(ClientOptions);
             try
             {
-                var resultLogout = await client.LogoutAsync(new LogoutRequest() { IdTokenHint = SettingsManager.IdentityToken });
+                await client.LogoutAsync(new LogoutRequest() { IdTokenHint = SettingsManager.IdentityToken });
             }
             catch (Exception)
             {

@@ -147,7 +147,6 @@ namespace TelvaLin.Coach.Core.ViewModel
             ServiceResponse<TeamsResponse> result = await coachDataService.GetTeams();
             if (result != null && result.Data != null && result.Data.Result != null && CheckServiceResponse(result.Data) && result.WasSuccessful && result.Data.Success)
             {
-                var teams = result.Data.Result;
                 foreach (var team in result.Data.Result)
                 {
                     team.PropertyChanged -= TeamSelectedPropertyChangedAsync;

@@ -80,9 +80,9 @@ namespace TelvaLin.Coach.Core.ViewModel
                     // Updated only on a successful response; a failed call keeps the previous page
                     // count.
                     numberOfPage = teamsResponse.Data.Result.TotalPages;
-                    foreach (var t in teamsResponse.Data.Result.Rows)
+                    foreach (var team in teamsResponse.Data.Result.Rows)
                     {
-                        TeamListItems.Add(t);
+                        TeamListItems.Add(team);
                     }
                 }
             }

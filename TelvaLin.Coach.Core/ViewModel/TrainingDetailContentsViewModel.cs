@@ -63,11 +63,11 @@ namespace TelvaLin.Coach.Core.ViewModel
                 {
                     // The stored int is cast to the enum; values outside the enum still pass
                     // through as numbers.
-                    var intPhase = (TrainingPhaseType)trainingPhase.TrainingPhaseType;
+                    var phaseType = (TrainingPhaseType)trainingPhase.TrainingPhaseType;
                     // Keeps each phase once, in order of first appearance.
-                    if (!types.Contains(intPhase))
+                    if (!types.Contains(phaseType))
                     {
-                        types.Add(intPhase);
+                        types.Add(phaseType);
                     }
                 }
 
