@@ -123,7 +123,7 @@ namespace TelvaLin.Coach.Core.ViewModel
         {
             IsLoading = true;
 
-            var newAllTrainingPlans = new Dictionary<DateTime, IList<TeamWelBeingDailyRecord>>();
+            var newAllWellBeingsTeamRecords = new Dictionary<DateTime, IList<TeamWelBeingDailyRecord>>();
 
             // The query spans two months before to two months after FocusedDate, which is what
             // lets FocusedDate ignore a move of one month.
@@ -139,33 +139,33 @@ namespace TelvaLin.Coach.Core.ViewModel
                 && result.WasSuccessful
                 && CheckServiceResponse(result.Data))
             {
-                foreach (var trainingPlan in result.Data.Result.Rows)
+                foreach (var record in result.Data.Result.Rows)
                 {
-                    if (trainingPlan is null) continue;
+                    if (record is null) continue;
 
-                    IList<TeamWelBeingDailyRecord> trainingList;
+                    IList<TeamWelBeingDailyRecord> dayRecords;
 
                     // Records are grouped by calendar day, dropping the time of day, so lookups by
                     // SelectedDate.Date find them.
-                    if (!newAllTrainingPlans.ContainsKey(trainingPlan.Date.Date))
+                    if (!newAllWellBeingsTeamRecords.ContainsKey(record.Date.Date))
                     {
-                        trainingList = new List<TeamWelBeingDailyRecord>();
-                        newAllTrainingPlans[trainingPlan.Date.Date] = trainingList;
+                        dayRecords = new List<TeamWelBeingDailyRecord>();
+                        newAllWellBeingsTeamRecords[record.Date.Date] = dayRecords;
                     }
                     else
                     {
-                        trainingList = newAllTrainingPlans[trainingPlan.Date.Date];
+                        dayRecords = newAllWellBeingsTeamRecords[record.Date.Date];
                     }
 
                     // A repeated Id within the same day replaces the earlier row, so the last one
                     // returned wins and each Id appears once per day.
-                    var oldTrainingItem = trainingList.FirstOrDefault(it => it.Id == trainingPlan.Id);
-                    if (oldTrainingItem != null)
+                    var oldRecord = dayRecords.FirstOrDefault(it => it.Id == record.Id);
+                    if (oldRecord != null)
                     {
-                        trainingList.Remove(oldTrainingItem);
+                        dayRecords.Remove(oldRecord);
                     }
 
-                    trainingList.Add(trainingPlan);
+                    dayRecords.Add(record);
                 }
             }
             else if (result == null)
@@ -176,15 +176,15 @@ namespace TelvaLin.Coach.Core.ViewModel
             // If the fresh result has nothing for the shown day but the list is currently showing
             // rows, those rows are kept under SelectedDate so the visible day does not go blank
             // after a reload.
-            if (FilteredWellBeingList.Count > 0 && !newAllTrainingPlans.ContainsKey(SelectedDate.Date))
+            if (FilteredWellBeingList.Count > 0 && !newAllWellBeingsTeamRecords.ContainsKey(SelectedDate.Date))
             {
                 SelectedRecords = FilteredWellBeingList.ToList();
                 // The key is SelectedDate as it stands while lookups use SelectedDate.Date; both
                 // match only because the setters keep whole dates.
-                newAllTrainingPlans.Add(SelectedDate, SelectedRecords);
+                newAllWellBeingsTeamRecords.Add(SelectedDate, SelectedRecords);
             }
 
-            AllWellBeingsTeamRecords = newAllTrainingPlans;
+            AllWellBeingsTeamRecords = newAllWellBeingsTeamRecords;
 
             LoadDataSelectedDay();
 
@@ -227,7 +227,7 @@ namespace TelvaLin.Coach.Core.ViewModel
         {
             if (AllWellBeingsTeamRecords != null && AllWellBeingsTeamRecords.ContainsKey(SelectedDate.Date))
             {
-                IList<TeamWelBeingDailyRecord> filteredTrainingPlanList = new List<TeamWelBeingDailyRecord>();
+                IList<TeamWelBeingDailyRecord> filteredRecords = new List<TeamWelBeingDailyRecord>();
 
                 // With no team selected every record of the day is shown; otherwise only records
                 // whose TeamId is selected.
@@ -237,11 +237,11 @@ namespace TelvaLin.Coach.Core.ViewModel
                 {
                     if (selectedTeams.Count == 0 || selectedTeams.Contains(model.TeamId))
                     {
-                        filteredTrainingPlanList.Add(model);
+                        filteredRecords.Add(model);
                     }
                 }
 
-                FilteredWellBeingList.Reset(filteredTrainingPlanList);
+                FilteredWellBeingList.Reset(filteredRecords);
             }
             else
             {
