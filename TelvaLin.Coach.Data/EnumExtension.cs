@@ -60,9 +60,7 @@ namespace TelvaLin.Coach.Data
             if (!typeof(T).IsEnum) throw new InvalidOperationException();
 
             // Two members with the same numeric value would throw on the duplicate key.
-            var dictionaty = Enum.GetValues(typeof(T)).Cast<Enum>().ToDictionary(t => Convert.ToInt32(t), v => v.ToDescription());
-
-            return dictionaty;
+            return Enum.GetValues(typeof(T)).Cast<Enum>().ToDictionary(t => Convert.ToInt32(t), v => v.ToDescription());
         }
     }
 }

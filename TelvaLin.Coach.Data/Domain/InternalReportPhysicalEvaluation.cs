@@ -298,9 +298,7 @@ namespace TelvaLin.Coach.Data.Domain
                 if (!SquatJump.HasValue || SquatJump.Value == 0)
                     return null;
 
-                var res = ((CounterMovementJump.GetValueOrDefault() * 100) / SquatJump) - ratio;
-
-                return res;
+                return ((CounterMovementJump.GetValueOrDefault() * 100) / SquatJump) - ratio;
             }
         }
 
