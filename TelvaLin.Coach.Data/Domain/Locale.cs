@@ -5,11 +5,11 @@ namespace TelvaLin.Coach.Data.Domain
     /// </summary>
     public class Locale
     {
-        public Locale(string code, string name, bool isLTS)
+        public Locale(string code, string name, bool isLTR)
         {
             Code = code;
             Name = name;
-            IsLTR = isLTS;
+            IsLTR = isLTR;
         }
         public string Code { get; set; }
         public string Name { get; set; }
