@@ -36,7 +36,7 @@ namespace TelvaLin.Coach.Droid.Activities
         IList<Binding> bindings;
         IMenuItem filterMenuItem;
 
-        public new WellBeingViewModel ViewModel => ViewModelLocator.Get<WellBeingViewModel>();
+        public WellBeingViewModel ViewModel => ViewModelLocator.Get<WellBeingViewModel>();
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -45,8 +45,8 @@ namespace TelvaLin.Coach.Droid.Activities
 
             WellBeingTeamsList.SetLayoutManager(new LinearLayoutManager(this));
             WellBeingTeamsList.SetAdapter(ViewModel.FilteredWellBeingList.GetRecyclerAdapter(
-                            (holder, item, pos) => OnBindTraining(holder as WellBeingTeamViewHolder, item, pos),
-                            (parent, type) => CreateTrainingViewHolder(parent, type)
+                            (holder, item, pos) => OnBindWellBeingTeam(holder as WellBeingTeamViewHolder, item, pos),
+                            (parent, type) => CreateWellBeingTeamViewHolder(parent, type)
                 ));
             
             ActiveFiltersRecyclerView.SetLayoutManager(new LinearLayoutManager(this, LinearLayoutManager.Horizontal, false));
@@ -149,17 +149,17 @@ namespace TelvaLin.Coach.Droid.Activities
 
         async Task ShowFilterAsync()
         {
-            var adapterItem = new BottomSheetListFilter<IFilterItem<TeamFilterItem>, TeamFilterItem>(
+            var bottomSheetListFilter = new BottomSheetListFilter<IFilterItem<TeamFilterItem>, TeamFilterItem>(
             ViewModel.Filters,
             filterItemsLayout: Resource.Layout.bottom_sheet_filter_items,
             viewId: Resource.Id.item_text,
             Resource.Layout.cell_list_item_filter_general,
             OnBindFilterViewHolder
             );
-            adapterItem.Title = this.GetString(Resource.String.filter_list_positions_title);
+            bottomSheetListFilter.Title = this.GetString(Resource.String.filter_list_positions_title);
 
             // Only the teams still marked selected when the sheet closes are kept.
-            var teams = (await adapterItem.PresentAsync(this)).Where(it => it.IsSelected).ToList();
+            var teams = (await bottomSheetListFilter.PresentAsync(this)).Where(it => it.IsSelected).ToList();
 
             // The selection is rebuilt as string filters holding each team's Value, which replace
             // the view model's filters as a whole.
@@ -184,12 +184,12 @@ namespace TelvaLin.Coach.Droid.Activities
         }
 
 
-        private WellBeingTeamViewHolder CreateTrainingViewHolder(ViewGroup parent, int type)
+        private WellBeingTeamViewHolder CreateWellBeingTeamViewHolder(ViewGroup parent, int type)
         {
             return new WellBeingTeamViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.cell_list_well_beings_teams, parent, false));
         }
 
-        private void OnBindTraining(WellBeingTeamViewHolder viewHolder, TeamWelBeingDailyRecord item, int position)
+        private void OnBindWellBeingTeam(WellBeingTeamViewHolder viewHolder, TeamWelBeingDailyRecord item, int position)
         {
             viewHolder.SetHolder(item.TeamName);
             // The click handler is reattached on every bind, so a recycled holder opens the team
