@@ -142,8 +142,7 @@ namespace TelvaLin.Coach.Droid.Activities
             var itemView = Android.Views.LayoutInflater.From(parent.Context)
                 .Inflate(Resource.Layout.cell_filter_view, parent, false);
 
-            var holder = new FilterViewHolder(itemView);
-            return holder;
+            return new FilterViewHolder(itemView);
         }
 
         void BindFilterViewHolder(CachingViewHolder holder, string filter, int position)
@@ -211,15 +210,15 @@ namespace TelvaLin.Coach.Droid.Activities
 
             dialog.Title = this.GetString(Resource.String.filter_bottom_sheet_default_title);
 
-            var temp = await dialog.PresentAsync(this);
+            var filterItems = await dialog.PresentAsync(this);
 
             // Only the selected team items are kept. Each is turned into a string filter holding
             // the team's Value, which is what the view model filters on.
-            var selected = temp.Where(it => it.IsSelected).ToList();
-            var tmep_filter = new List<IFilterItem<string>>();
+            var selected = filterItems.Where(it => it.IsSelected).ToList();
+            var teamFilters = new List<IFilterItem<string>>();
             foreach (var item in selected)
             {
-                tmep_filter.Add(new FilterItem<string>()
+                teamFilters.Add(new FilterItem<string>()
                 {
                     IsSelected = true,
                     Item = item.Item.Value
@@ -227,7 +226,7 @@ namespace TelvaLin.Coach.Droid.Activities
             }
             // The view model receives the whole new selection, so an empty list means no team
             // filter.
-            ViewModel.UpdateFilters(tmep_filter);
+            ViewModel.UpdateFilters(teamFilters);
         }
 
         /// <summary>
@@ -236,16 +235,15 @@ namespace TelvaLin.Coach.Droid.Activities
         /// </summary>
         void OnBindFilterViewHolder(FilterItemViewHolder viewHolder, IFilterItem<TeamFilterItem> item, int position)
         {
-            (viewHolder as FilterItemViewHolder).ItemView.FindViewById<TextView>(Resource.Id.tv_team_filter_value).Text = item.Item.Value;
-            (viewHolder as FilterItemViewHolder).ItemView.FindViewById<LinearLayout>(Resource.Id.ll_team_filter).SetBackgroundResource(item.IsSelected ? Resource.Drawable.bg_cell_team_filter_selected : Resource.Drawable.bg_cell_team_filter);
+            viewHolder.ItemView.FindViewById<TextView>(Resource.Id.tv_team_filter_value).Text = item.Item.Value;
+            viewHolder.ItemView.FindViewById<LinearLayout>(Resource.Id.ll_team_filter).SetBackgroundResource(item.IsSelected ? Resource.Drawable.bg_cell_team_filter_selected : Resource.Drawable.bg_cell_team_filter);
         }
 
         TrainingViewHolder CreateTrainingViewHolder(ViewGroup parent, int type)
         {
             var itemView = Android.Views.LayoutInflater.From(parent.Context)
               .Inflate(Resource.Layout.cell_training_plan, parent, false);
-            var holder = new TrainingViewHolder(itemView);
-            return holder;
+            return new TrainingViewHolder(itemView);
         }
 
         void OnBindTraining(TrainingViewHolder viewHolder, TrainingItem item, int position)
