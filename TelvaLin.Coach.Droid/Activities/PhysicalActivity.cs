@@ -90,13 +90,13 @@ namespace TelvaLin.Coach.Droid.Activities
         private void SetLayout()
         {
             SupportActionBar.SetTitle(Resource.String.physical_activity_title);
-            var theme = new Android.Graphics.Color(ContextCompat.GetColor(this, Resource.Color.common_color_text));
+            var textColor = new Android.Graphics.Color(ContextCompat.GetColor(this, Resource.Color.common_color_text));
 
             var searchButton = SearchView.FindViewById<ImageView>(Resource.Id.search_button);
             var closeButton = SearchView.FindViewById<ImageView>(Resource.Id.search_close_button);
 
-            searchButton.SetColorFilter(theme, PorterDuff.Mode.Multiply);
-            closeButton.SetColorFilter(theme, PorterDuff.Mode.Multiply);
+            searchButton.SetColorFilter(textColor, PorterDuff.Mode.Multiply);
+            closeButton.SetColorFilter(textColor, PorterDuff.Mode.Multiply);
 
             var textView = SearchView.FindViewById<SearchView.SearchAutoComplete>(Resource.Id.search_src_text);
             textView.SetHintTextColor(new Color(ContextCompat.GetColor(this, Resource.Color.common_color_hint)));

@@ -92,10 +92,10 @@ namespace TelvaLin.Coach.Droid.Activities
                 BindPlayerWellBeingReport, CreatePlayerWellBeingReportViewHolder));
         }
 
-        private WellBeingPlayerReportViewHolder CreatePlayerWellBeingReportViewHolder(ViewGroup viewGroup, int arg2) =>
+        private WellBeingPlayerReportViewHolder CreatePlayerWellBeingReportViewHolder(ViewGroup viewGroup, int viewType) =>
             new WellBeingPlayerReportViewHolder(LayoutInflater.From(viewGroup.Context).Inflate(Resource.Layout.row_well_being_player_report, viewGroup, false));
 
-        private void BindPlayerWellBeingReport(WellBeingPlayerReportViewHolder view, PlayerWelBeingDailyRecord element, int arg3)
+        private void BindPlayerWellBeingReport(WellBeingPlayerReportViewHolder view, PlayerWelBeingDailyRecord element, int position)
         {
             var photoUrl = string.Empty;
 
