@@ -123,8 +123,8 @@ namespace TelvaLin.Coach.Droid.Activities
         private void InitRecyclerViews()
         {
             // A single decorator is shared by both lists; the values are a small spacing in pixels
-            // and zero.
-            var spacingDecorator = new SimpleSpacingRecyclerViewDecorator((int)Resources.GetDimension(Resource.Dimension.common_margin_small), 0);
+            // and the horizontal orientation.
+            var spacingDecorator = new SimpleSpacingRecyclerViewDecorator((int)Resources.GetDimension(Resource.Dimension.common_margin_small), LinearLayoutManager.Horizontal);
 
             TrainingSessionsRecyclerView.SetAdapter(ExtensionsAndroid2.GetRecyclerAdapter(ViewModel.TrainingSessionsCollection, TrainingSessionsBindViewHolder, TrainingSessionsCreateViewHolder));
             TrainingSessionsRecyclerView.AddItemDecoration(spacingDecorator);

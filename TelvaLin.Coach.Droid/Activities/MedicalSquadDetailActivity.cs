@@ -61,7 +61,7 @@ namespace TelvaLin.Coach.Droid.Activities
             var spacing = (int)Resources.GetDimension(Resource.Dimension.common_padding_default);
             this.PlayersRecyclerView.SetAdapter(ViewModel.TeamStatusPlayers.GetRecyclerAdapter(BindViewHolder, CreateViewHolder));
             this.PlayersRecyclerView.SetLayoutManager(new LinearLayoutManager(this) { Orientation = LinearLayoutManager.Vertical });
-            this.PlayersRecyclerView.AddItemDecoration(new SimpleSpacingRecyclerViewDecorator(spacing, 1));
+            this.PlayersRecyclerView.AddItemDecoration(new SimpleSpacingRecyclerViewDecorator(spacing, LinearLayoutManager.Vertical));
 
             this.ActiveFiltersRecyclerView.SetAdapter(ViewModel.ActiveFiltersList.GetRecyclerAdapter(this.BindFilterViewHolder, this.CreateFilterViewHolder));
             this.ActiveFiltersRecyclerView.SetLayoutManager(new LinearLayoutManager(this) { Orientation = LinearLayoutManager.Horizontal });
