@@ -89,13 +89,13 @@ namespace TelvaLin.Coach.Droid.ViewHolders
         /// Maps a position to its initials string, badge drawable and text colour. Defence,
         /// midfield and attack groups share one drawable and one colour each.
         /// </summary>
-        void SetPositionInfo(BELDEREN.Common.Core.Enums.PlayerFieldPositionEnum PlayerFieldPositionEnum)
+        void SetPositionInfo(BELDEREN.Common.Core.Enums.PlayerFieldPositionEnum position)
         {
             // -1 marks "no resource" for all three ids. Every case must assign all three so the
             // checks below stay valid.
             int positionStringId, backgroundResourceId, colorResourceId;
 
-            switch (PlayerFieldPositionEnum)
+            switch (position)
             {
                 case BELDEREN.Common.Core.Enums.PlayerFieldPositionEnum.Goalkeeper:
                     positionStringId = Resource.String.goalkeeper_position;

@@ -127,12 +127,12 @@ namespace TelvaLin.Coach.Droid.ViewHolders
         /// <summary>
         /// Like SetPositionDrawable in the medical row, but it also sets the position text.
         /// </summary>
-        private void SetPositionInfo(PlayerFieldPositionEnum playerStatusEnum)
+        private void SetPositionInfo(PlayerFieldPositionEnum playerFieldPositionEnum)
         {
             int positionResourceId;
             int backgroundResourceId;
             int colorResourceId;
-            switch (playerStatusEnum)
+            switch (playerFieldPositionEnum)
             {
                 case PlayerFieldPositionEnum.GoalKeeper:
                     positionResourceId = Resource.String.string015;

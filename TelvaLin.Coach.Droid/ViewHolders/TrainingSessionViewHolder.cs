@@ -64,7 +64,7 @@ namespace TelvaLin.Coach.Droid.ViewHolders
             else
             {
                 // Minutes are shown with a trailing apostrophe. For example, 90 gives "90'".
-                trainingDurationTextView.Text = $"{trainingSession.TotalTime.Value}{"'"}";
+                trainingDurationTextView.Text = $"{trainingSession.TotalTime.Value}'";
                 ((ConstraintLayout.LayoutParams)centerContentLinearLayout.LayoutParameters).MarginStart
                     = ItemView.Resources.GetDimensionPixelSize(Resource.Dimension.fieldNameStartMarginSizeInPx);
                 trainingDurationTextView.Visibility = ViewStates.Visible;

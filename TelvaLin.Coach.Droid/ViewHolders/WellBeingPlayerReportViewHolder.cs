@@ -84,7 +84,7 @@ namespace TelvaLin.Coach.Droid.ViewHolders
                 hoursSleptTextView.Visibility = ViewStates.Gone;
             }
 
-            UpdateFeedBackVisibility(record);
+            UpdateFeedBackImages(record);
 
             // The raw position number is cast straight to the enum, and the helpers map it to its
             // badge drawable, initials and colour.
@@ -98,7 +98,7 @@ namespace TelvaLin.Coach.Droid.ViewHolders
         /// A missing answer falls back to 0 through GetValueOrDefault, and GetFeedBackResource maps
         /// that 0 to an icon like any other value.
         /// </summary>
-        void UpdateFeedBackVisibility(PlayerWelBeingDailyRecord record)
+        void UpdateFeedBackImages(PlayerWelBeingDailyRecord record)
         {
 
             hoursOfSleepImageView.SetImageResource(PlayerFeedBackUtils.GetFeedBackResource(record.SleepQuality.GetValueOrDefault()));
