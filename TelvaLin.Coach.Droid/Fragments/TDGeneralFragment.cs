@@ -37,12 +37,12 @@ namespace TelvaLin.Coach.Droid.Fragments
             binds.Add(this.SetBinding(() => this.viewModel.TrainingUnit,
                                       () => this.DateCard.Value,
                                       BindingMode.Default)
-                          .ConvertSourceToTarget((TrainingUnit) => TrainingUnit?.Date.ToString("dd-MM-yyyy HH:mm") ?? string.Empty));
+                          .ConvertSourceToTarget((trainingUnit) => trainingUnit?.Date.ToString("dd-MM-yyyy HH:mm") ?? string.Empty));
 
             binds.Add(this.SetBinding(() => this.viewModel.TrainingUnit,
                                       () => this.UnitCard.Value,
                                       BindingMode.Default)
-                          .ConvertSourceToTarget((TrainingUnit) => TrainingUnit?.TrainingUnityNumber.ToString() ?? string.Empty));
+                          .ConvertSourceToTarget((trainingUnit) => trainingUnit?.TrainingUnityNumber.ToString() ?? string.Empty));
 
             // A null training unit yields an empty label rather than "0 minutes"; the three time
             // labels share this rule, e.g. a TotalTime of 90 shows as "90" plus a space and the
@@ -50,44 +50,44 @@ namespace TelvaLin.Coach.Droid.Fragments
             binds.Add(this.SetBinding(() => this.viewModel.TrainingUnit,
                                       () => this.TotalTimeLabel.Text,
                                       BindingMode.Default)
-                          .ConvertSourceToTarget((TrainingUnit) => TrainingUnit != null ? TrainingUnit.TotalTime.ToString() + " " +minutes : string.Empty));
+                          .ConvertSourceToTarget((trainingUnit) => trainingUnit != null ? trainingUnit.TotalTime.ToString() + " " +minutes : string.Empty));
 
             binds.Add(this.SetBinding(() => this.viewModel.TrainingUnit,
                                       () => this.EffectiveTimeLabel.Text,
                                       BindingMode.Default)
-                          .ConvertSourceToTarget((TrainingUnit) => TrainingUnit != null ? TrainingUnit.EffectiveTime.ToString() + " " +minutes :string.Empty));
+                          .ConvertSourceToTarget((trainingUnit) => trainingUnit != null ? trainingUnit.EffectiveTime.ToString() + " " +minutes :string.Empty));
 
             binds.Add(this.SetBinding(() => this.viewModel.TrainingUnit,
                                       () => this.SpecializedTimeLabel.Text,
                                       BindingMode.Default)
-                          .ConvertSourceToTarget((TrainingUnit) => TrainingUnit != null ? TrainingUnit.SpecialisedTrainingTime.ToString() + " " +minutes : string.Empty));
+                          .ConvertSourceToTarget((trainingUnit) => trainingUnit != null ? trainingUnit.SpecialisedTrainingTime.ToString() + " " +minutes : string.Empty));
 
             // With no training unit the slider falls back to 0 rather than keeping the previous
             // session's level.
             binds.Add(this.SetBinding(() => this.viewModel.TrainingUnit,
                                       () => this.IntensityPSlider.Progress,
                                       BindingMode.Default)
-                          .ConvertSourceToTarget((TrainingUnit) => TrainingUnit?.IntensityP ?? 0));
+                          .ConvertSourceToTarget((trainingUnit) => trainingUnit?.IntensityP ?? 0));
 
             binds.Add(this.SetBinding(() => viewModel.TrainingUnit,
                                  () => this.IntensityRSlider.Progress,
                                  BindingMode.Default)
-                          .ConvertSourceToTarget((TrainingUnit) => TrainingUnit?.IntensityR ?? 0));
+                          .ConvertSourceToTarget((trainingUnit) => trainingUnit?.IntensityR ?? 0));
 
             binds.Add(this.SetBinding(() => this.viewModel.TrainingUnit,
                                       () => this.MaterialCard.Value,
                                       BindingMode.Default)
-                          .ConvertSourceToTarget((TrainingUnit) => TrainingUnit?.TrainingStuff ?? string.Empty));
+                          .ConvertSourceToTarget((trainingUnit) => trainingUnit?.TrainingStuff ?? string.Empty));
 
             binds.Add(this.SetBinding(() => this.viewModel.TrainingUnit,
                                       () => this.ObservationsCard.Value,
                                       BindingMode.Default)
-                          .ConvertSourceToTarget((TrainingUnit) => TrainingUnit?.Observations ?? string.Empty));
+                          .ConvertSourceToTarget((trainingUnit) => trainingUnit?.Observations ?? string.Empty));
 											  
 			binds.Add(this.SetBinding(() => this.viewModel.TrainingUnit,
 									  () => this.PlaceCard.Value,
 									  BindingMode.Default)
-						  .ConvertSourceToTarget((TrainingUnit) => TrainingUnit?.Local ?? string.Empty));
+						  .ConvertSourceToTarget((trainingUnit) => trainingUnit?.Local ?? string.Empty));
 
  
             // The sliders only display the bound intensity; disabling them keeps the user from
