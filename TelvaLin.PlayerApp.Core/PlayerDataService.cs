@@ -390,9 +390,7 @@ namespace TelvaLin.PlayerApp.Core
 
                 // The parse result is returned unchanged. A null result here still means the
                 // request failed.
-                var result = await ServiceResponse<TrainingItemResponse>.ParseResponse(trainingUnitResult);
-
-                return result;
+                return await ServiceResponse<TrainingItemResponse>.ParseResponse(trainingUnitResult);
             }
             catch (Exception e)
             {
@@ -412,9 +410,7 @@ namespace TelvaLin.PlayerApp.Core
                     throw new Exception("The Service response is null");
                 }
 
-                var result = await ServiceResponse<TrainingUnitResponse>.ParseResponse(trainingUnitResult);
-
-                return result;
+                return await ServiceResponse<TrainingUnitResponse>.ParseResponse(trainingUnitResult);
             }
             catch (Exception e)
             {
@@ -428,9 +424,7 @@ namespace TelvaLin.PlayerApp.Core
             // No request is made here; this only builds a URL. The current SettingsManager.Token
             // is embedded when the method is called, so the link stops matching once the token
             // changes. The token is inserted as given, without escaping.
-            var url = string.Format(AppConfiguration.ServiceBaseUrl + "/api/Player/Training/GetScheme?fileToken={0}&access_token={1}", token, SettingsManager.Token);
-
-            return url;
+            return string.Format(AppConfiguration.ServiceBaseUrl + "/api/Player/Training/GetScheme?fileToken={0}&access_token={1}", token, SettingsManager.Token);
         }
 
         public async Task<ServiceResponse<FeedbackQuestionnaireSummaryResponse>> GetCalendarFeedbackQuestionnaires(DateTime startDate, DateTime endDate)
@@ -560,9 +554,7 @@ namespace TelvaLin.PlayerApp.Core
             // This only builds a URL for a download, with the file token and the current access
             // token embedded at call time. Neither value is escaped, so both must already be valid
             // in a query string.
-            var url = string.Format(AppConfiguration.ServiceBaseUrl + "/api/Files/Get?fileToken={0}&access_token={1}", token, SettingsManager.Token);
-
-            return url;
+            return string.Format(AppConfiguration.ServiceBaseUrl + "/api/Files/Get?fileToken={0}&access_token={1}", token, SettingsManager.Token);
         }
     }
 }
