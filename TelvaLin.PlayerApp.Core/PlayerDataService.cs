@@ -480,8 +480,8 @@ namespace TelvaLin.PlayerApp.Core
         {
             try
             {
-                var url = string.Format(AppConfiguration.ServiceBaseUrl +
-                    $"/api/Player/FeedbackQuestionnaire/SavePlayerFeedbackQuestionnaire");
+                var url = AppConfiguration.ServiceBaseUrl +
+                    "/api/Player/FeedbackQuestionnaire/SavePlayerFeedbackQuestionnaire";
 
                 // The questionnaire is serialized in full, with its answers, using Newtonsoft
                 // defaults.
@@ -506,8 +506,8 @@ namespace TelvaLin.PlayerApp.Core
         {
             try
             {
-                var url = string.Format(AppConfiguration.ServiceBaseUrl + 
-                    $"/api/Player/WelBeing/GetLastUpdatePlayerHealth");
+                var url = AppConfiguration.ServiceBaseUrl +
+                    "/api/Player/WelBeing/GetLastUpdatePlayerHealth";
 
                 var healthResult = await GetWithTokenAsync(url);
                 if (healthResult == null)
