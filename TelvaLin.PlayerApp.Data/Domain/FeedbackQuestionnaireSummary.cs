@@ -1,4 +1,5 @@
 using System;
+using TelvaLin.PlayerApp.Data.Resources;
 
 namespace TelvaLin.PlayerApp.Data.Domain
 {
@@ -24,7 +25,7 @@ namespace TelvaLin.PlayerApp.Data.Domain
                 if (IsAnswerd)
                 {
                     //verde
-                    return "#02875A";
+                    return LanronexPlayerColors.QuestionnairesColors.Done;
                 }
 
                 // The check is against the start of today, so a questionnaire starting earlier
@@ -32,11 +33,11 @@ namespace TelvaLin.PlayerApp.Data.Domain
                 if (StartDateTime < DateTime.Today)
                 {
                     //vermelho
-                    return "#E14D57";
+                    return LanronexPlayerColors.QuestionnairesColors.Overdue;
                 }
 
                 //amarelo
-                return "#D4A400";
+                return LanronexPlayerColors.QuestionnairesColors.ToDo;
             }
         }
     }
