@@ -55,12 +55,12 @@ namespace TelvaLin.PlayerApp.Data.Domain
             // "nutritionalplanlunch"; any other path is kept as it is.
             if (!string.IsNullOrWhiteSpace(imagePlan))
             {
-                var partPath = new Regex(@"^\/Content\/Images\/NutritionMealTypes\/(.+)\.png$");
-                var partPatch = partPath.Match(imagePlan);
+                var mealPhotoPattern = new Regex(@"^\/Content\/Images\/NutritionMealTypes\/(.+)\.png$");
+                var match = mealPhotoPattern.Match(imagePlan);
 
-                if (partPatch.Success && partPatch.Groups.Count == 2)
+                if (match.Success && match.Groups.Count == 2)
                 {
-                    imagePlan = $"nutritionalplan{partPatch.Groups[1].Value.ToLower()}";
+                    imagePlan = $"nutritionalplan{match.Groups[1].Value.ToLower()}";
                 }
             }
 
