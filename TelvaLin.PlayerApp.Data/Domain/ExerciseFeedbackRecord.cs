@@ -34,7 +34,7 @@ namespace TelvaLin.PlayerApp.Data.Domain
         /// </summary>
         private int? NullIfZero(int? value)
         {
-            return value == 0 ? (int?) null : value;
+            return value == 0 ? null : value;
         }
     }
 }

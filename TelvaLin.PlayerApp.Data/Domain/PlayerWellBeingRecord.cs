@@ -55,7 +55,7 @@ namespace TelvaLin.PlayerApp.Data.Domain
 
         private int? NullIfZero(int? value)
         {
-            return value == 0 ? (int?) null : value;
+            return value == 0 ? null : value;
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace TelvaLin.PlayerApp.Data.Domain
         /// </summary>
         private float? NullIfZero(float? value)
         {
-            return value == 0 ? (float?) null : value;
+            return value == 0 ? null : value;
         }
     }
 }
