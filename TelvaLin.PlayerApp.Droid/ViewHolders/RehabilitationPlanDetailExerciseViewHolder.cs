@@ -36,7 +36,6 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders
             this.repetitionsLabel = itemView.FindViewById<DataCardView>(Resource.Id.repetitions_label);
             this.descriptionLabel = itemView.FindViewById<SimpleContentCardView>(Resource.Id.description_label);
             this.acceptanceCriteriaLabel = itemView.FindViewById<SimpleContentCardView>(Resource.Id.acceptance_criteria_label);
-            this.acceptanceCriteriaLabel = itemView.FindViewById<SimpleContentCardView>(Resource.Id.acceptance_criteria_label);
             this.submitButton = itemView.FindViewById<Button>(Resource.Id.submit_button);
         }
         /// <summary>

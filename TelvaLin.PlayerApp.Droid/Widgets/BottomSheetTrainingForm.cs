@@ -43,14 +43,12 @@ namespace TelvaLin.PlayerApp.Droid.Widgets
 
         private RelayCommand CreateSaveCommand()
         {
-            var saveCommand = new RelayCommand(OnSave);
-            return saveCommand;
+            return new RelayCommand(OnSave);
         }
 
         private RelayCommand CreateCancelCommand()
         {
-            var cancelCommand = new RelayCommand(OnCancel);
-            return cancelCommand;
+            return new RelayCommand(OnCancel);
         }
 
         /// <summary>

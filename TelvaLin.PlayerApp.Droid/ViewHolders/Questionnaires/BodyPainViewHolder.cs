@@ -72,7 +72,7 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders.Questionnaires
         {
             Question = question;
             descriptionTv.Text = Question.Description;
-            ((View)descriptionTv).Visibility = string.IsNullOrWhiteSpace(Question.Description)
+            descriptionTv.Visibility = string.IsNullOrWhiteSpace(Question.Description)
                 ? ViewStates.Gone
                 : ViewStates.Visible;
             ClickBlockView.Visibility = viewMode != VisualizationMode.Edit ? ViewStates.Visible : ViewStates.Gone;

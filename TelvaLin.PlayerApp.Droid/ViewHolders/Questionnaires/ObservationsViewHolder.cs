@@ -39,7 +39,7 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders.Questionnaires
         {
             Question = question;
             descriptionTv.Text = Question.Description;
-            ((View)descriptionTv).Visibility = string.IsNullOrWhiteSpace(Question.Description)
+            descriptionTv.Visibility = string.IsNullOrWhiteSpace(Question.Description)
                 ? ViewStates.Gone
                 : ViewStates.Visible;
             // The overlay is shown unless the mode is Edit.
