@@ -53,9 +53,9 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         protected override void OnDestroy()
         {
             base.OnDestroy();
-            foreach (var b in bindings)
+            foreach (var binding in bindings)
             {
-                b.Detach();
+                binding.Detach();
             }
             bindings.Clear();
         }

@@ -83,7 +83,7 @@ namespace TelvaLin.PlayerApp.Droid.Activities
             (viewHolder as ContentExercisesViewHolder).Update(unitTrainingPhaseType);
         }
 
-        private RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int position)
+        private RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             return new ContentExercisesViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.item_exercise_page, parent, false));
         }

@@ -92,9 +92,9 @@ namespace TelvaLin.PlayerApp.Droid.Activities
             base.OnDestroy();
 
             // Destroyed while LoadDataAsync is still pending, the list is still the empty one.
-            foreach (var cur in bindings)
+            foreach (var binding in bindings)
             {
-                cur.Detach();
+                binding.Detach();
             }
             bindings.Clear();
 

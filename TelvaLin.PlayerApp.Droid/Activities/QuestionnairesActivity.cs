@@ -112,11 +112,11 @@ namespace TelvaLin.PlayerApp.Droid.Activities
             return new QuestionnaireViewHolder(LayoutInflater.Inflate(Resource.Layout.item_questionnaire, parent, false));
         }
 
-        void BindViewHolder(QuestionnaireViewHolder viewHolder, FeedbackQuestionnaireSummary eventItem, int position)
+        void BindViewHolder(QuestionnaireViewHolder viewHolder, FeedbackQuestionnaireSummary questionnaire, int position)
         {
             // Every row gets the same select command; the row holder decides what it passes to the
             // command.
-            viewHolder.SetHolder(eventItem, ViewModel.SelectQuestionnaireCommand);
+            viewHolder.SetHolder(questionnaire, ViewModel.SelectQuestionnaireCommand);
         }
 
         public CalendarView Calendar => calendar ??= FindViewById<CalendarView>(Resource.Id.calendarView);

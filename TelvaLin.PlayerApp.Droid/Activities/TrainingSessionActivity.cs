@@ -57,9 +57,9 @@ namespace TelvaLin.PlayerApp.Droid.Activities
         }
         private void ClearBinds()
         {
-            foreach (var b in bindings)
+            foreach (var binding in bindings)
             {
-                b.Detach();
+                binding.Detach();
             }
             bindings.Clear();
         }
@@ -99,9 +99,9 @@ namespace TelvaLin.PlayerApp.Droid.Activities
             return new TrainingSessionViewHolder(LayoutInflater.Inflate(Resource.Layout.training_sessions_item, parent, false));
         }
 
-        private void BindViewHolder(CachingViewHolder vh, TrainingSession trainingItem, int position)
+        private void BindViewHolder(CachingViewHolder vh, TrainingSession trainingSession, int position)
         {
-            (vh as TrainingSessionViewHolder).SetTrainingSession(trainingItem, OnTrainingSessionClick);
+            (vh as TrainingSessionViewHolder).SetTrainingSession(trainingSession, OnTrainingSessionClick);
         }
 
         /// <summary>

@@ -49,8 +49,8 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders.Questionnaires
             // SliderQuestionConverter; with TwoWay, moving the slider writes the converted value
             // back into Answer.
             bindings.Add(this.SetBinding(() => Question.Answer, () => slider.Progress, BindingMode.TwoWay)
-                        .ConvertSourceToTarget(model => SliderQuestionConverter.ConvertStringToInt(model))
-                        .ConvertTargetToSource(slider => SliderQuestionConverter.ConvertIntToString(slider)));
+                        .ConvertSourceToTarget(answer => SliderQuestionConverter.ConvertStringToInt(answer))
+                        .ConvertTargetToSource(value => SliderQuestionConverter.ConvertIntToString(value)));
 
             // OneTime reads HasTextBox once, at bind time, so the observations field keeps that
             // visibility even if the flag changes later.
