@@ -96,35 +96,35 @@ namespace TelvaLin.PlayerApp.Droid.Activities
             // cast yield null.
             tab.SetCustomView(Resource.Layout.TabItem);
 
-            var text = tab.CustomView as TextView;
+            var tabText = tab.CustomView as TextView;
 
-            var textResource = string.Empty;
+            var title = string.Empty;
 
             // The first tab gets the dimension as extra start padding and the second as end
             // padding, so the pair is inset symmetrically from the edges. Positions other than 0
             // and 1 get empty text.
             if (position == 0)
             {
-                var tabView = text.Parent as TabLayout.TabView;
+                var tabView = tabText.Parent as TabLayout.TabView;
                 tabView.SetPadding(Resources.GetDimensionPixelSize(Resource.Dimension.training_first_tab_startMargin),
                     tabView.PaddingTop,
                     tabView.PaddingRight,
                     tabView.PaddingBottom);
 
-                textResource = GetString(Resource.String.trainingActivity_tab1_title);
+                title = GetString(Resource.String.trainingActivity_tab1_title);
             }
             else if (position == 1)
             {
-                var tabView = text.Parent as TabLayout.TabView;
+                var tabView = tabText.Parent as TabLayout.TabView;
                 tabView.SetPadding(tabView.PaddingLeft,
                     tabView.PaddingTop,
                     Resources.GetDimensionPixelSize(Resource.Dimension.training_first_tab_startMargin),
                     tabView.PaddingBottom);
 
-                textResource = GetString(Resource.String.trainingActivity_tab2_title);
+                title = GetString(Resource.String.trainingActivity_tab2_title);
             }
 
-            text.Text = textResource;
+            tabText.Text = title;
         }
 
         private void Toolbar_NavigationClick(object sender, Toolbar.NavigationClickEventArgs e)

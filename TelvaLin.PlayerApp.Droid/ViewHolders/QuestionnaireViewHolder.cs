@@ -15,27 +15,27 @@ namespace TelvaLin.PlayerApp.Droid.ViewHolders
     /// </summary>
     public class QuestionnaireViewHolder : BaseViewHolder
     {
-        private readonly View eventColor;
-        private readonly TextView eventDescription;
-        private readonly TextView eventLocation;
-        private readonly TextView eventTime;
+        private readonly View colorIndicator;
+        private readonly TextView nameLabel;
+        private readonly TextView dateLabel;
+        private readonly TextView estimatedTimeLabel;
         private RelayCommand<int> onClick;
 
         public QuestionnaireViewHolder(View itemView) : base(itemView)
         {
-            eventColor = itemView.FindViewById<View>(Resource.Id.questionnaire_team_color_indicator);
-            eventDescription = itemView.FindViewById<TextView>(Resource.Id.questionnaire_name_label);
-            // The description field is filled; the location and time fields are looked up but
+            colorIndicator = itemView.FindViewById<View>(Resource.Id.questionnaire_team_color_indicator);
+            nameLabel = itemView.FindViewById<TextView>(Resource.Id.questionnaire_name_label);
+            // The name field is filled; the date and estimated time fields are looked up but
             // never set by this holder.
-            eventLocation = itemView.FindViewById<TextView>(Resource.Id.questinnaire_date_label);
-            eventTime = itemView.FindViewById<TextView>(Resource.Id.questionnaire_form_estimated_time_label);
+            dateLabel = itemView.FindViewById<TextView>(Resource.Id.questinnaire_date_label);
+            estimatedTimeLabel = itemView.FindViewById<TextView>(Resource.Id.questionnaire_form_estimated_time_label);
         }
 
         public void SetHolder(FeedbackQuestionnaireSummary item, RelayCommand<int> clickCommand)
         {
             this.onClick = clickCommand;
-            this.eventColor.BackgroundTintList = ColorStateList.ValueOf(ColorConverter.Convert(item.QuestionnaireColor)); 
-            this.eventDescription.Text = item.QuestionnaireName;
+            this.colorIndicator.BackgroundTintList = ColorStateList.ValueOf(ColorConverter.Convert(item.QuestionnaireColor)); 
+            this.nameLabel.Text = item.QuestionnaireName;
             // Clean must run before the next bind, or the handler is added twice and one tap
             // executes the command twice.
             ItemView.Click += OnClickAction;
