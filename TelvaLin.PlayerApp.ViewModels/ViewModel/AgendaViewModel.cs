@@ -51,7 +51,7 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                 // The set is followed by a clear and a reload. The list must not keep showing the
                 // previous day's events when the new day has none in the dictionary.
                 Set(() => SelectedDate, ref selectedDate, value);
-                (SelectedDateEvents)?.Clear();
+                SelectedDateEvents?.Clear();
                 LoadDataSelectedDay();
             }
         }
@@ -192,8 +192,6 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                     }
                     newAllEventsDictionary[calEvent.StartDate.Date].Add(calEvent);
 
-                    var eventTime = DateTimeUtils.BuildEventTimeString(calEvent);
-                  
                     // Order by start hour (ascending)
                     newAllEventsDictionary[calEvent.StartDate.Date] = newAllEventsDictionary[calEvent.StartDate.Date].OrderBy(item => item.StartDate.Hour).ToList();
                 }
