@@ -58,12 +58,12 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
         private async void UpdateCalendarWindow()
         {
 
-            if ((bottomLimit == null || upperLimit == null))
+            if (bottomLimit == null || upperLimit == null)
                 return;
 
 
             //Check if the focused date is outside the limits and load the data if it is the case
-            if ((FocusedDate.Date <= bottomLimit.Value.Date || FocusedDate.Date >= upperLimit.Value.Date))
+            if (FocusedDate.Date <= bottomLimit.Value.Date || FocusedDate.Date >= upperLimit.Value.Date)
             {
                 await UpdateDataAsync();
             }
@@ -84,8 +84,8 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
 
         public bool SelectedDayHasQuestionnaires
         {
-            get => _selectedDayHasEvents;
-            set => Set(() => SelectedDayHasQuestionnaires, ref _selectedDayHasEvents, value);
+            get => _selectedDayHasQuestionnaires;
+            set => Set(() => SelectedDayHasQuestionnaires, ref _selectedDayHasQuestionnaires, value);
         }
 
         public RelayCommand<int> SelectQuestionnaireCommand { get; private set; }
@@ -94,7 +94,7 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
         private Dictionary<DateTime, List<FeedbackQuestionnaireSummary>> allQuestionnairesDictionary;
         private FastObservableCollection<FeedbackQuestionnaireSummary> selectedDateQuestionnaries = new FastObservableCollection<FeedbackQuestionnaireSummary>();
 
-        private bool _selectedDayHasEvents;
+        private bool _selectedDayHasQuestionnaires;
 
 
         public QuestionnairesViewModel(IPlayerDataService dataServicePlayer, INavigationService navigationService, SubscriptionsManager subscriptionsManager, IDataService dataService, IDialogService dialogService, LanguageManager<BELDEREN.Common.Core.Data.Language> languageManager) : base(navigationService, subscriptionsManager, dataService, dialogService, languageManager)
