@@ -1,4 +1,5 @@
 using TelvaLin.PlayerApp.Core.Interfaces;
+using TelvaLin.PlayerApp.Data;
 using TelvaLin.PlayerApp.Data.Domain;
 using TelvaLin.PlayerApp.Data.Enums;
 using TelvaLin.PlayerApp.Data.Models.ResponseModels;
@@ -62,7 +63,7 @@ namespace TelvaLin.PlayerApp.ViewModels.ViewModel
                 // Editable only once the start day has come and until ten days after the end day.
                 // For example, a questionnaire ending on the 1st can still be edited on the 11th
                 // but not on the 12th.
-                bool canBeEdited = (feedbackQuestionnaireSummary.StartDateTime.Date <= DateTime.Now.Date) && (feedbackQuestionnaireSummary.EndDateTime.Date >= DateTime.Now.Date.AddDays(-10));
+                bool canBeEdited = (feedbackQuestionnaireSummary.StartDateTime.Date <= DateTime.Now.Date) && (feedbackQuestionnaireSummary.EndDateTime.Date >= DateTime.Now.Date.AddDays(-Constants.QUESTIONNAIRE_EXPIRATION_DAYS));
 
                 ViewMode = canBeEdited ? VisualizationMode.Edit : VisualizationMode.Display;
 
