@@ -1,5 +1,6 @@
 using TelvaLin.PlayerApp.Core;
 using TelvaLin.PlayerApp.Core.Interfaces;
+using TelvaLin.PlayerApp.Data;
 using TelvaLin.PlayerApp.Data.Domain;
 using TelvaLin.PlayerApp.ViewModels.ViewModel;
 using GalaSoft.MvvmLight.Ioc;
@@ -63,8 +64,8 @@ namespace TelvaLin.PlayerApp.ViewModels
                 OrchestratorUrl = "https://orchestrator.example",
                 ServiceBaseUrl = System.Environment.GetEnvironmentVariable("TELVALIN_SERVICE_URL") ?? "https://app.example",
                 HasSubscriptions = true,
-                AccountModifier = "Player",
-                TokenType = "Bearer ",
+                AccountModifier = Constants.SERVICE_ACCOUNT_MODIFIER,
+                TokenType = Constants.TOKEN_TYPE,
                 UsesHealthKit = false,
                 HasFingerprint = false
             });

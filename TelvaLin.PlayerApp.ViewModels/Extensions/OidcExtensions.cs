@@ -13,7 +13,7 @@ namespace TelvaLin.PlayerApp.ViewModels.Extensions
             options.Authority = System.Environment.GetEnvironmentVariable("TELVALIN_AUTHORITY") ?? "https://auth.sampleteam.example";
             options.ClientId = "<client-id>";
             options.ClientSecret = TelvaLin.PlayerApp.Data.Constants.LOGIN_BRARADOR_CLIENT_SECRET;
-            options.Scope = "openid profile custom";
+            options.Scope = TelvaLin.PlayerApp.Data.Constants.LOGIN_BRARADOR_SCOPE;
 
             // The same custom scheme serves both sign-in and sign-out callbacks.
             options.RedirectUri = TelvaLin.PlayerApp.Data.Constants.LOGIN_BRARADOR_REDIRECT_URI;
